@@ -1,0 +1,22 @@
+namespace LormeDex
+{
+    class Enums_and_Structs
+    {
+    }
+
+    // Points struct
+    public struct POINTt
+    {
+        /// <summary>
+        /// Integer screen coordinates; the constructor sets both values together.
+        /// </summary>
+        public int X;
+        public int Y;
+
+        public POINTt(int x, int y)
+        {
+            this.X = x;
+            this.Y = y;
+        }
+    }
+}

@@ -1,0 +1,83 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace LormeDex
+{
+    /// <summary>
+    /// With no StructLayout attribute this struct uses sequential layout, so the field order must
+    /// not change where it is passed to native code.
+    /// </summary>
+    public struct HIDD_ATTRIBUTES
+    {
+        public int Size;
+        public Int16 VendorID;
+        public Int16 ProductID;
+        public Int16 VersionNumber;
+    }
+
+    public struct SECURITY_ATTRIBUTES
+    {
+        public int nLength;
+        public IntPtr lpSecurityDescriptor;
+        public int bInheritHandle;
+    }
+
+    public struct Union
+    {
+        public RAWMOUSE Mouse;
+        public RAWKEYBOARD Keyboard;
+        public RAWHID HID;
+    }
+
+    public enum RawInputCommand : uint
+    {
+        /// <summary>
+        /// Values for the uiCommand argument of GetRawInputData: 0x10000003 returns the data and
+        /// 0x10000005 only the header.
+        /// </summary>
+        Input = 0x10000003,
+        Header = 0x10000005
+    }
+    public   struct RAWHID
+    {
+        public int dwSizHid;
+        public int dwCount;
+        public Byte bRawData1;
+        public Byte bRawData2;
+        public Byte bRawData3;
+        public Byte bRawData4;
+        public Byte bRawData5;
+        public Byte bRawData6;
+        public Byte bRawData7;
+        public Byte bRawData8;
+    }
+
+
+
+    /// <summary>
+    /// Explicit layout overlaps Mouse, Keyboard and HID as a union after the header. Offset 16
+    /// matches the header size only in a 32-bit process; a 64-bit header has 24 bytes.
+    /// </summary>
+    [StructLayout(LayoutKind.Explicit)]
+    public struct RAWINPUT
+    {
+        [FieldOffset(0)]
+        public RAWINPUTHEADER Header;
+        [FieldOffset(16)]
+        public RAWMOUSE Mouse;
+        [FieldOffset(16)]
+        public RAWKEYBOARD Keyboard;
+        [FieldOffset(16)]
+        public RAWHID HID;
+    }
+
+    /// <summary>
+    /// Plain int fields in sequential layout; field order is part of the layout.
+    /// </summary>
+    public   struct Struct_DPI
+    {
+        public int x;
+        public int y;
+        public int step;
+    }
+}

@@ -1,0 +1,192 @@
+using System;
+using System.CodeDom.Compiler;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Ink;
+using System.Windows.Input;
+using System.Windows.Markup;
+using System.Windows.Media;
+using System.Windows.Media.Animation;
+using System.Windows.Media.Effects;
+namespace LormeDex
+{
+	/// <summary>
+	/// Confirmation window whose buttons only hide it, so one instance can be shown again; choosing
+	/// OK is recorded by setting MainWindow._Window1.updateMode to "go".
+	/// </summary>
+	public class firmwareCaution : System.Windows.Window, IComponentConnector
+	{
+		internal System.Windows.Controls.StackPanel panelTitle;
+
+		internal System.Windows.Controls.TextBlock noticeTitle;
+
+		internal System.Windows.Controls.Button btnSave;
+
+		internal System.Windows.Controls.Image imgSave;
+
+		internal System.Windows.Controls.TextBlock btnOK;
+
+		internal System.Windows.Controls.Button btnCancel;
+
+		internal System.Windows.Controls.Image imgCancel;
+
+		internal System.Windows.Controls.TextBlock txtCancel;
+
+		private bool _contentLoaded;
+
+		public firmwareCaution()
+		{
+			InitializeComponent();
+		}
+
+		/// <summary>
+		/// Call before showing. Places the window at a fixed offset from Native.XPos/YPos, e.g.
+		/// XPos 100, YPos 50 gives Left 590, Top 250, then fills the text and buttons from
+		/// updateMode.
+		/// </summary>
+		public void changePos()
+		{
+			Left = (double)Native.XPos + 490.0;
+			Top = (double)Native.YPos + 200.0;
+			// Reset on every call so the restore, error and up-to-date branches start from a 16pt
+			// title with a 3px left margin, not from a previous "yes" layout.
+			noticeTitle.Margin = new System.Windows.Thickness(3.0, 0.0, 0.0, 0.0);
+			noticeTitle.FontSize = 16.0;
+			if (MainWindow._Window1.updateMode == "yes")
+			{
+				noticeTitle.Text = LormeDex.Native.updateFirmwareString;
+				noticeTitle.FontSize = 12.0;
+				btnCancel.Visibility = System.Windows.Visibility.Visible;
+				noticeTitle.Margin = new System.Windows.Thickness(3.0, 7.0, 0.0, -7.0);
+				btnOK.Text = "OK";
+			}
+			else
+			{
+				// "no" means already up to date. Any value other than "yes", "no" or "restore",
+				// including "go" and null, falls through to the error notice.
+				if (!(MainWindow._Window1.updateMode == "no"))
+				{
+					if (MainWindow._Window1.updateMode == "restore")
+					{
+						noticeTitle.Text = "Load default Key Matrix !";
+						btnOK.Text = "OK";
+						btnCancel.Visibility = System.Windows.Visibility.Visible;
+						panelTitle.Margin = new System.Windows.Thickness(0.0, 8.0, 0.0, -8.0);
+					}
+					else
+					{
+						noticeTitle.Text = LormeDex.Native.Error;
+						btnOK.Text = "OK";
+						// Error and up-to-date notices offer only OK, so there is nothing to
+						// cancel.
+						btnCancel.Visibility = System.Windows.Visibility.Collapsed;
+						panelTitle.Margin = new System.Windows.Thickness(8.0, 15.0, -8.0, -15.0);
+					}
+					// Skips the "no" handling below.
+					return;
+				}
+				noticeTitle.Text = LormeDex.Native.already;
+				btnOK.Text = "OK";
+				btnOK.Margin = new System.Windows.Thickness(0.0, 5.0, 0.0, -5.0);
+				btnCancel.Visibility = System.Windows.Visibility.Collapsed;
+				panelTitle.Margin = new System.Windows.Thickness(0.0, 8.0, 0.0, -8.0);
+			}
+		}
+
+		private void cancelClick(object sender, System.Windows.RoutedEventArgs e)
+		{
+			Hide();
+		}
+
+		private void createClick(object sender, System.Windows.RoutedEventArgs e)
+		{
+			// Only OK writes "go". Cancel and closing by other means leave updateMode as it was.
+			MainWindow._Window1.updateMode = "go";
+			Hide();
+		}
+
+		private void imgCancel_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e)
+		{
+			imgCancel.Source = MainWindow._Window1.btnOff;
+			txtCancel.Foreground = Brushes.Gray;
+		}
+
+		private void imgCancel_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
+		{
+			imgCancel.Source = MainWindow._Window1.btnOver;
+			// Opaque orange (A 255, R 255, G 119, B 0) for the Cancel text while hovered. Leaving
+			// restores gray.
+			var solidColorBrush = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(byte.MaxValue, (byte)255,
+				(byte)119, (byte)0));
+			txtCancel.Foreground = solidColorBrush;
+		}
+
+		private void imgSave_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e)
+		{
+			imgSave.Source = MainWindow._Window1.btnOff;
+		}
+
+		private void imgSave_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
+		{
+			imgSave.Source = MainWindow._Window1.btnOver;
+		}
+
+		[DebuggerNonUserCode, GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
+		public void InitializeComponent()
+		{
+			if (this._contentLoaded)
+			{
+				return;
+			}
+			this._contentLoaded = true;
+			var resourceLocater = new System.Uri("/LormeDex;component/firmwarecaution.xaml", UriKind.Relative);
+			System.Windows.Application.LoadComponent(this, resourceLocater);
+		}
+
+		[EditorBrowsable(EditorBrowsableState.Never), DebuggerNonUserCode, GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
+		void IComponentConnector.Connect(int connectionId, object target)
+		{
+			switch (connectionId)
+			{
+			case 1:
+				panelTitle = (System.Windows.Controls.StackPanel)target;
+				break;
+			case 2:
+				noticeTitle = (System.Windows.Controls.TextBlock)target;
+				break;
+			case 3:
+				btnSave = (System.Windows.Controls.Button)target;
+				btnSave.Click += new System.Windows.RoutedEventHandler(createClick);
+				btnSave.MouseLeave += new System.Windows.Input.MouseEventHandler(imgSave_MouseLeave);
+				// Hover handlers run on MouseMove, so they fire on every movement over the button,
+				// not once on entry.
+				btnSave.MouseMove += new System.Windows.Input.MouseEventHandler(imgSave_MouseEnter);
+				break;
+			case 4:
+				imgSave = (System.Windows.Controls.Image)target;
+				break;
+			case 5:
+				btnOK = (System.Windows.Controls.TextBlock)target;
+				break;
+			case 6:
+				btnCancel = (System.Windows.Controls.Button)target;
+				btnCancel.Click += new System.Windows.RoutedEventHandler(cancelClick);
+				btnCancel.MouseLeave += new System.Windows.Input.MouseEventHandler(imgCancel_MouseLeave);
+				btnCancel.MouseMove += new System.Windows.Input.MouseEventHandler(imgCancel_MouseEnter);
+				break;
+			case 7:
+				imgCancel = (System.Windows.Controls.Image)target;
+				break;
+			case 8:
+				txtCancel = (System.Windows.Controls.TextBlock)target;
+				break;
+			default:
+				// An unknown connection id only marks the content as loaded.
+				_contentLoaded = true;
+				break;
+			}
+		}
+	}
+}
