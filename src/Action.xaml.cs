@@ -2003,7 +2003,7 @@ namespace LormeDex
 
                 foreach (string str in datFiles)
                 {
-                    myIcon = Icon.ExtractAssociatedIcon(str);
+                    myIcon = System.Drawing.Icon.ExtractAssociatedIcon(str);
 
                     using (Icon sysIcon = myIcon)
                     {
@@ -2038,7 +2038,7 @@ namespace LormeDex
                 {
                     foreach (string str in batFiles)
                     {
-                        myIcon = Icon.ExtractAssociatedIcon(str);
+                        myIcon = System.Drawing.Icon.ExtractAssociatedIcon(str);
 
                         using (Icon sysIcon = myIcon)
                         {
@@ -2130,11 +2130,11 @@ namespace LormeDex
                             {
                                 string currentDir = Directory.GetCurrentDirectory() + @"\GfxUIEx.exe";
 
-                                myIcon = Icon.ExtractAssociatedIcon(currentDir);
+                                myIcon = System.Drawing.Icon.ExtractAssociatedIcon(currentDir);
                             }
                             else
                             {
-                                myIcon = Icon.ExtractAssociatedIcon(realPath);
+                                myIcon = System.Drawing.Icon.ExtractAssociatedIcon(realPath);
                             }
 
                             using (Icon sysIcon = myIcon)
@@ -2170,7 +2170,7 @@ namespace LormeDex
                     {
                         foreach (string str in exeFiles2)
                         {
-                            myIcon = Icon.ExtractAssociatedIcon(str);
+                            myIcon = System.Drawing.Icon.ExtractAssociatedIcon(str);
 
                             using (Icon sysIcon = myIcon)
                             {
@@ -2200,7 +2200,7 @@ namespace LormeDex
                         }
                         foreach (string str in batFiles2)
                         {
-                            myIcon = Icon.ExtractAssociatedIcon(str);
+                            myIcon = System.Drawing.Icon.ExtractAssociatedIcon(str);
 
                             using (Icon sysIcon = myIcon)
                             {
@@ -2282,10 +2282,10 @@ namespace LormeDex
                                 }
                                 else
                                 {
-                                    myIcon = Icon.ExtractAssociatedIcon(realPath);
+                                    myIcon = System.Drawing.Icon.ExtractAssociatedIcon(realPath);
                                     if (myIcon == null)
                                     {
-                                        myIcon = Icon.ExtractAssociatedIcon("saving.exe");
+                                        myIcon = System.Drawing.Icon.ExtractAssociatedIcon("saving.exe");
                                     }
                                     using (Icon sysIcon = myIcon)
                                     {
@@ -2496,7 +2496,7 @@ namespace LormeDex
                 }
                 return;
             }
-            Icon myIcon = Icon.ExtractAssociatedIcon(DesktopIcon);
+            Icon myIcon = System.Drawing.Icon.ExtractAssociatedIcon(DesktopIcon);
             Bitmap image = myIcon.ToBitmap();
 
             int position = MainWindow._Window1.myHelper.getNewAppNo();

@@ -2,8 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Management;
 using System.Threading;
-using FusionForce;
-using FusionMacro;
 using System.Net.NetworkInformation;
 using System.Management.Instrumentation;
 using System.Security.Principal;
@@ -111,6 +109,21 @@ namespace LormeDex
         NONE
     }
     #endregion
+
+    /// <summary>
+    /// The steps the Action and Record windows insert, as Native.dropOption; 0 also stands for
+    /// "no colour picked".
+    /// </summary>
+    public enum ActionCode
+    {
+        NONE,
+        MLEFTCLICKHOLDENTER,
+        MLEFTCLICK,
+        MRIGHTCLICK,
+        KEYBOARDINPUT,
+        KEYBOARDHOLDENTER,
+        MLEFTCLICKHOLDEN2POINT
+    }
 
     public enum DropSourceListBox
     {

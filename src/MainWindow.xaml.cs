@@ -265,6 +265,7 @@ namespace LormeDex
         public MainWindow()
         {
             InitializeComponent();
+            lightTemplate.ApplyTemplate();
             mainGrid.Opacity = 0;
 
             bool newMutex = false;
@@ -1480,7 +1481,7 @@ namespace LormeDex
             }
             else if (loopColorIndex == 5)
             {
-                animationLight = this.FindResource("circlemarqueeAniBlue") as Storyboard;
+                animationLight = this.FindResource("circlemarqueeAniOrange") as Storyboard;
 
             }
             else if (loopColorIndex == 2)
@@ -2092,7 +2093,7 @@ namespace LormeDex
             {
                 if (myService.checkGamePicMode(i) == true)
                 {
-                    myGameList.combo_Game.SelectedIndex = (i + 1);
+                    myGameList.combo_Game.SelectedIndex = (i - 1);
                     return true;
                 }
             }
@@ -2459,7 +2460,7 @@ namespace LormeDex
 
         private void brightnessSlider_DragCompleted(object sender,MouseEventArgs e)
         {
-            if (Bench.CheckLightType("rainbow"))
+            if (Bench.CheckLightType("rainbow marquee"))
             {
                 stopStoryboard();
                 rainbowTimer.Enabled = true;
@@ -3019,7 +3020,7 @@ namespace LormeDex
             synchNorranoShortcutTimer.Enabled = true;
         }
 
-        public static MainWindow _Window1 = new MainWindow();
+        public static MainWindow _Window1;
 
         public bool isRecordForm = false;
 

@@ -259,7 +259,7 @@ namespace LormeDex
 
                 foreach (string file in exeFiles)
                 {
-                    ico = Icon.ExtractAssociatedIcon(file);
+                    ico = System.Drawing.Icon.ExtractAssociatedIcon(file);
                     using (ico)
                     {
                         imgSource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHIcon(
@@ -293,7 +293,7 @@ namespace LormeDex
                 {
                     foreach (string batFile in batFiles)
                     {
-                        ico = Icon.ExtractAssociatedIcon(batFile);
+                        ico = System.Drawing.Icon.ExtractAssociatedIcon(batFile);
                         using (ico)
                         {
                             imgSource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHIcon(
@@ -390,11 +390,11 @@ namespace LormeDex
                             if (shortcutFile.Contains("Intel(R) HD Graphics"))
                             {
                                 string fileName2 = Directory.GetCurrentDirectory() + "\\GfxUIEx.exe";
-                                ico = Icon.ExtractAssociatedIcon(fileName2);
+                                ico = System.Drawing.Icon.ExtractAssociatedIcon(fileName2);
                             }
                             else
                             {
-                                ico = Icon.ExtractAssociatedIcon(fileName);
+                                ico = System.Drawing.Icon.ExtractAssociatedIcon(fileName);
                             }
                             using (ico)
                             {
@@ -431,7 +431,7 @@ namespace LormeDex
                     {
                         foreach (string linkFile in libraryFiles)
                         {
-                            ico = Icon.ExtractAssociatedIcon(linkFile);
+                            ico = System.Drawing.Icon.ExtractAssociatedIcon(linkFile);
                             using (ico)
                             {
                                 imgSource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHIcon(ico.Handle, Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
@@ -453,7 +453,7 @@ namespace LormeDex
 
                         foreach (string linkDir in drives)
                         {
-                            ico = Icon.ExtractAssociatedIcon(linkDir);
+                            ico = System.Drawing.Icon.ExtractAssociatedIcon(linkDir);
                             using (ico)
                             {
                                 imgSource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHIcon(ico.Handle, Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
@@ -536,10 +536,10 @@ namespace LormeDex
                                 }
                                 else
                                 {
-                                    ico = Icon.ExtractAssociatedIcon(fileName);
+                                    ico = System.Drawing.Icon.ExtractAssociatedIcon(fileName);
                                     
                                     if (ico == null) {
-                                        ico = Icon.ExtractAssociatedIcon("saving.exe");
+                                        ico = System.Drawing.Icon.ExtractAssociatedIcon("saving.exe");
                                     }
 
                                     using (ico)
@@ -906,7 +906,7 @@ namespace LormeDex
             // GetHicon creates an unmanaged handle that Icon.FromHandle does not take ownership
             // of, so disposing the Icon does not free it.
             IntPtr iconHandle = bitmap.GetHicon();
-            Icon icon = Icon.FromHandle(iconHandle);
+            Icon icon = System.Drawing.Icon.FromHandle(iconHandle);
             return icon;
         }
     }

@@ -22,6 +22,60 @@ namespace LormeDex
         public int bInheritHandle;
     }
 
+    public struct RAWINPUTHEADER
+    {
+        public uint dwType;
+        public uint dwSize;
+        public IntPtr hDevice;
+        public IntPtr wParam;
+    }
+
+    public struct RAWKEYBOARD
+    {
+        public ushort MakeCode;
+        public ushort Flags;
+        public ushort Reserved;
+        public ushort VKey;
+        public uint Message;
+        public uint ExtraInformation;
+    }
+
+    /// <summary>
+    /// ulButtons holds usButtonFlags in its low word and usButtonData (the wheel delta) in its high word.
+    /// </summary>
+    public struct RAWMOUSE
+    {
+        public ushort usFlags;
+        public uint ulButtons;
+        public uint ulRawButtons;
+        public int lLastX;
+        public int lLastY;
+        public uint ulExtraInformation;
+    }
+
+    /// <summary>Values of RAWINPUTHEADER.dwType.</summary>
+    public static class RimType
+    {
+        public const uint MOUSE = 0;
+        public const uint KEYBOARD = 1;
+        public const uint HID = 2;
+    }
+
+    public static class Win32
+    {
+        public enum GetRawInputDataEnum : uint
+        {
+            RID_INPUT = 0x10000003,
+            RID_HEADER = 0x10000005
+        }
+
+        [DllImport("user32.dll")]
+        public static extern int GetRawInputData(IntPtr hRawInput, uint uiCommand, IntPtr pData, ref uint pcbSize, int cbSizeHeader);
+
+        [DllImport("user32.dll")]
+        public static extern bool RegisterRawInputDevices(RAWINPUTDEVICE[] pRawInputDevices, uint uiNumDevices, uint cbSize);
+    }
+
     public struct Union
     {
         public RAWMOUSE Mouse;

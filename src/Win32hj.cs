@@ -12,6 +12,21 @@ using ColourSliderLibrary;
 
 namespace LormeDex
 {
+   /// <summary>
+   /// SHFILEINFO in the ANSI layout that SHGetFileInfo uses without a CharSet.
+   /// </summary>
+   [StructLayout(LayoutKind.Sequential)]
+   public struct Shfileinfo
+   {
+       public IntPtr hIcon;
+       public int iIcon;
+       public uint dwAttributes;
+       [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
+       public string szDisplayName;
+       [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 80)]
+       public string szTypeName;
+   }
+
    internal class Win32hj
     {
        /// <summary>
