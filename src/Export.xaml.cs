@@ -213,8 +213,7 @@ namespace LormeDex
                 if (Native.DialogType == "backup")
                 {
                     // Backup names get ".meb" appended unless they already contain it anywhere,
-                    // case-insensitively. INI names always get ".ini" appended, so typing "a.ini"
-                    // yields "a.ini.ini".
+                    // case-insensitively. INI names get ".ini" unless they already end in it.
                     if (txtFileName.Text.ToLower().Contains(".meb"))
                     {
                         Native.exportFileName = txtDir.Text + "\\" + txtFileName.Text;
@@ -227,7 +226,7 @@ namespace LormeDex
                 }
                 else
                 {
-                    Native.exportFileName = txtDir.Text + "\\" + txtFileName.Text + ".ini";
+                    Native.exportFileName = txtDir.Text + "\\" + txtFileName.Text + (txtFileName.Text.ToLower().EndsWith(".ini") ? "" : ".ini");
                 }
             }
             else

@@ -70,18 +70,17 @@ namespace LormeDex
                 gridUpdate.Visibility = Visibility.Visible;
                 btnClose.Visibility = Visibility.Visible;
                 gridYesNo.Visibility = Visibility.Hidden;
-                // Visibility is set before the fade-in begins, because the storyboard animates
-                // only Opacity.
-                Visibility = Visibility.Visible;
+                // The caller's ShowDialog shows the window (it throws on a window already made
+                // visible); the storyboard animates only Opacity.
                 var aniFormStart = FindResource("aniFormStart") as Storyboard;
-                aniFormStart.Begin();
+                aniFormStart.Begin(this);
             }
             else
             {
                 // The window stays visible during the fade-out. aniTimer hides it afterwards.
                 Visibility = Visibility.Visible;
                 var aniFormEnd = FindResource("aniFormEnd") as Storyboard;
-                aniFormEnd.Begin();
+                aniFormEnd.Begin(this);
             }
         }
 

@@ -88,6 +88,33 @@ namespace LormeDex
 
 
         /// <summary>
+        /// As renameProifle2, for slot 1.
+        /// </summary>
+        public void renameProifle1()
+        {
+            if (renameProfileForm == null)
+            {
+                renameProfileForm = new modifyProfileName();
+            }
+            MainWindow._Window1.getMainPosition();
+            renameProfileForm.changePos(1);
+            renameProfileForm.ShowDialog();
+
+            if (MainWindow._Window1.profileAction == "cancel")
+            {
+                return;
+            }
+
+            if (MainWindow._Window1.profileAction.Length > 0)
+            {
+                MainWindow._Window1.txtPro1.Text = MainWindow._Window1.profileAction;
+                saveNewProfileName(1, MainWindow._Window1.profileAction);
+            }
+
+        }
+
+
+        /// <summary>
         /// renameProfileForm is created once and reused. The dialog's result comes back in
         /// profileAction: "cancel" aborts, and an empty string leaves the name unchanged. Any other
         /// text becomes the slot 2 caption and is written to ProfileData.xml under the Id held at

@@ -169,6 +169,8 @@ namespace LormeDex
                             string dirPath2 = "C:\\Users\\" + username + "\\Desktop";
                             libraryDires = new List<string>(Directory.EnumerateDirectories(dirPath2));
                             linkFiles = new List<string>(Directory.EnumerateFiles(dirPath2, "*.lnk"));
+                            libraryFiles = new List<string>(Directory.EnumerateFiles(dirPath2, "*.exe"));
+                            drives = new List<string>(Directory.EnumerateFiles(dirPath2, "*.bat"));
                         }
                         
                     }

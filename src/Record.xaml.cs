@@ -67,17 +67,17 @@ namespace LormeDex
             Native.optionKeyboardMouse = 2;
             Native.optionTimePeriod = 2;
         }
-        public void changePos()
+        public bool changePos()
         {
             this.Top = Native.YPos + 50;
             this.Left = Native.XPos + 672 - 350;
             int currentMacroNo = MainWindow._Window1.myHelper.getNewMacroNo();
             MainWindow._Window1.isEditMode = false;
-            // A negative number means no free macro slot. The window then keeps its previous name,
-            // number and details.
+            // A negative number means no free macro slot. false then tells the caller not to show
+            // the window.
             if (currentMacroNo < 0) {
                 MessageBox.Show("Database has reached its maximum size limit", "Warning!", MessageBoxButton.OK, MessageBoxImage.Warning);
-                return;
+                return false;
             }
             MainWindow._Window1.newAddMacroNo = currentMacroNo;
             // The label shows the count of existing macros plus one. It can differ from
@@ -86,6 +86,7 @@ namespace LormeDex
             newMacroName.Text = "untitled";
             MainWindow._Window1._MacroDetails.Clear();
             btnDeleteAll.Visibility = Visibility.Collapsed;
+            return true;
         }
 
         private void record_click(object sender, RoutedEventArgs e)
@@ -147,9 +148,9 @@ namespace LormeDex
             {
 
                 int temptimeperiod = 0;
-                // Trailing entries are trimmed by two more when a delay is being recorded. This
-                // reads MainWindow's optionTimePeriod, not Native's; value 2 is "NO DELAY TIME".
-                if (MainWindow._Window1.optionTimePeriod != 2)
+                // Trailing entries are trimmed by two more when a delay is being recorded. Value 2
+                // is "NO DELAY TIME".
+                if (Native.optionTimePeriod != 2)
                 {
                     temptimeperiod = 2;
                 }
@@ -252,6 +253,7 @@ namespace LormeDex
             }
             Native.XPos = this.Left - 90;
             Native.YPos = this.Top - 50;
+            Native.DialogType = "";
             MainWindow._Window1.importForm.changePos();
             MainWindow._Window1.importForm.ShowDialog();
 

@@ -16,26 +16,8 @@ namespace LormeDex
 	/// Confirmation window whose buttons only hide it, so one instance can be shown again; choosing
 	/// OK is recorded by setting MainWindow._Window1.updateMode to "go".
 	/// </summary>
-	public class firmwareCaution : System.Windows.Window, IComponentConnector
+	public partial class firmwareCaution : System.Windows.Window
 	{
-		internal System.Windows.Controls.StackPanel panelTitle;
-
-		internal System.Windows.Controls.TextBlock noticeTitle;
-
-		internal System.Windows.Controls.Button btnSave;
-
-		internal System.Windows.Controls.Image imgSave;
-
-		internal System.Windows.Controls.TextBlock btnOK;
-
-		internal System.Windows.Controls.Button btnCancel;
-
-		internal System.Windows.Controls.Image imgCancel;
-
-		internal System.Windows.Controls.TextBlock txtCancel;
-
-		private bool _contentLoaded;
-
 		public firmwareCaution()
 		{
 			InitializeComponent();
@@ -131,62 +113,6 @@ namespace LormeDex
 		private void imgSave_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
 		{
 			imgSave.Source = MainWindow._Window1.btnOver;
-		}
-
-		[DebuggerNonUserCode, GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-		public void InitializeComponent()
-		{
-			if (this._contentLoaded)
-			{
-				return;
-			}
-			this._contentLoaded = true;
-			var resourceLocater = new System.Uri("/LormeDex;component/firmwarecaution.xaml", UriKind.Relative);
-			System.Windows.Application.LoadComponent(this, resourceLocater);
-		}
-
-		[EditorBrowsable(EditorBrowsableState.Never), DebuggerNonUserCode, GeneratedCode("PresentationBuildTasks", "4.0.0.0")]
-		void IComponentConnector.Connect(int connectionId, object target)
-		{
-			switch (connectionId)
-			{
-			case 1:
-				panelTitle = (System.Windows.Controls.StackPanel)target;
-				break;
-			case 2:
-				noticeTitle = (System.Windows.Controls.TextBlock)target;
-				break;
-			case 3:
-				btnSave = (System.Windows.Controls.Button)target;
-				btnSave.Click += new System.Windows.RoutedEventHandler(createClick);
-				btnSave.MouseLeave += new System.Windows.Input.MouseEventHandler(imgSave_MouseLeave);
-				// Hover handlers run on MouseMove, so they fire on every movement over the button,
-				// not once on entry.
-				btnSave.MouseMove += new System.Windows.Input.MouseEventHandler(imgSave_MouseEnter);
-				break;
-			case 4:
-				imgSave = (System.Windows.Controls.Image)target;
-				break;
-			case 5:
-				btnOK = (System.Windows.Controls.TextBlock)target;
-				break;
-			case 6:
-				btnCancel = (System.Windows.Controls.Button)target;
-				btnCancel.Click += new System.Windows.RoutedEventHandler(cancelClick);
-				btnCancel.MouseLeave += new System.Windows.Input.MouseEventHandler(imgCancel_MouseLeave);
-				btnCancel.MouseMove += new System.Windows.Input.MouseEventHandler(imgCancel_MouseEnter);
-				break;
-			case 7:
-				imgCancel = (System.Windows.Controls.Image)target;
-				break;
-			case 8:
-				txtCancel = (System.Windows.Controls.TextBlock)target;
-				break;
-			default:
-				// An unknown connection id only marks the content as loaded.
-				_contentLoaded = true;
-				break;
-			}
 		}
 	}
 }

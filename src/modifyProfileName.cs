@@ -25,7 +25,7 @@ namespace LormeDex
         {
             try
             {
-                // Empty text leaves profileAction as it was, yet the dialog still hides.
+                // Empty text leaves profileAction empty (changePos clears it), so the name is kept.
                 if (profileTitle.Text.Length > 0)
                 {
                     MainWindow._Window1.profileAction = profileTitle.Text;
@@ -43,6 +43,7 @@ namespace LormeDex
             // Placed at a fixed offset from the position stored in Native; index is not used.
             Left = Native.XPos + 490;
             Top = Native.YPos + 200;
+            MainWindow._Window1.profileAction = "";
         }
     }
 }

@@ -1,0 +1,109 @@
+using System.Xml;
+
+namespace LormeDex.tool
+{
+    /// <summary>
+    /// Writes the profile entries of ProfileData.xml (root Company, one child per profile with a
+    /// numeric ID attribute). Every child is cast to XmlElement, as the readers do.
+    /// </summary>
+    public static class XmlHelper
+    {
+        /// <summary>
+        /// Frees the entry with this ID: Name and Created become "null", the free marker that
+        /// Helper.WriteProfileXml fills again. The element and its light settings stay.
+        /// </summary>
+        public static void DeleteProfileXml(string profileId)
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.Load("ProfileData.xml");
+
+            XmlNodeList xnl = doc.SelectSingleNode("Company").ChildNodes;
+            foreach (XmlNode node in xnl)
+            {
+                XmlElement xe = (XmlElement)node;
+                if (xe.GetAttribute("ID") == profileId)
+                {
+                    foreach (XmlNode childNode in xe.ChildNodes)
+                    {
+                        XmlElement childXe = (XmlElement)childNode;
+                        if (childXe.Name == "Name" || childXe.Name == "Created")
+                        {
+                            childXe.InnerText = "null";
+                        }
+                    }
+                    break;
+                }
+            }
+
+            doc.Save("ProfileData.xml");
+        }
+
+        /// <summary>
+        /// nowProfile is a slot position and is mapped to a profile Id through _Profiles exactly as
+        /// LightAction.LoadProfileLightEffect does (no match gives Id "1").
+        /// </summary>
+        public static void saveCurrentProfileLightEffect(string effect, int color, byte brightness, byte speed, byte direction, int nowProfile)
+        {
+            int cursor = 1;
+            string actualNumber = "1";
+
+            foreach (HotkeyMacroDateTime setting in MainWindow._Window1._Profiles)
+            {
+                if (cursor == nowProfile)
+                {
+                    actualNumber = setting.Id;
+                    break;
+                }
+                cursor++;
+            }
+
+            saveProfileLightEffect(actualNumber, effect, color, brightness, speed, direction);
+        }
+
+        /// <summary>
+        /// Writes LightEffect, Brightness, Color, Speed and Direction of the entry with this ID, as
+        /// LightAction.LoadProfileLightEffect reads them back.
+        /// </summary>
+        public static void saveProfileLightEffect(string profileId, string effect, int color, byte brightness, byte speed, byte direction)
+        {
+            XmlDocument doc = new XmlDocument();
+            doc.Load("ProfileData.xml");
+
+            XmlNodeList xnl = doc.SelectSingleNode("Company").ChildNodes;
+            foreach (XmlNode node in xnl)
+            {
+                XmlElement xe = (XmlElement)node;
+                if (xe.GetAttribute("ID") == profileId)
+                {
+                    foreach (XmlNode childNode in xe.ChildNodes)
+                    {
+                        XmlElement childXe = (XmlElement)childNode;
+                        if (childXe.Name == "LightEffect")
+                        {
+                            childXe.InnerText = effect;
+                        }
+                        else if (childXe.Name == "Brightness")
+                        {
+                            childXe.InnerText = brightness.ToString();
+                        }
+                        else if (childXe.Name == "Color")
+                        {
+                            childXe.InnerText = color.ToString();
+                        }
+                        else if (childXe.Name == "Speed")
+                        {
+                            childXe.InnerText = speed.ToString();
+                        }
+                        else if (childXe.Name == "Direction")
+                        {
+                            childXe.InnerText = direction.ToString();
+                        }
+                    }
+                    break;
+                }
+            }
+
+            doc.Save("ProfileData.xml");
+        }
+    }
+}
