@@ -2564,8 +2564,8 @@ namespace LormeDex
             if (recordForm == null)
                 recordForm = new Record();
             isRecordForm = true;
-            recordForm.changePos();
-            recordForm.ShowDialog();
+            if (recordForm.changePos())
+                recordForm.ShowDialog();
             isRecordForm = false;
         }
 
