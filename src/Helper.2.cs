@@ -230,6 +230,29 @@ namespace LormeDex
             reg.Close();
         }
 
+        /// <summary>
+        /// Marks the menu entry of tab index 0 (keys), 1 (lighting) or 2 (settings) with
+        /// menuIconOn and the other two with menuIconOff.
+        /// </summary>
+        public void changeTabUI(int tabIndex)
+        {
+            MainWindow._Window1.myTab.imgMenuAction.Source = MainWindow._Window1.menuIconOff;
+            MainWindow._Window1.myTab.imgMenuLightControl.Source = MainWindow._Window1.menuIconOff;
+            MainWindow._Window1.myTab.imgMenuSetting.Source = MainWindow._Window1.menuIconOff;
+            switch (tabIndex)
+            {
+                case 0:
+                    MainWindow._Window1.myTab.imgMenuAction.Source = MainWindow._Window1.menuIconOn;
+                    break;
+                case 1:
+                    MainWindow._Window1.myTab.imgMenuLightControl.Source = MainWindow._Window1.menuIconOn;
+                    break;
+                case 2:
+                    MainWindow._Window1.myTab.imgMenuSetting.Source = MainWindow._Window1.menuIconOn;
+                    break;
+            }
+        }
+
         public void setBreathNomal()
         {
             var template = MainWindow._Window1.lightTemplate.Template;
@@ -421,6 +444,36 @@ namespace LormeDex
 
         }
 
+
+        /// <summary>
+        /// Shows the colour mode named by radioName (radioColorOn, radioColorRandom or
+        /// radioColorOff): checks that radio and lights its label. It only changes the window, so
+        /// changeOnGoing is raised while it checks the radio; the caller's value is put back after.
+        /// </summary>
+        public void changeColorRadioUI(string radioName)
+        {
+            var oldChangeOnGoing = MainWindow._Window1.changeOnGoing;
+            MainWindow._Window1.changeOnGoing = true;
+            MainWindow._Window1.radioTxtOn.Foreground = Brushes.Gray;
+            MainWindow._Window1.radioTxtRandom.Foreground = Brushes.Gray;
+            MainWindow._Window1.radioTxtOff.Foreground = Brushes.Gray;
+            if (radioName == "radioColorOn")
+            {
+                MainWindow._Window1.radioColorOn.IsChecked = true;
+                MainWindow._Window1.radioTxtOn.Foreground = Brushes.White;
+            }
+            else if (radioName == "radioColorRandom")
+            {
+                MainWindow._Window1.radioColorRandom.IsChecked = true;
+                MainWindow._Window1.radioTxtRandom.Foreground = Brushes.White;
+            }
+            else if (radioName == "radioColorOff")
+            {
+                MainWindow._Window1.radioColorOff.IsChecked = true;
+                MainWindow._Window1.radioTxtOff.Foreground = Brushes.White;
+            }
+            MainWindow._Window1.changeOnGoing = oldChangeOnGoing;
+        }
 
         public void changeRGBbox()
         {

@@ -163,10 +163,9 @@ namespace LormeDex
                     MainWindow._Window1._boxR.Background = Brushes.White;
                     break;
             }
-            // The index wraps to 1 when it reaches 7, so on repeated calls it cycles 1 to 6. For
-            // example, after case 6 runs the index becomes 7 and is immediately reset to 1.
+            // The index wraps to 1 after 7, so on repeated calls it cycles 1 to 7.
             MainWindow._Window1.newColorPickedHedge++;
-            if (MainWindow._Window1.newColorPickedHedge == 7)
+            if (MainWindow._Window1.newColorPickedHedge > 7)
             {
                 MainWindow._Window1.newColorPickedHedge = 1;
             }

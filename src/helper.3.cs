@@ -1109,5 +1109,97 @@ namespace LormeDex
             }
             return result;
         }
+
+        /// <summary>
+        /// The key boxes of getLightSelectPosButton in its case order, as left, right, top and
+        /// bottom, and the name each one gives. Backspace, the keypad plus and the keypad Enter
+        /// have two boxes each.
+        /// </summary>
+        private static readonly int[,] lightSelectBoxes = new int[,] {
+            { 90, 140, 154, 187 }, { 151, 202, 154, 187 }, { 213, 264, 154, 187 }, { 274, 325, 154, 187 }, { 337, 388, 154, 187 }, { 400, 451, 154, 187 },
+            { 460, 511, 154, 187 }, { 523, 574, 154, 187 }, { 585, 636, 154, 187 }, { 647, 698, 154, 187 }, { 709, 760, 154, 187 }, { 771, 822, 154, 187 },
+            { 833, 884, 154, 187 }, { 895, 946, 154, 187 }, { 957, 1008, 154, 187 }, { 1020, 1071, 154, 187 }, { 1080, 1131, 154, 187 }, { 1142, 1193, 154, 187 },
+            { 1204, 1255, 154, 187 }, { 90, 140, 198, 247 }, { 151, 202, 198, 247 }, { 213, 264, 198, 247 }, { 274, 325, 198, 247 }, { 337, 388, 198, 247 },
+            { 400, 451, 198, 247 }, { 460, 511, 198, 247 }, { 523, 574, 198, 247 }, { 585, 636, 198, 247 }, { 647, 698, 198, 247 }, { 709, 760, 198, 247 },
+            { 771, 822, 198, 247 }, { 833, 884, 198, 247 }, { 895, 1007, 198, 247 }, { 895, 1007, 198, 247 }, { 1020, 1071, 198, 247 }, { 1080, 1131, 198, 247 },
+            { 1142, 1193, 198, 247 }, { 1204, 1255, 198, 247 }, { 89, 172, 257, 307 }, { 184, 235, 257, 307 }, { 247, 298, 257, 307 }, { 307, 358, 257, 307 },
+            { 370, 421, 257, 307 }, { 431, 482, 257, 307 }, { 494, 545, 257, 307 }, { 557, 608, 257, 307 }, { 618, 669, 257, 307 }, { 678, 729, 257, 307 },
+            { 741, 792, 257, 307 }, { 802, 853, 257, 307 }, { 865, 916, 257, 307 }, { 927, 1007, 257, 307 }, { 1020, 1071, 257, 307 }, { 1080, 1131, 257, 307 },
+            { 1142, 1193, 257, 307 }, { 1204, 1255, 257, 307 }, { 87, 195, 316, 363 }, { 202, 253, 316, 363 }, { 265, 316, 316, 363 }, { 325, 376, 316, 363 },
+            { 387, 438, 316, 363 }, { 449, 500, 316, 363 }, { 511, 562, 316, 363 }, { 573, 624, 316, 363 }, { 635, 686, 316, 363 }, { 698, 749, 316, 363 },
+            { 760, 811, 316, 363 }, { 822, 873, 316, 363 }, { 882, 1007, 316, 363 }, { 1020, 1071, 316, 363 }, { 1080, 1131, 316, 363 }, { 1142, 1193, 316, 363 },
+            { 1204, 1255, 257, 363 }, { 88, 223, 374, 423 }, { 232, 283, 374, 423 }, { 294, 345, 374, 423 }, { 356, 407, 374, 423 }, { 418, 469, 374, 423 },
+            { 479, 530, 374, 423 }, { 541, 592, 374, 423 }, { 603, 654, 374, 423 }, { 665, 716, 374, 423 }, { 727, 778, 374, 423 }, { 789, 840, 374, 423 },
+            { 848, 949, 374, 423 }, { 957, 1008, 374, 423 }, { 1020, 1071, 374, 423 }, { 1080, 1131, 374, 423 }, { 1142, 1193, 374, 423 }, { 1204, 1255, 374, 423 },
+            { 87, 160, 432, 480 }, { 170, 221, 432, 480 }, { 232, 283, 432, 480 }, { 295, 346, 432, 480 }, { 357, 680, 432, 480 }, { 690, 741, 432, 480 },
+            { 752, 803, 432, 480 }, { 812, 884, 432, 480 }, { 894, 945, 432, 480 }, { 956, 1007, 432, 480 }, { 1018, 1069, 432, 480 }, { 1081, 1132, 432, 480 },
+            { 1143, 1194, 432, 480 }, { 1205, 1256, 374, 480 } };
+
+        private static readonly string[] lightSelectNames = new string[] {
+            "cusBdEsc", "cusBdF1", "cusBdF2", "cusBdF3", "cusBdF4", "cusBdF5",
+            "cusBdF6", "cusBdF7", "cusBdF8", "cusBdF9", "cusBdF10", "cusBdF11",
+            "cusBdF12", "cusBdPause", "cusBdDel", "cusBdHome", "cusBdPgUp", "cusBdPgDn",
+            "cusBdEnd", "cusBdGrave", "cusBd1", "cusBd2", "cusBd3", "cusBd4",
+            "cusBd5", "cusBd6", "cusBd7", "cusBd8", "cusBd9", "cusBd0",
+            "cusBdHyphen", "cusBdEqual", "cusBdBackspace", "cusBdBackspace", "cusBdNumLk", "cusBdSlash",
+            "cusBdAsterisk", "cusBdMinus", "cusBdTab", "cusBdQ0", "cusBdW0", "cusBdE0",
+            "cusBdR0", "cusBdT0", "cusBdY0", "cusBdU0", "cusBdI0", "cusBdO0",
+            "cusBdP0", "cusBdLsquare", "cusBdRsquare", "cusBdBackslash", "cusBd_7", "cusBd_8",
+            "cusBd_9", "cusBdPlus", "cusBdCaps", "cusBdA0", "cusBdS0", "cusBdD0",
+            "cusBdF0", "cusBdG0", "cusBdH0", "cusBdJ0", "cusBdK0", "cusBdL0",
+            "cusBdSemi", "cusBdApostrophe", "cusBdEnter", "cusBd_4", "cusBd_5", "cusBd_6",
+            "cusBdPlus", "cusBdLshift", "cusBdZ0", "cusBdX0", "cusBdC0", "cusBdV0",
+            "cusBdB0", "cusBdN0", "cusBdM0", "cusBdComma", "cusBdFullstop", "cusBd_Slash",
+            "cusBdRshift", "cusBdUp", "cusBd_1", "cusBd_2", "cusBd_3", "cusBdRenter",
+            "cusBdLctrl", "cusBdFn", "cusBdWin", "cusBdLalt", "cusBdSpace", "cusBdRalt",
+            "cusBdApp", "cusBdRctrl", "cusBdLeft", "cusBdDown", "cusBdRight", "cusBd_0",
+            "cusBd_Del", "cusBdRenter" };
+
+        /// <summary>
+        /// Many-key form of getLightSelectPosButton for a drag. The two drag points are put in
+        /// order as multiLightSelect does, so a drag in any direction works, and the name of every
+        /// key whose box the rectangle overlaps is added once, UK keys first. The result is the
+        /// names run together, e.g. "cusBdQ0cusBdW0".
+        /// </summary>
+        public string getLightSelectPosButtonMany()
+        {
+            string result = string.Empty;
+            double rectL = MainWindow._Window1.xBegin;
+            double rectR = MainWindow._Window1.xEnd;
+            double rectU = MainWindow._Window1.yBegin;
+            double rectD = MainWindow._Window1.yEnd;
+            double a;
+            if (rectL > rectR)
+            {
+                a = rectL;
+                rectL = rectR;
+                rectR = a;
+            }
+            if (rectU > rectD)
+            {
+                a = rectU;
+                rectU = rectD;
+                rectD = a;
+            }
+            if (KeyboardDevice.isUK || (!KeyboardDevice.isExistIte && MainWindow._Window1.isUK))
+            {
+                if ((rectR > 927 && rectL < 1004 && rectD > 260 && rectU < 305) || (rectR > 952 && rectL < 1004 && rectD > 305 && rectU < 365))
+                    result += "cusBdUkenter";
+                if (rectR > 888 && rectL < 941 && rectD > 316 && rectU < 363)
+                    result += "cusBdUksharp";
+                if (rectR > 88 && rectL < 162 && rectD > 374 && rectU < 422)
+                    result += "cusBdUkshift";
+                if (rectR > 173 && rectL < 222 && rectD > 373 && rectU < 420)
+                    result += "cusBdUkbar";
+            }
+            for (int i = 0; i < lightSelectNames.Length; i++)
+            {
+                // A key with two boxes is added only once.
+                if (rectR > lightSelectBoxes[i, 0] && rectL < lightSelectBoxes[i, 1] && rectD > lightSelectBoxes[i, 2] && rectU < lightSelectBoxes[i, 3]
+                    && !result.Contains(lightSelectNames[i]))
+                    result += lightSelectNames[i];
+            }
+            return result;
+        }
     }
 }

@@ -48,7 +48,7 @@ namespace LormeDex.tool
             // pick the same key.
             Random ran = new Random();
             int RanKey = 0;
-            RanKey = ran.Next(6, 119);
+            RanKey = ran.Next(6, 6 + keyTitles.Length);
             ControlTemplate ct = MainWindow._Window1.lightTemplate.Template;
             TextBlock tx;
             // The drawn number starts at 6, so 6 is subtracted to index keyTitles from 0.
