@@ -68,7 +68,7 @@ namespace LormeDex
         HotkeyMacroDateTime undoItem;
         int undoIndex;
         int DropSourceType = 0;
-        MouseDialogWpf MouseFormWpf;
+        MouseDialog MouseFormWpf;
         XyFormWpf XyDlgWpf;
         int nowTab;
         public int dataMoveIndex = -1;
@@ -759,6 +759,7 @@ namespace LormeDex
             }
             Native.XPos = this.Left;
             Native.YPos = this.Top;
+            Native.DialogType = "";
             MainWindow._Window1.importForm.changePos();
 
             MainWindow._Window1.importForm.ShowDialog();
@@ -966,11 +967,11 @@ namespace LormeDex
                     keyboardindex = 101 + 11;
                     break;
                 case 6:
-                    idxstr = "000101E3012E812E811E";
+                    idxstr = "000101E3012E812E81E3";
                     keyboardindex = 101 + 12;
                     break;
                 case 7:
-                    idxstr = "000101E301078107811E";
+                    idxstr = "000101E30107810781E3";
                     keyboardindex = 101 + 13;
                     break;
                 case 8:
@@ -1252,7 +1253,7 @@ namespace LormeDex
             try
             {
                 int mode = 0;
-                if (MainWindow._Window1.optionTimePeriod != 2)
+                if (Native.optionTimePeriod != 2)
                 {
                     mode = 2;//remove key_down key_up and mouse down mouse up
                 }
@@ -1371,7 +1372,7 @@ namespace LormeDex
                         Native.dropOption = 2;
                         if (MouseFormWpf == null)
                         {
-                            MouseFormWpf = new MouseDialogWpf();
+                            MouseFormWpf = new MouseDialog();
                         }
                         MainWindow._Window1.getMainPosition();
                         MouseFormWpf.InitForm();
@@ -1405,7 +1406,7 @@ namespace LormeDex
                         Native.dropOption = 3;
                         if (MouseFormWpf == null)
                         {
-                            MouseFormWpf = new MouseDialogWpf();
+                            MouseFormWpf = new MouseDialog();
                         }
                         MainWindow._Window1.getMainPosition();
                         MouseFormWpf.InitForm();
@@ -1535,7 +1536,7 @@ namespace LormeDex
             MainWindow._Window1.myService.hasModified = false;
             // The matrix is written back only when erasing actually changed a key, and this is
             // tracked through hasModified.
-            MainWindow._Window1.myService.EraseMacros_SetDefaultKey(Convert.ToInt32(btnIndex));
+            MainWindow._Window1.myService.EraseMacros_SetDefaultKey(index, true);
             if (MainWindow._Window1.myService.hasModified)
             {
                 MainWindow._Window1.myService.SetKeyMatrixValue();
@@ -3357,6 +3358,9 @@ namespace LormeDex
             if (bRecordTime && bRecordTimeAuto)
             {
                 comboTime.SelectedIndex = 2;
+
+                Native.optionTimePeriod = 0;
+                Native.isRecordPeriodTime = true;
             }
             else if (bRecordTime)
             {
@@ -3652,6 +3656,7 @@ namespace LormeDex
             MainWindow._Window1.myService.SetKeyMatrixValue();
             Thread.Sleep(60);
             MainWindow._Window1.myService.myTooltipStatus = TooltipStatus.Default;
+            MainWindow._Window1.myHelper.setDefaultBtnLight();
             this.btnDefaultSave.IsEnabled = true;
             
             this.Hide();

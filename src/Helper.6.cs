@@ -540,7 +540,7 @@ namespace LormeDex
 										"btnNumLk","btn_slash","btnAsterisk","btnMinus",
 										"btnTab","btnQ","btnW","btnE","btnR","btnT","btnY","btnU","btnI","btnO","btnP","btnLsquarebracket","btnRsquarebracket","btnBackslash",
 										"btn_7","btn_8","btn_9","btnPlus","btnCapsLock","btnA","btnS","btnD","btnF","btnG","btnH","btnJ","btnK","btnL","btnSemicolon","btnApostrophe","btnEnter",
-										"btn_4","btn_5","btn6","btnShift","btnZ","btnX","btnC","btnV","btnB","btnN","btnM","btnComma","btnFullstop","btnSlash","btnRshift","btnUp",
+										"btn_4","btn_5","btn_6","btnShift","btnZ","btnX","btnC","btnV","btnB","btnN","btnM","btnComma","btnFullstop","btnSlash","btnRshift","btnUp",
 										"btn_1","btn_2","btn_3","btnCtrl","btnFn","btnWin","btnLalt","btnSpace","btnRalt","btnApp","btnRctrl",
 										"btnLeft","btnDown","btnRight","btn_0","btn_Del","btnEnter2",
 										"btnUKsharp","btnUKveticalbar","btnUKshift","btnUKenter"

@@ -786,6 +786,47 @@ namespace LormeDex
         }
         #endregion
 
+        #region  Redraw every assigned key
+        /// <summary>
+        /// Runs after clearMainkeyboardUI or a matrix load: every key whose entry carries a head
+        /// that setKeyBtnMacroLight decodes (3, 4 or 10) is marked again. MatrixIndex is given back
+        /// afterwards, since the Action window may still be open for its key.
+        /// </summary>
+        public void parseKeyMatrix()
+        {
+            int keepIndex=MainWindow._Window1.MatrixIndex;
+            for(int i=0;i<120;i++)
+            {
+                byte _Head=MainWindow._Window1.myService.GetByteInKeyMatrix(i*4);
+                if(_Head==3||_Head==4||_Head==10)
+                {
+                    MainWindow._Window1.MatrixIndex=i;
+                    setKeyBtnMacroLight();
+                }
+            }
+            MainWindow._Window1.MatrixIndex=keepIndex;
+        }
+        #endregion
+
+        #region  Paint the macro dot of a key
+        /// <summary>
+        /// Paints the dot of every key button mapped to this matrix index (the button name with
+        /// "btn" replaced by "dot"). An index with no key paints nothing.
+        /// </summary>
+        public void setDot_Macro(int iIndex,Brush brush)
+        {
+            for(int i=0;i<keyActionButtonskeyIndex.Length;i++)
+            {
+                if(keyActionButtonskeyIndex[i]==iIndex)
+                {
+                    Object o=MainWindow._Window1.myActionTab.gridAction.FindName(keyActionButtons[i].Replace("btn","dot"));
+                    System.Windows.Shapes.Ellipse dot=(System.Windows.Shapes.Ellipse)o;
+                    dot.Fill=brush;
+                }
+            }
+        }
+        #endregion
+
         #region  Get Macro details
         /// <summary>
         /// Returns the Content text of the first Company child whose ID attribute equals the macro

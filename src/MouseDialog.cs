@@ -75,6 +75,26 @@ namespace LormeDex
             m_MouseHookManager.MouseWheel += HookManager_MouseWheel;
         }
 
+        /// <summary>
+        /// Places the dialog where the insert dialogs of the Action window appear (see
+        /// DlgTime.changePos), from the main window position taken by getMainPosition.
+        /// </summary>
+        public void InitForm()
+        {
+            StartPosition = FormStartPosition.Manual;
+            Location = new Point((int)Native.XPos + 485, (int)Native.YPos + 240);
+        }
+
+        /// <summary>
+        /// The hook is released with the dialog, so later clicks no longer set Native.isMouseLeft
+        /// or close a dialog that is gone.
+        /// </summary>
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            m_MouseHookManager.Enabled = false;
+            base.OnFormClosed(e);
+        }
+
         // MOUSE CLICKED
 
         /// <summary>
