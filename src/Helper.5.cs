@@ -826,7 +826,7 @@ namespace LormeDex
         /// 2 to 5, and a slot past the end of _Profiles all give profileMatrix1.Txt. A non-numeric
         /// Id makes Convert.ToInt32 throw.
         /// </summary>
-        private string getRealProfileMatrixName(int nowProfile)
+        public string getRealProfileMatrixName(int nowProfile)
         {
             string selectProfileName = "profileMatrix1.Txt";
 

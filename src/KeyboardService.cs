@@ -215,24 +215,10 @@ namespace LormeDex
             File.WriteAllLines(fileName, keys);
         }
 
-        /// <summary>
-        /// Saves the key matrix to the file of the profile Id held in that slot of _Profiles, named
-        /// as Helper.getRealProfileMatrixName names it.
-        /// </summary>
+        // the file of the profile held in that slot of _Profiles, the one the profile switch loads
         public void saveCurrentProfileKeyMatrix(int slot)
         {
-            int nId = 1;
-            int showId = 1;
-            foreach (HotkeyMacroDateTime item in MainWindow._Window1._Profiles)
-            {
-                if (nId == slot)
-                {
-                    showId = Convert.ToInt32(item.Id);
-                    break;
-                }
-                nId++;
-            }
-            SaveKeyMatrixToFile(showId >= 2 && showId <= 5 ? "profileMatrix" + showId + ".txt" : "profileMatrix1.Txt");
+            SaveKeyMatrixToFile(MainWindow._Window1.myHelper.getRealProfileMatrixName(slot));
         }
 
         private void setKey(int keyIndex, byte head, byte body1, byte body2, byte body3)

@@ -53,21 +53,8 @@ namespace LormeDex.Tabs
             }
 
             // Hotkey.xml keeps the profile's Id, which PopulateAppsProfile compares with the Id
-            // at position currentProfile in _Profiles; "1" when there is no such position.
-            string profileId = "1";
-            int i = 1;
-            foreach (HotkeyMacroDateTime record in MainWindow._Window1._Profiles)
-            {
-                if (i == MainWindow._Window1.currentProfile)
-                {
-                    profileId = record.Id;
-                    break;
-                }
-                i++;
-            }
-
-            // item.No holds the app's ID in Hotkey.xml.
-            MainWindow._Window1.myHelper.SaveApp2Profile(item.No, profileId);
+            // at position currentProfile in _Profiles; item.No holds the app's ID in Hotkey.xml.
+            MainWindow._Window1.myHelper.SaveApp2Profile(item.No, LormeDex.tool.XmlHelper.getProfileId(MainWindow._Window1.currentProfile));
             MainWindow._Window1.synchNorranoShortcutTimer.Enabled = true;
         }
 

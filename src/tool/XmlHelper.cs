@@ -44,6 +44,14 @@ namespace LormeDex.tool
         /// </summary>
         public static void saveCurrentProfileLightEffect(string effect, int color, byte brightness, byte speed, byte direction, int nowProfile)
         {
+            saveProfileLightEffect(getProfileId(nowProfile), effect, color, brightness, speed, direction);
+        }
+
+        /// <summary>
+        /// The Id of the profile at this slot position of _Profiles, or "1" when there is none.
+        /// </summary>
+        public static string getProfileId(int nowProfile)
+        {
             int cursor = 1;
             string actualNumber = "1";
 
@@ -56,8 +64,7 @@ namespace LormeDex.tool
                 }
                 cursor++;
             }
-
-            saveProfileLightEffect(actualNumber, effect, color, brightness, speed, direction);
+            return actualNumber;
         }
 
         /// <summary>
