@@ -2444,6 +2444,7 @@ namespace LormeDex
             }
             if (btnIndex == string.Empty)
             {
+                saving.Kill();
                 return;
             }
             MainWindow._Window1.myHelper.setTrueInHotkeyXml(btnIndex);
