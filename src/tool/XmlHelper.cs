@@ -14,28 +14,7 @@ namespace LormeDex.tool
         /// </summary>
         public static void DeleteProfileXml(string profileId)
         {
-            XmlDocument doc = new XmlDocument();
-            doc.Load("ProfileData.xml");
-
-            XmlNodeList xnl = doc.SelectSingleNode("Company").ChildNodes;
-            foreach (XmlNode node in xnl)
-            {
-                XmlElement xe = (XmlElement)node;
-                if (xe.GetAttribute("ID") == profileId)
-                {
-                    foreach (XmlNode childNode in xe.ChildNodes)
-                    {
-                        XmlElement childXe = (XmlElement)childNode;
-                        if (childXe.Name == "Name" || childXe.Name == "Created")
-                        {
-                            childXe.InnerText = "null";
-                        }
-                    }
-                    break;
-                }
-            }
-
-            doc.Save("ProfileData.xml");
+            writeProfileEntry(profileId, new string[] { "Name", "Created" }, new string[] { "null", "null" });
         }
 
         /// <summary>
@@ -73,6 +52,13 @@ namespace LormeDex.tool
         /// </summary>
         public static void saveProfileLightEffect(string profileId, string effect, int color, byte brightness, byte speed, byte direction)
         {
+            writeProfileEntry(profileId, new string[] { "LightEffect", "Brightness", "Color", "Speed", "Direction" },
+                new string[] { effect, brightness.ToString(), color.ToString(), speed.ToString(), direction.ToString() });
+        }
+
+        // sets the named children of the entry with this ID and saves the file
+        private static void writeProfileEntry(string profileId, string[] names, string[] values)
+        {
             XmlDocument doc = new XmlDocument();
             doc.Load("ProfileData.xml");
 
@@ -85,25 +71,10 @@ namespace LormeDex.tool
                     foreach (XmlNode childNode in xe.ChildNodes)
                     {
                         XmlElement childXe = (XmlElement)childNode;
-                        if (childXe.Name == "LightEffect")
+                        int i = System.Array.IndexOf(names, childXe.Name);
+                        if (i >= 0)
                         {
-                            childXe.InnerText = effect;
-                        }
-                        else if (childXe.Name == "Brightness")
-                        {
-                            childXe.InnerText = brightness.ToString();
-                        }
-                        else if (childXe.Name == "Color")
-                        {
-                            childXe.InnerText = color.ToString();
-                        }
-                        else if (childXe.Name == "Speed")
-                        {
-                            childXe.InnerText = speed.ToString();
-                        }
-                        else if (childXe.Name == "Direction")
-                        {
-                            childXe.InnerText = direction.ToString();
+                            childXe.InnerText = values[i];
                         }
                     }
                     break;
