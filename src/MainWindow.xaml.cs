@@ -867,6 +867,40 @@ namespace LormeDex
                 synchWinkeyTimer.Enabled = true;
                 return IntPtr.Zero;
             }
+            else if (msg == this.MSG_Profile)
+            {
+                // LormeDexShortcut sends the Id of the profile linked to the app in front. The slot
+                // that holds it is switched to as its button does; switchProfileN does nothing when
+                // that slot is already the current one, and no slot holding the Id does nothing.
+                int slot = 1;
+                foreach (HotkeyMacroDateTime item in _Profiles)
+                {
+                    if (item.Id == wParam.ToString())
+                    {
+                        switch (slot)
+                        {
+                            case 1:
+                                myHelper.switchProfile1();
+                                break;
+                            case 2:
+                                myHelper.switchProfile2();
+                                break;
+                            case 3:
+                                myHelper.switchProfile3();
+                                break;
+                            case 4:
+                                myHelper.switchProfile4();
+                                break;
+                            case 5:
+                                myHelper.switchProfile5();
+                                break;
+                        }
+                        break;
+                    }
+                    slot++;
+                }
+                return IntPtr.Zero;
+            }
             else if (msg == WM_INPUT)
             {
                 int dwSize = Marshal.SizeOf(typeof(RAWINPUTHEADER));
