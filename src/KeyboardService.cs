@@ -454,6 +454,10 @@ namespace LormeDex
             MainWindow._Window1.tmpDirection = light[4];
             MainWindow._Window1.profileBrightness = light[2] * 2;
             MainWindow._Window1.profileSpeed = light[3] * 10;
+            // doLightControl runs before read_effect2 shows the state, and the breathing thread
+            // reads the brightness slider when it starts.
+            MainWindow._Window1.s1Value.Value = MainWindow._Window1.profileBrightness;
+            MainWindow._Window1.sSpeedValue.Value = MainWindow._Window1.profileSpeed;
         }
 
         public void read_effect2()
