@@ -495,7 +495,8 @@ namespace LormeDex
                 paintSelectedKeys(colour.R, colour.G, colour.B);
             }
             saveLight();
-            if (turned)
+            // The animated previews (effects 2 to 13) read colour, brightness and speed when they start.
+            if (turned || (effectCode > 1 && effectCode < 14))
             {
                 MainWindow._Window1.stopStoryboard();
                 MainWindow._Window1.beginLightSotryboard();
@@ -530,6 +531,11 @@ namespace LormeDex
                     MainWindow._Window1.s1Value.Value = 100;
             }
             saveLight();
+            if (effectCode > 1 && effectCode < 14)
+            {
+                MainWindow._Window1.stopStoryboard();
+                MainWindow._Window1.beginLightSotryboard();
+            }
         }
 
         // custom picture 1..5 is slot 0..4
