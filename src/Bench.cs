@@ -56,7 +56,7 @@ namespace LormeDex
                 MainWindow._Window1.newColorPicked = 1;
             // virtualSave runs after pickerRed/Green/Blue are set, so it sees the new colour;
             // moving it earlier would save the previous one.
-            MainWindow._Window1.myService.virtualSave();
+            MainWindow._Window1.myService.virtualSave(true);
             MainWindow._Window1.changeOnGoing = true;
             MainWindow._Window1.radioColorOn.IsChecked = true;
             MainWindow._Window1.changeOnGoing = false;
@@ -99,7 +99,7 @@ namespace LormeDex
             MainWindow._Window1.myColor.Background = new SolidColorBrush(Color.FromArgb(MainWindow._Window1.picker.SelectedColour.A, MainWindow._Window1.picker.SelectedColour.R, MainWindow._Window1.picker.SelectedColour.G, MainWindow._Window1.picker.SelectedColour.B));
             if (MainWindow._Window1.newColorPicked == 5)
                 MainWindow._Window1.newColorPicked = 1;
-            MainWindow._Window1.myService.virtualSave();
+            MainWindow._Window1.myService.virtualSave(true);
             MainWindow._Window1.changeOnGoing = true;
             MainWindow._Window1.radioColorOn.IsChecked = true;
             MainWindow._Window1.changeOnGoing = false;

@@ -484,12 +484,12 @@ namespace LormeDex
 
         /// <summary>
         /// Applies the window's current settings (colour, sliders, direction buttons); for a custom
-        /// effect the selected keys take the picker's colour, which every caller sets.
+        /// effect the selected keys take the picker's colour when the caller has picked one.
         /// </summary>
-        public void virtualSave()
+        public void virtualSave(bool colourPicked = false)
         {
             bool turned = MainWindow._Window1.newDirection != MainWindow._Window1.tmpDirection;
-            if (effectCode > 50 && MainWindow._Window1.myHelper.checkFillNewCustomColor())
+            if (colourPicked && effectCode > 50 && MainWindow._Window1.myHelper.checkFillNewCustomColor())
             {
                 Color colour = MainWindow._Window1.picker.SelectedColour;
                 paintSelectedKeys(colour.R, colour.G, colour.B);

@@ -105,7 +105,7 @@ namespace LormeDex.Parts
             }
 
             // The save happens after all the colour and slider values above are set.
-            MainWindow._Window1.myService.virtualSave();
+            MainWindow._Window1.myService.virtualSave(true);
             // changeOnGoing is true only while the radio button is checked from here, so that
             // change can be told apart from a click by the user.
             MainWindow._Window1.changeOnGoing = true;
