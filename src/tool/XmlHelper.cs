@@ -10,11 +10,13 @@ namespace LormeDex.tool
     {
         /// <summary>
         /// Frees the entry with this ID: Name and Created become "null", the free marker that
-        /// Helper.WriteProfileXml fills again. The element and its light settings stay.
+        /// Helper.WriteProfileXml fills again, and the light settings go back to the shipped
+        /// defaults, the keyboard's first state, so a profile created later starts from them.
         /// </summary>
         public static void DeleteProfileXml(string profileId)
         {
-            writeProfileEntry(profileId, new string[] { "Name", "Created" }, new string[] { "null", "null" });
+            writeProfileEntry(profileId, new string[] { "Name", "Created", "LightEffect", "Brightness", "Color", "Speed", "Direction" },
+                new string[] { "null", "null", "STATIC", "100", "1", "50", "1" });
         }
 
         /// <summary>

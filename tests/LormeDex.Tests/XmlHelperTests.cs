@@ -36,7 +36,8 @@ namespace LormeDex.Tests
         }
 
         // Deleting a profile frees its entry in place, so the first free entry -- the one
-        // Helper.WriteProfileXml fills for the next new profile -- is the freed one again.
+        // Helper.WriteProfileXml fills for the next new profile -- is the freed one again, with
+        // the shipped light settings rather than the deleted profile's.
         [Fact]
         public void DeletedProfileFreesItsEntryForTheNextNewProfile()
         {
@@ -46,6 +47,7 @@ namespace LormeDex.Tests
                 Entry(doc, "2").Element("Name").Value = "Game";
                 Entry(doc, "2").Element("Created").Value = "20240102030405";
                 doc.Save("ProfileData.xml");
+                XmlHelper.saveProfileLightEffect("2", "BREATHING", 4, 80, 30, 2);
 
                 XmlHelper.DeleteProfileXml("2");
 
@@ -54,6 +56,8 @@ namespace LormeDex.Tests
                 Assert.Equal("null", Entry(doc, "2").Element("Created").Value);
                 Assert.Equal("2", (string)doc.Root.Elements().First(e => e.Element("Name").Value == "null").Attribute("ID"));
                 Assert.Equal("Default", Entry(doc, "1").Element("Name").Value);
+                string[] light = { "LightEffect", "Brightness", "Color", "Speed", "Direction" };
+                Assert.Equal(light.Select(n => Entry(doc, "3").Element(n).Value), light.Select(n => Entry(doc, "2").Element(n).Value));
             });
         }
 
