@@ -2888,11 +2888,20 @@ namespace LormeDex
             {
                 return;
             }
-            // The first four hex characters are a header: the third is read as the run mode and
-            // the fourth as a count, so event decoding starts at group 1 (i = 1). Each event is
-            // one 4-hex-character group.
-            int myMode = Convert.ToInt32(oneMacro.Substring(2, 1));
+            // The first four hex characters are a header: the second is read as the run mode (1 for
+            // LOOP, as savemacro2xml writes it) and the fourth as a count, so event decoding starts
+            // at group 1 (i = 1). Each event is one 4-hex-character group.
+            int myMode = Convert.ToInt32(oneMacro.Substring(1, 1));
             int myCounts = Convert.ToInt32(oneMacro.Substring(3, 1));
+            // FIRE keeps the ONCE header; savemacro2xml marks it with Enable 2. The run option is
+            // restored as the combo's own handlers set it, so re-saving keeps it.
+            if (this.LoadModeFromXml(macroIndex) == "2")
+            {
+                myMode = 2;
+            }
+            MainWindow._Window1.optionRun = myMode;
+            Native.optionRun = myMode;
+            comboboxRunOption.SelectedIndex = myMode;
 
             int i = 0;
             string head = string.Empty;
