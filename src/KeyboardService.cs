@@ -355,14 +355,15 @@ namespace LormeDex
         /// <summary>
         /// A mouse button or wheel while recording: the low word holds the button flags, whose bit
         /// order is that of MouseString (LD, LU, RD, RU, ...), bit 10 the wheel; the high word the
-        /// wheel delta. Modes 0 and 3 record the pointer with each button.
+        /// wheel delta. Modes 0 and 3 record the pointer with each button. Only the left and right
+        /// buttons and the wheel are recorded, the steps savemacro2xml can save.
         /// </summary>
         public void MouseInputParser(int buttons)
         {
             int button = 0;
             while (button < 11 && (buttons & (1 << button)) == 0)
                 button++;
-            if (button == 11)
+            if (button == 11 || (button > 3 && button < 10))
                 return;
             if (button == 10 && (short)(buttons >> 16) > 0)
                 button = 11;
