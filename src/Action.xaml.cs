@@ -1215,6 +1215,7 @@ namespace LormeDex
                 recordBtnFlash.Background = Brushes.Red;
                 FlashRecordTimer.Enabled = true;
                 MainWindow._Window1.isRecording = true;
+                MainWindow._Window1.myService.startRecording();
 
                 // Focus moves to a zero-size button so that recorded keystrokes do not trigger
                 // visible controls.

@@ -371,6 +371,14 @@ namespace LormeDex
                 button < 10 && (Native.optionKeyboardMouse == 0 || Native.optionKeyboardMouse == 3));
         }
 
+        /// <summary>
+        /// A recording starts: the delay before its first step is measured from now.
+        /// </summary>
+        public void startRecording()
+        {
+            lastStepTime = Environment.TickCount;
+        }
+
         // appends a recorded step, after its delay (measured for optionTimePeriod 0, fixed for 1,
         // none for 2; never before the first step) and the pointer position
         private void recordStep(HotkeyMacro step, bool withPoint)

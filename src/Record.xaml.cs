@@ -101,6 +101,7 @@ namespace LormeDex
                 recordBtnFlash.Background = System.Windows.Media.Brushes.Red;
                 FlashRecordTimer.Enabled = true;
                 MainWindow._Window1.isRecording = true;
+                MainWindow._Window1.myService.startRecording();
               
                // Moves keyboard focus to the zero-size, invisible button. Keys pressed while
                // recording then don't type into the name box or activate a visible button.
