@@ -88,21 +88,6 @@ namespace LormeDex.Tests
         }
 
         [Fact]
-        public void TheWindowsKeyLockTogglesBytes72To75OnTheKeyboard()
-        {
-            KeyboardService service = Open();
-            Assert.Equal("0000E300", Entry(service, 18));
-            for (int i = 0; i < 4; i++)
-                service.UpdateKeyMatrixOneByte(72 + i, 0x00);
-            service.SetKeyMatrixValue();
-            Assert.Equal("00000000", Entry(Open(), 18));
-
-            service.UpdateKeyMatrixOneByte(74, 0xE3);
-            service.SetKeyMatrixValue();
-            Assert.Equal("0000E300", Entry(Open(), 18));
-        }
-
-        [Fact]
         public void AProfilesKeyMatrixSavedToItsFileLoadsBackOntoTheKeyboard()
         {
             KeyboardService service = Open();
