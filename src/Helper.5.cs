@@ -787,8 +787,6 @@ namespace LormeDex
             {
                 // Get a reference to the Button
                 object btn = MainWindow._Window1.myActionTab.gridAction.FindName(keyActionButtons[i]);
-                // FindName returns null for a name in keyActionButtons that has no element. The
-                // cast then yields null, and ClearValue throws NullReferenceException.
                 Button abtn = (Button)btn;
 
 
