@@ -39,8 +39,8 @@ namespace LormeDex
         private int lastColor = 1;
         private int lastStepTime;
 
-        // HID usage of each key by key index (the keys LightHelper.keyIndex names; 13 and 86 are
-        // the ISO keys), one line a column; 0 where there is no key
+        // The HID usage of each key by key index (the keys LightHelper.keyIndex names; 13 and 86
+        // are the ISO keys), one line a column, and 0 where there is no key.
         private static readonly byte[] defaultHid = {
             0x00, 0x00, 0x00, 0x00, 0x00, 0x00, 0xE0, 0xE1, 0x39, 0x2B, 0x35, 0x29,
             0x00, 0x64, 0x04, 0x14, 0x1E, 0x3A, 0xE3, 0x1D, 0x16, 0x1A, 0x1F, 0x3B,
@@ -53,7 +53,8 @@ namespace LormeDex
             0x4F, 0x59, 0x5C, 0x5F, 0x53, 0x4A, 0x62, 0x5A, 0x5D, 0x60, 0x54, 0x4B,
             0x63, 0x5B, 0x5E, 0x61, 0x55, 0x4E, 0x58, 0x00, 0x57, 0x00, 0x56, 0x4D };
 
-        // pairs of HID usage and set-1 scan code, 0xE0.. for the extended keys; Pause is 0xC5
+        // Pairs of HID usage and set-1 scan code. The extended keys' scan codes start with 0xE0,
+        // and Pause is 0xC5.
         private static readonly int[] hidScan = {
             0x04, 0x1E, 0x05, 0x30, 0x06, 0x2E, 0x07, 0x20, 0x08, 0x12, 0x09, 0x21, 0x0A, 0x22, 0x0B, 0x23,
             0x0C, 0x17, 0x0D, 0x24, 0x0E, 0x25, 0x0F, 0x26, 0x10, 0x32, 0x11, 0x31, 0x12, 0x18, 0x13, 0x19,
@@ -70,9 +71,13 @@ namespace LormeDex
             0x64, 0x56, 0x65, 0xE05D, 0xE0, 0x1D, 0xE1, 0x2A, 0xE2, 0x38, 0xE3, 0xE05B, 0xE4, 0xE01D, 0xE5, 0x36,
             0xE6, 0xE038, 0xE7, 0xE05C };
 
-        // combo texts of effects 1..13; CUSTOM n is effect 50 + n
+        // The combo texts of effects 1 to 13; CUSTOM n is effect 50 + n.
         private static readonly string[] effectTexts = { "STATIC", "BREATHING", "WAVE", "FADE ON KEYPRESS", "MARQUEE", "RIPPLE",
             "FLASH ON KEYPRESS", "NEON", "RAINBOW MARQUEE", "RAINDROP", "CIRCLE MARQUEE", "HEDGE", "ROTATE" };
+
+        // The consumer usages of the media keys 9 to 11 in _Basics: play/pause, previous track and
+        // next track.
+        private static readonly byte[] mediaKeys = { 0xCD, 0xB6, 0xB5 };
 
         // Game presets 1..8 (GameList's items in order): two key groups, each lit in one preset colour
         // (1 red, 2 green, 3 yellow, 4 blue, 5 orange, 6 purple, 7 white); every other key is off.
@@ -80,8 +85,8 @@ namespace LormeDex
             new int[] { 21, 14, 20, 26 },       // W A S D
             new int[] { 16, 22, 28, 34, 40 },   // 1 to 5
             new int[] { 15, 27, 33, 32 },       // Q E R F
-            new int[] { 6, 7, 42 },             // left Ctrl, left Shift, Space
-            new int[] { 84, 90, 91, 96 },       // arrows
+            new int[] { 6, 7, 42 },             // Left Ctrl, left Shift, Space
+            new int[] { 84, 90, 91, 96 },       // Arrows
             new int[] { 17, 23, 29, 35 } };     // F1 to F4
         private static readonly int[,] games = { { 0, 1, 1, 3 }, { 0, 2, 2, 4 }, { 0, 5, 3, 7 }, { 4, 4, 3, 1 },
             { 0, 6, 5, 2 }, { 2, 1, 1, 7 }, { 4, 2, 1, 5 }, { 0, 7, 2, 6 } };
@@ -105,7 +110,9 @@ namespace LormeDex
         public void getVersion()
         {
             if (!isOpen)
+            {
                 return;
+            }
             byte[] version = KeyboardDevice.Read("version", 3);
             MainWindow._Window1.fwv.Text = "FW " + version[0] + "." + version[1] + "." + version[2];
             MainWindow._Window1.appv.Text = "APP " + Assembly.GetExecutingAssembly().GetName().Version.ToString(3);
@@ -114,7 +121,9 @@ namespace LormeDex
         public void SetKeyboardMode(int mode)
         {
             if (!isOpen)
+            {
                 return;
+            }
             KeyboardDevice.Write("mode", new byte[] { (byte)mode });
         }
         #endregion
@@ -123,14 +132,18 @@ namespace LormeDex
         public void LoadKeyMatrixValue()
         {
             if (!isOpen)
+            {
                 return;
+            }
             keyMatrix = KeyboardDevice.Read("matrix", 480);
         }
 
         public void SetKeyMatrixValue()
         {
             if (!isOpen)
+            {
                 return;
+            }
             KeyboardDevice.Write("matrix", keyMatrix);
         }
 
@@ -139,7 +152,7 @@ namespace LormeDex
             return keyMatrix[offset];
         }
 
-        // memory only: the Windows-key sync mirrors a change another program already wrote
+        // Memory only: the Windows-key sync mirrors a change that another program already wrote.
         public void UpdateKeyMatrixOneByte(int offset, byte value)
         {
             keyMatrix[offset] = value;
@@ -152,22 +165,30 @@ namespace LormeDex
         public void BasicHotkey2Matrix(int basicIndex, int slot, int keyIndex)
         {
             if (basicIndex == 0)
+            {
                 Array.Copy(defaultKeyMatrix(), keyIndex * 4, keyMatrix, keyIndex * 4, 4);
+            }
             else if (basicIndex >= 9 && basicIndex <= 11)
-                setKey(keyIndex, 0x03, 0, new byte[] { 0xCD, 0xB6, 0xB5 }[basicIndex - 9], 0);
+            {
+                setKey(keyIndex, 0x03, 0, mediaKeys[basicIndex - 9], 0);
+            }
             else if ((basicIndex >= 12 && basicIndex <= 14) || basicIndex == 22)
+            {
                 setKey(keyIndex, 0x0A, 0, 0, (byte)(basicIndex == 22 ? 40 : basicIndex + 25));
+            }
             else
+            {
                 setKey(keyIndex, 0x04, 0, (byte)slot, 0);
+            }
         }
 
-        // macroIndex is the MacroDB ID - 1, mode its Enable
+        // macroIndex is the MacroDB ID - 1, and mode is its Enable.
         public void Macrokey2GroupMatrixWithMode(int macroIndex, int mode, int keyIndex)
         {
             setKey(keyIndex, 0x04, (byte)mode, (byte)macroIndex, 0);
         }
 
-        // appIndex is the Hotkey.xml ID - 1; realtip reads appName[number - 16]
+        // appIndex is the Hotkey.xml ID - 1; realtip reads appName[number - 16].
         public void Appkey2Matrix_Vender(int appIndex, int keyIndex)
         {
             setKey(keyIndex, 0x0A, 0, 0, (byte)(16 + appIndex));
@@ -196,7 +217,7 @@ namespace LormeDex
             SetKeyMatrixValue();
         }
 
-        // a profile's key matrix file: one line a key, its four bytes in hex
+        // A profile's key matrix file holds one line a key, its four bytes in hex.
         public void LoadKeyMatrixFromFile(string fileName)
         {
             keyMatrix = hexToBytes(string.Concat(File.ReadAllLines(fileName)));
@@ -206,7 +227,9 @@ namespace LormeDex
         public void SaveKeyMatrixToFile(string fileName)
         {
             if (!isOpen)
+            {
                 return;
+            }
             string[] keys = new string[120];
             for (int k = 0; k < 120; k++)
             {
@@ -215,7 +238,8 @@ namespace LormeDex
             File.WriteAllLines(fileName, keys);
         }
 
-        // the file of the profile held in that slot of _Profiles, the one the profile switch loads
+        // Saves to the file of the profile held in that slot of _Profiles, the one that the profile
+        // switch loads.
         public void saveCurrentProfileKeyMatrix(int slot)
         {
             SaveKeyMatrixToFile(MainWindow._Window1.myHelper.getRealProfileMatrixName(slot));
@@ -251,11 +275,13 @@ namespace LormeDex
         #endregion
 
         #region Macros
-        // slot: the MacroDB ID - 1, or a built-in 100..123
+        // The slot is the MacroDB ID - 1, or a built-in 100 to 123.
         public void ReadMacroContentFromFW(int slot)
         {
             if (!isOpen)
+            {
                 return;
+            }
             macroContent = KeyboardDevice.Read("macro" + slot, 0);
         }
 
@@ -264,11 +290,13 @@ namespace LormeDex
             return index < macroContent.Length ? macroContent[index] : (byte)0;
         }
 
-        // writes the Content of the macro with this ID in MacroDB.xml to its slot
+        // Writes the Content of the macro with this ID in MacroDB.xml to its slot.
         public void setMacroContentToFW(int macroId)
         {
             if (!isOpen)
+            {
                 return;
+            }
             XmlDocument doc = new XmlDocument();
             doc.Load("MacroDB.xml");
             KeyboardDevice.Write("macro" + (macroId - 1), hexToBytes(doc.SelectSingleNode("Company/*[@ID='" + macroId + "']/Content").InnerText));
@@ -282,7 +310,9 @@ namespace LormeDex
         public void SetMacroContent4Basic(int slot, string content)
         {
             if (!isOpen)
+            {
                 return;
+            }
             KeyboardDevice.Write("macro" + slot, hexToBytes(content));
         }
 
@@ -323,12 +353,16 @@ namespace LormeDex
         /// </summary>
         public void KeyboardInputParser(RAWINPUT rid, bool keyboardOnly)
         {
-            // the shifts Windows adds around extended keys (VKey 0xFF) are no keys of their own
+            // The shifts that Windows adds around extended keys (VKey 0xFF) are no keys of their own.
             if (rid.Keyboard.VKey == 0xFF)
+            {
                 return;
+            }
             int hid = MapCodeMKandHW(false, scanCode(rid.Keyboard));
             if (hid == 0)
+            {
                 return;
+            }
             bool isUp = (rid.Keyboard.Flags & 1) != 0;
             bool isDrop = Native.dropOption == 4 || Native.dropOption == 5;
             if (isDrop)
@@ -337,7 +371,9 @@ namespace LormeDex
                 Native.dropOption = -1;
             }
             else if (Native.optionKeyboardMouse == 3 || Native.optionKeyboardMouse == 4)
+            {
                 return;
+            }
 
             HotkeyMacro step = new HotkeyMacro("", Native.KeyboardString[isUp ? 2 : 1] + " " + keyName(hid), isUp ? MainWindow._Window1.imgKeyUp : MainWindow._Window1.imgKeyDown, "", hid.ToString());
             if (!isDrop)
@@ -347,9 +383,13 @@ namespace LormeDex
             }
             int at = MainWindow._Window1.isRecordForm ? MainWindow._Window1.recordForm.dataMoveIndex : MainWindow._Window1.actionForm.dataMoveIndex;
             if (at < 0)
+            {
                 MainWindow._Window1._MacroDetails.Add(step);
+            }
             else
+            {
                 MainWindow._Window1._MacroDetails.Insert(at, step);
+            }
         }
 
         /// <summary>
@@ -362,11 +402,17 @@ namespace LormeDex
         {
             int button = 0;
             while (button < 11 && (buttons & (1 << button)) == 0)
+            {
                 button++;
+            }
             if (button == 11 || (button > 3 && button < 10))
+            {
                 return;
+            }
             if (button == 10 && (short)(buttons >> 16) > 0)
+            {
                 button = 11;
+            }
             recordStep(new HotkeyMacro("", Native.MouseString[button], button % 2 == 0 ? MainWindow._Window1.imgMouseDown : MainWindow._Window1.imgMouseUp, "", "xx"),
                 button < 10 && (Native.optionKeyboardMouse == 0 || Native.optionKeyboardMouse == 3));
         }
@@ -379,8 +425,8 @@ namespace LormeDex
             lastStepTime = Environment.TickCount;
         }
 
-        // appends a recorded step, after its delay (measured for optionTimePeriod 0, fixed for 1,
-        // none for 2; never before the first step) and the pointer position
+        // Appends a recorded step after its delay (measured for optionTimePeriod 0, fixed for 1,
+        // none for 2, and never before the first step) and the pointer position.
         private void recordStep(HotkeyMacro step, bool withPoint)
         {
             int now = Environment.TickCount;
@@ -397,9 +443,13 @@ namespace LormeDex
             }
             MainWindow._Window1._MacroDetails.Add(step);
             if (MainWindow._Window1.isRecordForm)
+            {
                 MainWindow._Window1.recordForm.setMacrosItemIntoFocus();
+            }
             else
+            {
                 MainWindow._Window1.actionForm.setMacrosItemIntoFocus();
+            }
         }
 
         /// <summary>
@@ -410,7 +460,9 @@ namespace LormeDex
             for (int i = 0; i < hidScan.Length; i += 2)
             {
                 if (hidScan[hidToScan ? i : i + 1] == code)
+                {
                     return hidScan[hidToScan ? i + 1 : i];
+                }
             }
             return 0;
         }
@@ -420,19 +472,21 @@ namespace LormeDex
             return GetKeyNameText(lParam, buffer, size);
         }
 
-        // the key's name as Action.LoadMacroDetails names a stored key
+        // The key's name, as Action.LoadMacroDetails names a stored key.
         private string keyName(int hid)
         {
             int scan = MapCodeMKandHW(true, hid);
             int lParam = (scan & 0xFF) << 16;
             if ((scan & 0xE000) > 0 || lParam == 0x450000)
+            {
                 lParam |= 0x01000000;
+            }
             StringBuilder name = new StringBuilder(0x64);
             GetKeyNameTextService(lParam, name, 0x64);
             return name.ToString();
         }
 
-        // E1 comes only with Pause, E0 with the extended keys
+        // E1 comes only with Pause, E0 with the extended keys.
         private static int scanCode(RAWKEYBOARD key)
         {
             return (key.Flags & 4) != 0 ? 0xC5 : key.MakeCode | ((key.Flags & 2) != 0 ? 0xE000 : 0);
@@ -448,11 +502,13 @@ namespace LormeDex
         public void read_effect()
         {
             if (!isOpen)
+            {
                 return;
+            }
             byte[] light = KeyboardDevice.Read("light", 5);
             effectCode = light[0];
             MainWindow._Window1.myAnimationList.combo_ChangeIcon.Text = effectCode > 50 ? "CUSTOM " + (effectCode - 50) : effectTexts[effectCode - 1];
-            // registry value names ignore case
+            // Registry value names ignore case.
             effectName = MainWindow._Window1.myAnimationList.combo_ChangeIcon.Text.Replace(" ", "");
             MainWindow._Window1.newEffect = light[0];
             MainWindow._Window1.newColorPicked = light[1];
@@ -472,20 +528,24 @@ namespace LormeDex
         public void read_effect2()
         {
             if (!isOpen)
+            {
                 return;
+            }
             if (effectCode > 50)
+            {
                 LoadPictureMatrixValue(effectCode - 51);
+            }
             showLight();
         }
 
-        // an effect picked in the list, with its last settings ("colour|brightness|speed|direction")
+        // An effect picked in the list, with its last settings ("colour|brightness|speed|direction").
         public void goto_LightEffect(int code, string name)
         {
             string[] settings = MainWindow._Window1.myHelper.getOldSettingFromRegstry(name).Split('|');
             applyLight(code, name, Convert.ToInt32(settings[0]), Convert.ToInt32(settings[1]), Convert.ToInt32(settings[2]), Convert.ToInt32(settings[3]));
         }
 
-        // a profile's effect, with the settings ProfileData.xml holds for it
+        // A profile's effect, with the settings that ProfileData.xml holds for it.
         public void goto_Profile_LightEffect(int code, string name, int color, byte speed, byte direction, byte brightness)
         {
             applyLight(code, name, color, brightness, speed, direction);
@@ -518,9 +578,11 @@ namespace LormeDex
         /// </summary>
         public void switchColorOnOffRandom(string radioName)
         {
-            // changeOnGoing marks a radio set by code, which must not write the keyboard again
+            // changeOnGoing marks a radio set by code, which must not write the keyboard again.
             if (MainWindow._Window1.changeOnGoing)
+            {
                 return;
+            }
             if (effectCode > 50)
             {
                 if (MainWindow._Window1.myHelper.checkFillNewCustomColor())
@@ -532,12 +594,18 @@ namespace LormeDex
             else
             {
                 if (MainWindow._Window1.newColorPicked > 0 && MainWindow._Window1.newColorPicked < 8)
+                {
                     lastColor = MainWindow._Window1.newColorPicked;
+                }
                 MainWindow._Window1.newColorPicked = radioName == "radioColorRandom" ? 8 : (radioName == "radioColorOff" ? 9 : lastColor);
                 if (radioName == "radioColorOff")
+                {
                     MainWindow._Window1.s1Value.Value = 0;
+                }
                 else if (MainWindow._Window1.s1Value.Value == 0)
+                {
                     MainWindow._Window1.s1Value.Value = 100;
+                }
             }
             saveLight();
             if (effectCode > 1 && effectCode < 14)
@@ -547,11 +615,13 @@ namespace LormeDex
             }
         }
 
-        // custom picture 1..5 is slot 0..4
+        // Custom pictures 1 to 5 are slots 0 to 4.
         public void LoadPictureMatrixValue(int slot)
         {
             if (!isOpen)
+            {
                 return;
+            }
             picture = KeyboardDevice.Read("picture" + slot, 360);
         }
 
@@ -573,11 +643,15 @@ namespace LormeDex
                     isOff = false;
                 }
                 if (LightHelper.keyIndex[k] != "null")
+                {
                     ((TextBlock)template.FindName(LightHelper.keyIndex[k], MainWindow._Window1.lightTemplate)).Background = light;
+                }
                 for (int i = 0; i < isoKeys.Length; i++)
                 {
                     if (isoIndex[i] == k)
+                    {
                         isoKeys[i].Background = light;
+                    }
                 }
             }
             return isOff;
@@ -588,22 +662,26 @@ namespace LormeDex
             return picture.SequenceEqual(gamePicture(game));
         }
 
-        // the game picked in the list (item i is game i + 1) into the picture
+        // Puts the game picked in the list (item i is game i + 1) into the picture.
         public bool setGamePicture()
         {
             int game = MainWindow._Window1.myGameList.combo_Game.SelectedIndex + 1;
             if (game < 1)
+            {
                 return false;
+            }
             picture = gamePicture(game);
             MainWindow._Window1.isPictureOff = parsePictureMatrix();
             return true;
         }
 
-        // writes the picture to the slot of the current custom effect
+        // Writes the picture to the slot of the current custom effect.
         public void switch2GameEffect()
         {
             if (!isOpen || effectCode < 51)
+            {
                 return;
+            }
             KeyboardDevice.Write("picture" + (effectCode - 51), picture);
         }
 
@@ -612,16 +690,20 @@ namespace LormeDex
         /// </summary>
         public void showRippleAnimation(RAWINPUT rid, bool ripple)
         {
-            // the caller passes key-ups too
+            // The caller passes key-ups too.
             if ((rid.Keyboard.Flags & 1) != 0)
+            {
                 return;
+            }
             int k = Array.IndexOf(defaultHid, (byte)MapCodeMKandHW(false, scanCode(rid.Keyboard)));
             if (k < 0 || LightHelper.keyIndex[k] == "null")
+            {
                 return;
+            }
             TextBlock key = (TextBlock)MainWindow._Window1.lightTemplate.Template.FindName(LightHelper.keyIndex[k], MainWindow._Window1.lightTemplate);
             if (ripple)
             {
-                // the ellipses sit in the middle of rippleGrid
+                // The ellipses sit in the middle of rippleGrid.
                 Point centre = key.TranslatePoint(new Point(key.ActualWidth / 2, key.ActualHeight / 2), MainWindow._Window1.rippleGrid);
                 TranslateTransform move = new TranslateTransform(centre.X - MainWindow._Window1.rippleGrid.ActualWidth / 2, centre.Y - MainWindow._Window1.rippleGrid.ActualHeight / 2);
                 MainWindow._Window1.rippleEllipse.RenderTransform = move;
@@ -657,18 +739,20 @@ namespace LormeDex
             MainWindow._Window1.closeFusionSetting();
         }
 
-        // brightness and speed in the sliders' scale
+        // Brightness and speed are in the sliders' scale.
         private void applyLight(int code, string name, int color, int brightness, int speed, int direction)
         {
             effectCode = code;
             effectName = name;
             if (code > 50)
+            {
                 LoadPictureMatrixValue(code - 51);
+            }
             sendLight(color, brightness, speed, direction);
             showLight();
         }
 
-        // the window's current settings to the keyboard, the registry and the profile
+        // Sends the window's current settings to the keyboard, the registry and the profile.
         private void saveLight()
         {
             sendLight(MainWindow._Window1.newColorPicked, (int)MainWindow._Window1.s1Value.Value, (int)MainWindow._Window1.sSpeedValue.Value, MainWindow._Window1.tmpDirection);
@@ -689,10 +773,12 @@ namespace LormeDex
             MainWindow._Window1.tmpDirection = direction;
             MainWindow._Window1.newDirection = (byte)direction;
             if (isOpen)
+            {
                 KeyboardDevice.Write("light", new byte[] { (byte)effectCode, (byte)color, MainWindow._Window1.newLight, MainWindow._Window1.newSpeed, (byte)direction });
+            }
         }
 
-        // the light state on the light tab: sliders, direction buttons, key colours and the radio
+        // Shows the light state on the light tab: sliders, direction buttons, key colours and radio.
         private void showLight()
         {
             int direction = MainWindow._Window1.newDirection;
@@ -702,7 +788,7 @@ namespace LormeDex
             MainWindow._Window1.dirL.Source = direction == 2 ? MainWindow._Window1.dirLeftOn : MainWindow._Window1.dirLeftOff;
             MainWindow._Window1.dirU.Source = direction == 3 ? MainWindow._Window1.dirUpOn : MainWindow._Window1.dirUpOff;
             MainWindow._Window1.dirD.Source = direction == 4 ? MainWindow._Window1.dirDownOn : MainWindow._Window1.dirDownOff;
-            // doRotateAnimation turns clockwise for 1 and 3
+            // doRotateAnimation turns clockwise for 1 and 3.
             MainWindow._Window1.dirCW.Source = direction == 1 || direction == 3 ? MainWindow._Window1.dirClockwiseOn : MainWindow._Window1.dirClockwiseOff;
             MainWindow._Window1.dirACW.Source = direction == 1 || direction == 3 ? MainWindow._Window1.dirAntiClockwiseOff : MainWindow._Window1.dirAntiClockwiseOn;
             if (effectCode > 50)
@@ -711,19 +797,27 @@ namespace LormeDex
                 MainWindow._Window1.isPictureOff = parsePictureMatrix();
             }
             else if (effectCode == 1)
+            {
                 Bench.ChangeStaticUi();
+            }
 
             MainWindow._Window1.changeOnGoing = true;
             if (effectCode > 50 ? MainWindow._Window1.isPictureOff : MainWindow._Window1.s1Value.Value == 0)
+            {
                 MainWindow._Window1.radioColorOff.IsChecked = true;
+            }
             else if (MainWindow._Window1.newColorPicked == 8)
+            {
                 MainWindow._Window1.radioColorRandom.IsChecked = true;
+            }
             else
+            {
                 MainWindow._Window1.radioColorOn.IsChecked = true;
+            }
             MainWindow._Window1.changeOnGoing = false;
         }
 
-        // the keys selected on the light tab take this colour, on the keyboard too
+        // The keys selected on the light tab take this colour, on the keyboard too.
         private void paintSelectedKeys(byte red, byte green, byte blue)
         {
             ControlTemplate template = MainWindow._Window1.lightTemplate.Template;
@@ -731,15 +825,19 @@ namespace LormeDex
             for (int i = 0; i < LightHelper.keyTitlesBorder.Length; i++)
             {
                 if (((Border)template.FindName(LightHelper.keyTitlesBorder[i], MainWindow._Window1.lightTemplate)).Opacity == 1)
+                {
                     keys.Add(LightHelper.keyTitlesBorderIndex[i]);
+                }
             }
-            // the ISO keys' borders sit on the window: Enter, #, left Shift, \
+            // The ISO keys' borders sit on the window: Enter, #, left Shift and the backslash key.
             UIElement[] isoBorders = { MainWindow._Window1.boUkenter_1, MainWindow._Window1.boUksharp_1, MainWindow._Window1.boUkshift_1, MainWindow._Window1.boUkbackslash_1 };
             int[] isoIndex = { 92, 86, 7, 13 };
             for (int i = 0; i < isoBorders.Length; i++)
             {
                 if (isoBorders[i].Opacity == 1)
+                {
                     keys.Add(isoIndex[i]);
+                }
             }
             foreach (int k in keys)
             {
