@@ -600,17 +600,7 @@ namespace LormeDex
 
             // If removeId is past the end of _Profiles, the loop never matches and idIwnNodeValue
             // keeps "1".
-            int nId = 1;
-            string idIwnNodeValue = "1";
-            foreach (HotkeyMacroDateTime item in MainWindow._Window1._Profiles)
-            {
-                if (nId == removeId)
-                {
-                    idIwnNodeValue = item.Id;
-                    break;
-                }
-                nId++;
-            }
+            string idIwnNodeValue = XmlHelper.getProfileId(removeId);
 
             XmlHelper.DeleteProfileXml(idIwnNodeValue);
 
@@ -828,17 +818,7 @@ namespace LormeDex
         {
             string selectProfileName = "profileMatrix1.Txt";
 
-            int nId = 1;
-            int showId = 1;
-            foreach (HotkeyMacroDateTime item in MainWindow._Window1._Profiles)
-            {
-                if (nId == nowProfile)
-                {
-                    showId = Convert.ToInt32(item.Id);
-                    break;
-                }
-                nId++;
-            }
+            int showId = Convert.ToInt32(XmlHelper.getProfileId(nowProfile));
 
             if (showId != 1)
             {
@@ -929,17 +909,7 @@ namespace LormeDex
         {
 
 
-            int nId = 1;
-            int showId = 1;
-            foreach (HotkeyMacroDateTime item in MainWindow._Window1._Profiles)
-            {
-                if (nId == nowProfileButton)
-                {
-                    showId = Convert.ToInt32(item.Id);
-                    break;
-                }
-                nId++;
-            }
+            int showId = Convert.ToInt32(XmlHelper.getProfileId(nowProfileButton));
 
 
 

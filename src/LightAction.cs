@@ -179,18 +179,7 @@ namespace LormeDex
         {
             // If nowProfile is past the end of _Profiles, or is zero or negative, no match is
             // found and Id "1" is used.
-            int cursor = 1;
-            string actualNumber = "1";
-
-            foreach (HotkeyMacroDateTime setting in MainWindow._Window1._Profiles)
-            {
-                if (cursor == nowProfile)
-                {
-                    actualNumber = setting.Id;
-                    break;
-                }
-                cursor++;
-            }
+            string actualNumber = LormeDex.tool.XmlHelper.getProfileId(nowProfile);
 
             // These defaults stay in effect for any setting the XML profile omits. If the profile
             // Id is absent entirely, tempEffect stays empty and no effect call is made below.

@@ -20,8 +20,8 @@ namespace LormeDex.tool
         }
 
         /// <summary>
-        /// nowProfile is a slot position and is mapped to a profile Id through _Profiles exactly as
-        /// LightAction.LoadProfileLightEffect does (no match gives Id "1").
+        /// nowProfile is a slot position and is mapped to a profile Id through _Profiles with
+        /// getProfileId, as LightAction.LoadProfileLightEffect does (no match gives Id "1").
         /// </summary>
         public static void saveCurrentProfileLightEffect(string effect, int color, byte brightness, byte speed, byte direction, int nowProfile)
         {
