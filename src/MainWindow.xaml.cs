@@ -2180,7 +2180,7 @@ namespace LormeDex
         // ********* DOWNLOAD FIRMWARE *********
         public void doUpdateFirmware3()
         {
-            string url = "http://driverupdate.example/key/";
+            string url = "https://driverupdate.example/key/";
             string filename = "ver-file-list.txt";
             string tempStr = null;
             WebClient wc = new WebClient();
