@@ -2283,6 +2283,12 @@ namespace LormeDex
 
         private void CompletedFW(object sender, AsyncCompletedEventArgs e)
         {
+            if (e.Error != null || e.Cancelled)
+            {
+                _Window1.blockGlobal.Visibility = System.Windows.Visibility.Hidden;
+                MessageBox.Show(Native.Error);
+                return;
+            }
             Process.Start(@"C:\Users\Public\Documents\Norrano_AppFw_Update.exe");
             _Window1.blockGlobal.Visibility = System.Windows.Visibility.Hidden;
             _Window1.autoShutDown();
