@@ -857,10 +857,10 @@ namespace LormeDex
             if (KeyBorder.Opacity == 1)
             {
 
-                // Example: "boF1_1" loses "_1" to give "boF1", then "bo" becomes "cusBd", giving
-                // "cusBdF1". Both Replace calls act on every match in the string, not just the
-                // first.
-                changecolor = LightHelper.keyTitlesBorder[i].Replace("_1", "");
+                // Example: "boF1_1" loses its trailing "_1" to give "boF1", then "bo" becomes
+                // "cusBd", giving "cusBdF1". Only the trailing "_1" goes, so numpad 1's "bo_1_1"
+                // gives "cusBd_1".
+                changecolor = LightHelper.keyTitlesBorder[i].Substring(0, LightHelper.keyTitlesBorder[i].Length - 2);
                 changecolor = changecolor.Replace("bo", "cusBd");
                 // Only the first lit key in list order is reported; any later lit keys are
                 // ignored.
