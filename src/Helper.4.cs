@@ -66,9 +66,9 @@ namespace LormeDex
                 }
 
 
-                // The sharp test in the else branch below runs only when the rectangle crosses
-                // 927..1004 but not 952..1004. A rectangle that crosses neither is handled by the
-                // outer else-if.
+                // The sharp test in the else branch below runs when the rectangle crosses
+                // 927..1004 but not 952..1004. The sharp test after this block runs on every UK
+                // call, so a rectangle over both the sharp key and Enter lights both.
                 if ((rectR > 952) && (rectL < 1004))
                 {
                     if ((rectD > 305) && rectU < 365)
@@ -88,7 +88,7 @@ namespace LormeDex
                 }
             }
 
-            else if (rectR > 888 && rectL < 941)
+            if (rectR > 888 && rectL < 941)
             {
                 if ((rectD > 316) && rectU < 363)
                 {
@@ -96,11 +96,10 @@ namespace LormeDex
                     MainWindow._Window1.boUksharp_1.Opacity = bOpacity;
                 }
             }
-            else if (rectR > 88 && rectL < 162)
+            if (rectR > 88 && rectL < 162)
             {
 
-                // Because of the else-if chain, the UK shift box is tested only when the rectangle
-                // reaches neither 888..941 nor 927..1004 horizontally.
+                // The UK shift box is tested on every UK call, whatever the tests above matched.
                 if ((rectD > 374) && rectU < 422)
                 {
 
@@ -111,8 +110,7 @@ namespace LormeDex
             }
 
 
-            // The UK backslash test stands outside the chain, so it runs on every UK call,
-            // whatever the branches above matched.
+            // The UK backslash test also runs on every UK call, whatever the tests above matched.
             if ((rectR > 173) && rectL < 222)
             {
                 if ((rectD > 373) && rectU < 420)
