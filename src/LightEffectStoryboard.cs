@@ -125,9 +125,9 @@ namespace LormeDex
                 {
                     waveThread = new System.Threading.Thread(waveThreadMain);
                     waveThread.Name = "MyNewThreadWave";
-                    // This is a foreground thread, so the process keeps running until stopWave
+                    // A background thread, so it ends with the program even if stopWave never
                     // aborts it.
-                    waveThread.IsBackground = false;
+                    waveThread.IsBackground = true;
                     waveThread.Start();
                 }
             }
@@ -320,7 +320,7 @@ namespace LormeDex
                 {
                     MainWindow._Window1.rainThread = new System.Threading.Thread(rainThreadMain);
                     MainWindow._Window1.rainThread.Name = "MyNewThreadRain";
-                    MainWindow._Window1.rainThread.IsBackground = false;
+                    MainWindow._Window1.rainThread.IsBackground = true;
                     // This flag must be true before Start, or the loop condition fails at once and
                     // the thread exits.
                     MainWindow._Window1.doRaindrop = true;
@@ -467,7 +467,7 @@ namespace LormeDex
                 {
                     marqueeThread = new System.Threading.Thread(marqueeThreadMain);
                     marqueeThread.Name = "MyNewThread3";
-                    marqueeThread.IsBackground = false;
+                    marqueeThread.IsBackground = true;
                     marqueeThread.Start();
                 }
             }

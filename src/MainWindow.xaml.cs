@@ -1217,7 +1217,7 @@ namespace LormeDex
                     myHelper.setLightControlKeyboardColor(8);
                     breathingThread = new Thread(new ThreadStart(breathingThreadMain));
                     breathingThread.Name = "MyNewThreadBreathing";
-                    breathingThread.IsBackground = false;
+                    breathingThread.IsBackground = true;
                     breathingThread.Start();
                 }
             }
@@ -1759,7 +1759,7 @@ namespace LormeDex
                 {
                     circlemarqueeThread = new Thread(new ThreadStart(circlemarqueeThreadMain));
                     circlemarqueeThread.Name = "MyciclemarqueeThread";
-                    circlemarqueeThread.IsBackground = false;
+                    circlemarqueeThread.IsBackground = true;
                     marqueeIndex = 0;
                     doCircle = true;
                     circlemarqueeThread.Start();
@@ -1871,7 +1871,7 @@ namespace LormeDex
                 {
                     rainbowmarqueeThread = new Thread(new ThreadStart(rainbowmarqueeThreadMain));
                     rainbowmarqueeThread.Name = "MyNewThreadRainbow";
-                    rainbowmarqueeThread.IsBackground = false;
+                    rainbowmarqueeThread.IsBackground = true;
                     doRainbow = true;
                     rainbowmarqueeThread.Start();
                 }
@@ -1914,7 +1914,7 @@ namespace LormeDex
                 {
                     rainbowmarqueeThread2 = new Thread(new ThreadStart(rainbowmarqueeThreadMain2));
                     rainbowmarqueeThread2.Name = "MyNewThreadRainbow2";
-                    rainbowmarqueeThread2.IsBackground = false;
+                    rainbowmarqueeThread2.IsBackground = true;
                     doRainbow = true;
                     rainbowmarqueeThread2.Start();
                 }
@@ -1958,7 +1958,7 @@ namespace LormeDex
                 {
                     rainbowmarqueeThread3 = new Thread(new ThreadStart(rainbowmarqueeThreadMain3));
                     rainbowmarqueeThread3.Name = "MyNewThreadRainbow3";
-                    rainbowmarqueeThread3.IsBackground = false;
+                    rainbowmarqueeThread3.IsBackground = true;
                     doRainbow = true;
                     rainbowmarqueeThread3.Start();
                 }
@@ -2002,7 +2002,7 @@ namespace LormeDex
                 {
                     rainbowmarqueeThread4 = new Thread(new ThreadStart(rainbowmarqueeThreadMain4));
                     rainbowmarqueeThread4.Name = "MyNewThreadRainbow4";
-                    rainbowmarqueeThread4.IsBackground = false;
+                    rainbowmarqueeThread4.IsBackground = true;
                     doRainbow = true;
                     rainbowmarqueeThread4.Start();
                 }
@@ -2046,7 +2046,7 @@ namespace LormeDex
                 {
                     rainbowmarqueeThread5 = new Thread(new ThreadStart(rainbowmarqueeThreadMain5));
                     rainbowmarqueeThread5.Name = "MyNewThreadRainbow5";
-                    rainbowmarqueeThread5.IsBackground = false;
+                    rainbowmarqueeThread5.IsBackground = true;
                     doRainbow = true;
                     rainbowmarqueeThread5.Start();
                 }
@@ -2090,7 +2090,7 @@ namespace LormeDex
                 {
                     rainbowmarqueeThread6 = new Thread(new ThreadStart(rainbowmarqueeThreadMain6));
                     rainbowmarqueeThread6.Name = "MyNewThreadRainbow6";
-                    rainbowmarqueeThread6.IsBackground = false;
+                    rainbowmarqueeThread6.IsBackground = true;
                     doRainbow = true;
                     rainbowmarqueeThread6.Start();
                 }
