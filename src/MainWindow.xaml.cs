@@ -432,6 +432,11 @@ namespace LormeDex
                 }
                 else
                 {
+                    try
+                    {
+                        LoadingProcess.Kill();
+                    }
+                    catch { }
                     this.Opacity = 1;
                     return;
                 }
