@@ -32,10 +32,12 @@ namespace LormeDex
 		{
 			Left = (double)Native.XPos + 490.0;
 			Top = (double)Native.YPos + 200.0;
-			// Reset on every call so the restore, error and up-to-date branches start from a 16pt
-			// title with a 3px left margin, not from a previous "yes" layout.
+			// Reset on every call so each branch starts from a 16pt title with a 3px left margin
+			// and unshifted panel and OK text, not from the layout of a previous mode.
 			noticeTitle.Margin = new System.Windows.Thickness(3.0, 0.0, 0.0, 0.0);
 			noticeTitle.FontSize = 16.0;
+			panelTitle.Margin = new System.Windows.Thickness(0.0);
+			btnOK.Margin = new System.Windows.Thickness(0.0);
 			if (MainWindow._Window1.updateMode == "yes")
 			{
 				noticeTitle.Text = LormeDex.Native.updateFirmwareString;
