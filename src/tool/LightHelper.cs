@@ -216,9 +216,10 @@ namespace LormeDex.tool
             TextBlock tx;
             tx = (TextBlock)ct.FindName(keyTitlesCircle[tempIndex], MainWindow._Window1.lightTemplate);
             tx.Background = backgroundBrushMarquee;
-            // The reflection never visits entry 103, so at step 104 that last key is cleared here
-            // along with entry 102. This uses the transparent brush already chosen above.
-            if ((marqueeIndex % 104 == 0) && (marqueeIndex != 0) && (marqueeIndex % 208 != 0))
+            // The reflection never visits entry 103, so at step 104 of each cycle that last key is
+            // cleared here along with entry 102. This uses the transparent brush already chosen
+            // above.
+            if (marqueeIndex % 206 == 104)
             {
                 tx = (TextBlock)ct.FindName(keyTitlesCircle[103], MainWindow._Window1.lightTemplate);
                 tx.Background = backgroundBrushMarquee;
