@@ -2328,7 +2328,7 @@ namespace LormeDex
         // ********* NEON ANIMATION *********
         private void doNeonAnimation()
         {
-            if (neonColorIndex > 7)
+            if (neonColorIndex > 6)
                 neonColorIndex = 0;
             System.Windows.Media.Animation.ColorAnimation ca = new ColorAnimation();
             ca.From = Colors.Orange;
