@@ -22,8 +22,8 @@ namespace LormeDex
     public partial class Helper
     {
         /// <summary>
-        /// Slot 1 has no "+" check and is always treated as an existing profile. If it is already
-        /// active, the method returns at once, and nothing is saved, reloaded or recorded.
+        /// Slot 1 has no add-caption check and is always treated as an existing profile. If it is
+        /// already active, the method returns at once, and nothing is saved, reloaded or recorded.
         /// </summary>
         public void switchProfile1()
         {
@@ -148,11 +148,12 @@ namespace LormeDex
         {
             if (MainWindow._Window1.currentProfile == 2) return;
             
-            // A "+" in the slot caption marks an unused slot, and switching to it creates a
-            // profile after a confirmation dialog. profileAction is set to "create" before
-            // ShowDialog and read back afterwards. "cancel" abandons the switch before anything is
-            // saved or written.
-            if (MainWindow._Window1.txtPro2.Text.Contains("+"))
+            // The add caption that setupProfileData gives an unused slot ("+ Profile" here, "+"
+            // for slots 3 to 5) marks it, and switching to it creates a profile after a
+            // confirmation dialog. A profile name that only contains "+" is not taken for it.
+            // profileAction is set to "create" before ShowDialog and read back afterwards.
+            // "cancel" abandons the switch before anything is saved or written.
+            if (MainWindow._Window1.txtPro2.Text == "+ Profile")
             {
                 if (noticeForm == null)
                 {
@@ -172,9 +173,10 @@ namespace LormeDex
 
             //保存前profile設定
             MainWindow._Window1.keepPosition();
-            // The caption is tested again because it still holds "+" until it is replaced here.
+            // The caption is tested again because it still holds the add caption until it is
+            // replaced here.
             // The new caption comes from newProfileName, and an empty name becomes "untitled".
-            if (MainWindow._Window1.txtPro2.Text.Contains("+"))
+            if (MainWindow._Window1.txtPro2.Text == "+ Profile")
             {
                 MainWindow._Window1.txtPro2.Text = MainWindow._Window1.newProfileName;
 
@@ -267,7 +269,7 @@ namespace LormeDex
             if (MainWindow._Window1.currentProfile == 3) return;
             
 
-            if (MainWindow._Window1.txtPro3.Text.Contains("+"))
+            if (MainWindow._Window1.txtPro3.Text == "+")
             {
                 if (noticeForm == null)
                 {
@@ -287,7 +289,7 @@ namespace LormeDex
 
             //保存前profile設定
             MainWindow._Window1.keepPosition();
-            if (MainWindow._Window1.txtPro3.Text.Contains("+"))
+            if (MainWindow._Window1.txtPro3.Text == "+")
             {
                 MainWindow._Window1.txtPro3.Text = MainWindow._Window1.newProfileName;
 
@@ -374,7 +376,7 @@ namespace LormeDex
         {
             if (MainWindow._Window1.currentProfile == 4) return;
             
-            if (MainWindow._Window1.txtPro4.Text.Contains("+"))
+            if (MainWindow._Window1.txtPro4.Text == "+")
             {
                 if (noticeForm == null)
                 {
@@ -394,7 +396,7 @@ namespace LormeDex
 
             //保存前profile設定
             MainWindow._Window1.keepPosition();
-            if (MainWindow._Window1.txtPro4.Text.Contains("+"))
+            if (MainWindow._Window1.txtPro4.Text == "+")
             {
                 MainWindow._Window1.txtPro4.Text = MainWindow._Window1.newProfileName;
 
@@ -487,7 +489,7 @@ namespace LormeDex
             if (MainWindow._Window1.currentProfile == 5) return;
             
 
-            if (MainWindow._Window1.txtPro5.Text.Contains("+"))
+            if (MainWindow._Window1.txtPro5.Text == "+")
             {
 
                 if (noticeForm == null)
@@ -509,7 +511,7 @@ namespace LormeDex
             //保存前profile設定
             MainWindow._Window1.keepPosition();
             // Slot 5 is the last one, so creating it reveals no further button.
-            if (MainWindow._Window1.txtPro5.Text.Contains("+"))
+            if (MainWindow._Window1.txtPro5.Text == "+")
             {
                 MainWindow._Window1.txtPro5.Text = MainWindow._Window1.newProfileName;
 

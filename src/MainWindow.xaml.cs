@@ -2910,7 +2910,7 @@ namespace LormeDex
         // ********* PROFILE CLOSE BUTTON HOVER *********
         private void p2Enter(object sender, MouseEventArgs e)
         {
-            if (txtPro2.Text.Contains("+") || currentProfile != 2)
+            if (txtPro2.Text == "+ Profile" || currentProfile != 2)
             {
                 return;
             }
@@ -2924,7 +2924,7 @@ namespace LormeDex
 
         private void p3Enter(object sender, MouseEventArgs e)
         {
-            if (txtPro3.Text.Contains("+") || currentProfile != 3)
+            if (txtPro3.Text == "+" || currentProfile != 3)
             {
                 return;
             }
@@ -2938,7 +2938,7 @@ namespace LormeDex
 
         private void p4Enter(object sender, MouseEventArgs e)
         {
-            if (txtPro4.Text.Contains("+") || currentProfile != 4)
+            if (txtPro4.Text == "+" || currentProfile != 4)
             {
                 return;
             }
@@ -2952,7 +2952,7 @@ namespace LormeDex
 
         private void p5Enter(object sender, MouseEventArgs e)
         {
-            if (txtPro5.Text.Contains("+") || currentProfile != 5)
+            if (txtPro5.Text == "+" || currentProfile != 5)
             {
                 return;
             }
