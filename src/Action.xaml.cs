@@ -2666,10 +2666,17 @@ namespace LormeDex
 
             this.btnSave1macro.IsEnabled = false;
 
-            // stop recording
+            // stop recording, and trim the entries that the clicks ending it produced before the
+            // save; a list left empty is not saved
             if (isRecording)
             {
                 this.stopRecording();
+                RemoveItemsTimer_Tick(null, EventArgs.Empty);
+                if (listViewMacrosDetails.Items.Count < 1)
+                {
+                    this.btnSave1macro.IsEnabled = true;
+                    return;
+                }
             }
 
             string newMacroNo = newMacroName.Text;

@@ -494,11 +494,18 @@ namespace LormeDex
                 return;
             }
             // Disabled for the duration of the save so a second click can't start another save.
-            // Recording is stopped first so no new entries arrive while saving.
+            // Recording is stopped first so no new entries arrive while saving, and the entries
+            // that the clicks ending it produced are trimmed now, before the save; a list left
+            // empty is not saved.
             btnSave1macro.IsEnabled = false;
             if (isRecording)
             {
                 stopRecording();
+                RemoveItemsTimer_Tick(null, EventArgs.Empty);
+                if (listViewMacrosDetails.Items.Count < 1) {
+                    btnSave1macro.IsEnabled = true;
+                    return;
+                }
             }
             string n1 = newMacroName.Text;
             // An empty name falls back to the default "untitled".
