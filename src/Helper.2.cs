@@ -575,9 +575,6 @@ namespace LormeDex
 
             var inDex = 0;
             var id = string.Empty;
-            // Declared outside the loop, so an app with no Profile element keeps the previous
-            // app's value.
-            var profileNo = string.Empty;
             var xRef = new XmlDocument();
             xRef.Load(@"Hotkey.xml");
 
@@ -606,6 +603,8 @@ namespace LormeDex
                 var visible = false;
                 var tProfile = string.Empty;
                 var tName = string.Empty;
+                // Each app starts with no profile, so one with no Profile element matches none.
+                var profileNo = string.Empty;
 
                 foreach (XmlNode xInnerNode in xInnerNodeList)
                 {
@@ -652,9 +651,9 @@ namespace LormeDex
                 {
                     if (profileid == profileNo)
                     {
-                        // The result is a 1-based position among apps that have an App path, with
-                        // the header at 0. If several apps match, the last one wins. inDex counts
-                        // an app even when its icon fails to load.
+                        // The result is a 1-based position among the listed apps, with the header
+                        // at 0. If several apps match, the last one wins. inDex counts only the
+                        // apps whose entry was added to the list.
                         profile = inDex + 1;
                     }
 
@@ -730,6 +729,7 @@ namespace LormeDex
                                         profileNo = string.Empty;
                                     }
                                     MainWindow._Window1._AppsProfile.Add(new HotkeyMacro(id, tName, pImage, tProfile, "30"));
+                                    inDex++;
                                 }
                                 catch
                                 {
@@ -737,7 +737,6 @@ namespace LormeDex
                             }
                         }
                     }
-                    inDex++;
                 }
 
             }
