@@ -1224,7 +1224,10 @@ namespace LormeDex
             else
             {
                 this.stopRecording();
-                this.btnDeleteAll.Visibility = System.Windows.Visibility.Visible;
+                if (listViewMacrosDetails.Items.Count > 0)
+                {
+                    this.btnDeleteAll.Visibility = System.Windows.Visibility.Visible;
+                }
                 this.btnSave1macro.IsEnabled = true;
             }
         }

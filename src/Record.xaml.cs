@@ -110,7 +110,10 @@ namespace LormeDex
             else
             {
                 stopRecording();
-                btnDeleteAll.Visibility = Visibility.Visible;
+                if (listViewMacrosDetails.Items.Count > 0)
+                {
+                    btnDeleteAll.Visibility = Visibility.Visible;
+                }
             }
         }
 
