@@ -2551,6 +2551,9 @@ namespace LormeDex
                 Directory.CreateDirectory("Data");
             }
             image_32.Save(myFilePath, ImageFormat.Png);
+            image_32.Dispose();
+            image.Dispose();
+            myIcon.Dispose();
             // Some known targets are swapped for helper launchers in the working directory or in a
             // fixed install path.
             if (DesktopIcon.Contains(@"Vista_EQ_C"))

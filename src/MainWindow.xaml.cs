@@ -3040,6 +3040,9 @@ namespace LormeDex
                 Directory.CreateDirectory("Data");
             }
             smallBitmap.Save(iconPath, System.Drawing.Imaging.ImageFormat.Png);
+            smallBitmap.Dispose();
+            iconBitmap.Dispose();
+            appIcon.Dispose();
             if (fileName.Contains("Vista_EQ_C"))
             {
                 fileName = Directory.GetCurrentDirectory() + "\\CallSelteviaAudio.exe";
