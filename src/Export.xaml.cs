@@ -55,16 +55,9 @@ namespace LormeDex
 
         private void GetUserName()
         {
-            ManagementScope msc = new ManagementScope(@"\\" + ".\\root\\cimv2");
-            ObjectQuery oq = new ObjectQuery("SELECT * FROM Win32_ComputerSystem");
-            ManagementObjectSearcher query = new ManagementObjectSearcher(msc, oq);
-            ManagementObjectCollection moCollection = query.Get();
-            foreach (ManagementObject mo in moCollection)
-            {
-                // Keeps the PrimaryOwnerName of the last Win32_ComputerSystem row returned. If no
-                // row comes back, username stays "".
-                username = (String)mo["PrimaryOwnerName"];
-            }
+            // The name of the user's own profile folder, which the C:\Users\<name> path needs. The
+            // machine's registered owner name often differs from it.
+            username = Path.GetFileName(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile));
         }
 
         private void GetFiles()
@@ -196,8 +189,7 @@ namespace LormeDex
             // Positions the dialog relative to Native.XPos and Native.YPos. For example, XPos 100
             // gives Left 301.
             Left = Native.XPos + 451 - 250;
-            // The start folder is built from the WMI owner name. It resolves to a real Documents
-            // folder only when that name matches the profile folder name.
+            // The start folder is the Documents folder in the user's profile folder.
             OutputPath = "C:\\Users\\" + username + "\\Documents";
 
             // The collection is cleared before every refill, because GetFiles only appends rows.

@@ -59,21 +59,12 @@ namespace LormeDex
         }
 
         /// <summary>
-        /// Takes PrimaryOwnerName from the last Win32_ComputerSystem instance returned. The name
-        /// stays "" when the query returns nothing.
+        /// Takes the name of the user's own profile folder, which the C:\Users\<name> paths need.
+        /// The machine's registered owner name often differs from it.
         /// </summary>
         private void GetUserName()
         {
-            System.Management.ManagementScope oMs = new System.Management.ManagementScope("\\\\.\\Root\\cimv2");
-
-            System.Management.ObjectQuery oQuery = new System.Management.ObjectQuery("SELECT * FROM Win32_ComputerSystem");
-            System.Management.ManagementObjectSearcher oSearcherComp = new System.Management.ManagementObjectSearcher(oMs, oQuery);
-            System.Management.ManagementObjectCollection oReturnCollectionComp = oSearcherComp.Get();
-            foreach (System.Management.ManagementObject oReturnComp in oReturnCollectionComp)
-            {
-                this.username = (string)oReturnComp["PrimaryOwnerName"];
-
-            }
+            this.username = Path.GetFileName(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile));
         }
 
         /// <summary>
@@ -96,8 +87,7 @@ namespace LormeDex
             }
             else
             {
-                // The documents path is built from the WMI owner name, so it is correct only when
-                // that name matches the profile folder name.
+                // The documents path is built from the profile folder name.
                 txtDir.Text = "C:\\Users\\" + username + "\\Documents";
                 GetFiles("C:\\Users\\" + username + "\\Documents\\");
                 // Outside "exe" mode the typed path box and its border are hidden, so only a list

@@ -65,9 +65,9 @@ namespace LormeDex
 
         private void GetUserName()
         {
-            // A name stored in Public Documents takes priority. Otherwise the WMI PrimaryOwnerName
-            // is used and then placed into C:\Users\<name> paths, so it only works when the owner
-            // name matches a profile folder.
+            // A name stored in Public Documents takes priority. Otherwise the name of the user's
+            // own profile folder is used, as the C:\Users\<name> paths need; the machine's
+            // registered owner name often differs from it.
             if (File.Exists("C:\\Users\\Public\\Documents\\username.txt"))
             {
                 using (StreamReader sr = new StreamReader("C:\\Users\\Public\\Documents\\username.txt"))
@@ -77,15 +77,7 @@ namespace LormeDex
             }
             else
             {
-                ManagementScope scope = new ManagementScope("\\\\.\\Root\\cimv2");
-                ObjectQuery query = new ObjectQuery("SELECT * FROM Win32_ComputerSystem");
-                ManagementObjectSearcher searcher = new ManagementObjectSearcher(scope, query);
-                ManagementObjectCollection queryCollection = searcher.Get();
-                // With several results, the last one wins.
-                foreach (ManagementObject m in queryCollection)
-                {
-                    username = (string)m["PrimaryOwnerName"];
-                }
+                username = Path.GetFileName(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile));
             }
             
         }
