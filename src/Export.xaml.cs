@@ -34,6 +34,10 @@ namespace LormeDex
 
         private static extern int SetWindowLong(IntPtr hWnd, int nIndex, int dwNewLong);
 
+        [DllImport("user32.dll")]
+
+        private static extern bool DestroyIcon(IntPtr hIcon);
+
         protected ObservableCollection<myFile> _myFilesEx = new ObservableCollection<myFile>();
 
         public Export()
@@ -354,9 +358,11 @@ namespace LormeDex
         {
             System.Drawing.Bitmap bmp = zz;
             // GetHicon creates a GDI icon handle. Icon.FromHandle does not take ownership of that
-            // handle.
+            // handle, so the Icon returned is a copy that owns its own handle, freed when it is
+            // disposed, and the first handle is destroyed here.
             IntPtr Hicon = bmp.GetHicon();  //get the handle of the bitmap
-            System.Drawing.Icon icon = System.Drawing.Icon.FromHandle(Hicon);
+            System.Drawing.Icon icon = (System.Drawing.Icon)System.Drawing.Icon.FromHandle(Hicon).Clone();
+            DestroyIcon(Hicon);
             return icon;
         }
 

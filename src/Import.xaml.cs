@@ -24,6 +24,9 @@ namespace LormeDex
         [DllImport("user32.dll")]
         static extern int SetWindowLong(IntPtr hWnd, int nIndex, int dwNewLong);
 
+        [DllImport("user32.dll")]
+        static extern bool DestroyIcon(IntPtr hIcon);
+
         const int GWL_STYLE = -16;
         const int WS_SYSMENU = 0x00080000;
 
@@ -869,9 +872,11 @@ namespace LormeDex
         {
             Bitmap bitmap = zz;
             // GetHicon creates an unmanaged icon handle that Icon.FromHandle wraps but does not
-            // take ownership of, so disposing the returned Icon does not free that handle.
+            // take ownership of, so the returned Icon is a copy that owns its own handle, freed
+            // when it is disposed, and the first handle is destroyed here.
             IntPtr Hicon = bitmap.GetHicon();
-            System.Drawing.Icon newIcon = System.Drawing.Icon.FromHandle(Hicon);
+            System.Drawing.Icon newIcon = (System.Drawing.Icon)System.Drawing.Icon.FromHandle(Hicon).Clone();
+            DestroyIcon(Hicon);
             return newIcon;
         }
 

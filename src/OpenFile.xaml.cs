@@ -31,6 +31,10 @@ namespace LormeDex
         [DllImport("user32.dll")]
         private static extern int SetWindowLong(IntPtr hWnd, int nIndex, int dwNewLong);
 
+        // invoke User32.dll while calling DestroyIcon
+        [DllImport("user32.dll")]
+        private static extern bool DestroyIcon(IntPtr hIcon);
+
         private string username = "";
         private string OutputPath;
 
@@ -898,9 +902,11 @@ namespace LormeDex
         {
             Bitmap bitmap = zz;
             // GetHicon creates an unmanaged handle that Icon.FromHandle does not take ownership
-            // of, so disposing the Icon does not free it.
+            // of, so the Icon returned is a copy that owns its own handle, freed when it is
+            // disposed, and the first handle is destroyed here.
             IntPtr iconHandle = bitmap.GetHicon();
-            Icon icon = System.Drawing.Icon.FromHandle(iconHandle);
+            Icon icon = (Icon)System.Drawing.Icon.FromHandle(iconHandle).Clone();
+            DestroyIcon(iconHandle);
             return icon;
         }
     }
