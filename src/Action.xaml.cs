@@ -2359,7 +2359,8 @@ namespace LormeDex
                     // The path runs from the base-path offset to the end of the file-info struct,
                     // minus a 2-byte terminator.
                     long pathLength = (totalStructLength + fileInfoStartsAt) - fileStream.Position - 2;
-                    char[] charPath = fileReader.ReadChars((int)pathLength);
+                    // The bytes are decoded in the system code page the path is stored in.
+                    char[] charPath = Encoding.Default.GetChars(fileReader.ReadBytes((int)pathLength));
                     string ret = new string(charPath);
                     // A double null separates the local base path from a network part, and the two
                     // parts are joined after skipping the share name.
@@ -2367,7 +2368,8 @@ namespace LormeDex
                     if (x > -1)
                     {
                         int z = ret.IndexOf("\\\\", x + 2) + 2;
-                        z = ret.IndexOf('\0', z) + 1;
+                        // With no share marker after the double null, only the local part is kept.
+                        z = z > 1 ? ret.IndexOf('\0', z) + 1 : ret.Length;
                         string bold = ret.Substring(0, x);
                         string thin = ret.Substring(z);
                         return bold + thin;

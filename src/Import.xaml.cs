@@ -564,10 +564,11 @@ namespace LormeDex
                         // The path length runs from the current position to the end of the
                         // information block, less two bytes. For example, with infoStart at 100,
                         // infoSize at 60 and the position at 128 after the seek, 100 + 60 - 128 -
-                        // 2 gives 30 characters to read.
+                        // 2 gives 30 bytes to read.
                         long pathSize = infoSize + infoStart - fileStream.Position - 2;
 
-                        char[] pathArray = fileReader.ReadChars((int)pathSize);
+                        // The bytes are decoded in the system code page the path is stored in.
+                        char[] pathArray = System.Text.Encoding.Default.GetChars(fileReader.ReadBytes((int)pathSize));
                         string path = new string(pathArray);
 
                         // A double null marks the end of the first path piece. When it is found,
@@ -577,11 +578,10 @@ namespace LormeDex
 
                         if (breakPos > -1)
                         {
-                            // If no double backslash follows, IndexOf returns -1 and the +2 makes
-                            // the search restart at 1. The next line then anchors on the first
-                            // null after that point.
+                            // If no double backslash follows, only the text before the double
+                            // null is kept.
                             int anchorPos = path.IndexOf("\\\\", breakPos + 2) + 2;
-                            anchorPos = path.IndexOf('\0', anchorPos) + 1;
+                            anchorPos = anchorPos > 1 ? path.IndexOf('\0', anchorPos) + 1 : path.Length;
 
                             string goodPath1 = path.Substring(0, breakPos);
                             string goodPath2 = path.Substring(anchorPos);

@@ -608,20 +608,22 @@ namespace LormeDex
 
                     long pathLength = (totalStructLength + fileInfoStartsAt) - fileStream.Position - 2; // read
                                                                                                         // the base pathname without the 2 terminating nulls.
-                    char[] linkTarget = fileReader.ReadChars((int)pathLength);
+                    char[] linkTarget = System.Text.Encoding.Default.GetChars(fileReader.ReadBytes((int)pathLength));
                     // The characters run from the base path to the end of the block, less the two
-                    // trailing bytes. Each char is read as one byte here, so any embedded null
-                    // pair separates the local path from later network data.
+                    // trailing bytes. The bytes are decoded in the system code page the path is
+                    // stored in, and any embedded null pair separates the local path from later
+                    // network data.
                     var link = new string(linkTarget);
 
                     // When a double null is present, the result keeps the text before it and
                     // appends whatever follows the next "\\" marker and its null. For
-                    // "C:\a\0\0…\\srv\0b.exe" that gives "C:\ab.exe".
+                    // "C:\a\0\0…\\srv\0b.exe" that gives "C:\ab.exe". With no marker after it, only
+                    // the text before it is kept.
                     int begin = link.IndexOf("\0\0");
                     if (begin > -1)
                     {
                         int end = link.IndexOf("\\\\", begin + 2) + 2;
-                        end = link.IndexOf('\0', end) + 1;
+                        end = end > 1 ? link.IndexOf('\0', end) + 1 : link.Length;
 
                         string firstPart = link.Substring(0, begin);
                         string secondPart = link.Substring(end);
