@@ -708,8 +708,9 @@ namespace LormeDex
 
 
         /// <summary>
-        /// A double-click on a title ending in "ini" selects it. Otherwise the entry is opened as a
-        /// folder only if a directory by that exact title exists relative to the current directory.
+        /// A double-click on a file whose title ends in "ini" selects it. Otherwise the entry is
+        /// opened as a folder only if a directory by that exact title exists relative to the
+        /// current directory.
         /// </summary>
         private void OpenDir(object sender, RoutedEventArgs e)
         {
@@ -721,7 +722,7 @@ namespace LormeDex
                     // Titles shorter than three characters make Substring throw. The empty catch
                     // then ignores the click.
                     int s = file.Title.Length;
-                    if (file.Title.Substring(s - 3, 3) == "ini")
+                    if (file.Title.Substring(s - 3, 3) == "ini" && File.Exists(file.Title))
                     {
                         Native.importFileName = file.Title;
                         this.Hide();

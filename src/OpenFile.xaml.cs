@@ -748,9 +748,10 @@ namespace LormeDex
             try
             {
                 int temp1 = item.Title.Length;
-                // A double-clicked item ending in "ini" is accepted right away. Anything shorter
-                // than three characters throws, and the catch ignores it.
-                if (item.Title.Substring(temp1 - 3, 3) == "ini")
+                // A double-clicked file ending in "ini" is accepted right away; a folder with such
+                // a name is opened below. Anything shorter than three characters throws, and the
+                // catch ignores it.
+                if (item.Title.Substring(temp1 - 3, 3) == "ini" && File.Exists(item.Title))
                 {
                     Native.importFileName = item.Title;
                     this.Hide();
