@@ -34,10 +34,6 @@ namespace LormeDex
 
         private static extern int SetWindowLong(IntPtr hWnd, int nIndex, int dwNewLong);
 
-        [DllImport("user32.dll")]
-
-        private static extern bool DestroyIcon(IntPtr hIcon);
-
         protected ObservableCollection<myFile> _myFilesEx = new ObservableCollection<myFile>();
 
         public Export()
@@ -362,7 +358,7 @@ namespace LormeDex
             // disposed, and the first handle is destroyed here.
             IntPtr Hicon = bmp.GetHicon();  //get the handle of the bitmap
             System.Drawing.Icon icon = (System.Drawing.Icon)System.Drawing.Icon.FromHandle(Hicon).Clone();
-            DestroyIcon(Hicon);
+            Win32.DestroyIcon(Hicon);
             return icon;
         }
 

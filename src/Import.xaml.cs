@@ -24,9 +24,6 @@ namespace LormeDex
         [DllImport("user32.dll")]
         static extern int SetWindowLong(IntPtr hWnd, int nIndex, int dwNewLong);
 
-        [DllImport("user32.dll")]
-        static extern bool DestroyIcon(IntPtr hIcon);
-
         const int GWL_STYLE = -16;
         const int WS_SYSMENU = 0x00080000;
 
@@ -877,7 +874,7 @@ namespace LormeDex
             // when it is disposed, and the first handle is destroyed here.
             IntPtr Hicon = bitmap.GetHicon();
             System.Drawing.Icon newIcon = (System.Drawing.Icon)System.Drawing.Icon.FromHandle(Hicon).Clone();
-            DestroyIcon(Hicon);
+            Win32.DestroyIcon(Hicon);
             return newIcon;
         }
 

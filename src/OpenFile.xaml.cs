@@ -31,10 +31,6 @@ namespace LormeDex
         [DllImport("user32.dll")]
         private static extern int SetWindowLong(IntPtr hWnd, int nIndex, int dwNewLong);
 
-        // invoke User32.dll while calling DestroyIcon
-        [DllImport("user32.dll")]
-        private static extern bool DestroyIcon(IntPtr hIcon);
-
         private string username = "";
         private string OutputPath;
 
@@ -909,7 +905,7 @@ namespace LormeDex
             // disposed, and the first handle is destroyed here.
             IntPtr iconHandle = bitmap.GetHicon();
             Icon icon = (Icon)System.Drawing.Icon.FromHandle(iconHandle).Clone();
-            DestroyIcon(iconHandle);
+            Win32.DestroyIcon(iconHandle);
             return icon;
         }
     }

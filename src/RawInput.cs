@@ -74,6 +74,9 @@ namespace LormeDex
 
         [DllImport("user32.dll")]
         public static extern bool RegisterRawInputDevices(RAWINPUTDEVICE[] pRawInputDevices, uint uiNumDevices, uint cbSize);
+
+        [DllImport("user32.dll")]
+        public static extern bool DestroyIcon(IntPtr hIcon);
     }
 
     public struct Union
