@@ -11,7 +11,6 @@ using System.Windows.Interop;
 using System.Windows.Media;
 using System.Windows.Input;
 using System.Drawing;
-using System.Management;
 using Drawing = System.Drawing;
 
 namespace LormeDex

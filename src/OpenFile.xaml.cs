@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.IO;
 using System.Collections.Generic;
-using System.Management;
 using System.Collections.ObjectModel;
 using System.Windows.Media.Imaging;
 using System.Drawing;
