@@ -160,11 +160,11 @@ namespace LormeDex
             }
         }
 
-        private void siMA_move(object sender, System.Windows.Input.MouseEventArgs e)
+        private void imgS_MouseMove(object sender, System.Windows.Input.MouseEventArgs e)
         {
             imgS.Source = MainWindow._Window1.btnOver;
         }
-        private void siMA_leave(object sender, System.Windows.Input.MouseEventArgs e)
+        private void imgS_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e)
         {
             imgS.Source = MainWindow._Window1.btnOff;
         }

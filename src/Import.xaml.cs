@@ -97,12 +97,12 @@ namespace LormeDex
             }
         }
 
-        private void siMA_move(object sender, MouseEventArgs e)
+        private void imgS_MouseMove(object sender, MouseEventArgs e)
         {
             imgS.Source = MainWindow._Window1.btnOver;
         }
 
-        private void siMA_leave(object sender, MouseEventArgs e)
+        private void imgS_MouseLeave(object sender, MouseEventArgs e)
         {
             imgS.Source = MainWindow._Window1.btnOff;
         }
@@ -678,7 +678,7 @@ namespace LormeDex
             }
         }
 
-        private void button2_Click(object sender, RoutedEventArgs e)
+        private void cancel_Click(object sender, RoutedEventArgs e)
         {
             this.Hide();
         }

@@ -106,12 +106,12 @@ namespace LormeDex
             }
         }
 
-        private void siMA_move(object sender, MouseEventArgs e)
+        private void imgS_MouseMove(object sender, MouseEventArgs e)
         {
             this.imgS.Source = MainWindow._Window1.btnOver;
         }
 
-        private void siMA_leave(object sender, MouseEventArgs e)
+        private void imgS_MouseLeave(object sender, MouseEventArgs e)
         {
             this.imgS.Source = MainWindow._Window1.btnOff;
         }
@@ -706,7 +706,7 @@ namespace LormeDex
             }
         }
 
-       private void button2_Click(object sender, RoutedEventArgs e)
+       private void cancel_Click(object sender, RoutedEventArgs e)
         {
             // Cancel hides the dialog instead of closing it, so the same instance can be shown
             // again; importFileName is left unchanged.
