@@ -76,7 +76,7 @@ namespace LormeDex
 
                 Uri uriSource = new Uri(@"..\Pics\folder.png", UriKind.Relative);
                 BitmapImage o_bmp = new BitmapImage(uriSource);
-                Bitmap convertedBitmap = BitmapImage2Bitmap(o_bmp);
+                Bitmap convertedBitmap = BitmapImage2FolderBitmap(o_bmp);
                 Icon tempIcon = BitmapToIcon(convertedBitmap);
 
                 bool cF1 = false;
@@ -247,7 +247,7 @@ namespace LormeDex
 
                 Uri uriSource = new Uri(@"..\Pics\diskdrive.png", UriKind.Relative);
                 BitmapImage o_bmp = new BitmapImage(uriSource);
-                Bitmap convertedBitmap = BitmapImage2Bitmap1(o_bmp);
+                Bitmap convertedBitmap = BitmapImage2DiskDriveBitmap(o_bmp);
                 Icon tempIcon = BitmapToIcon(convertedBitmap);
 
                 bool d1 = false;
@@ -319,7 +319,7 @@ namespace LormeDex
             }
         }
 
-        private System.Drawing.Bitmap BitmapImage2Bitmap(BitmapImage bitmapImage)
+        private System.Drawing.Bitmap BitmapImage2FolderBitmap(BitmapImage bitmapImage)
         {
             // Ignores its argument and loads "folder.png" again with a relative URI.
             BitmapImage bitmap = new BitmapImage(new Uri("folder.png", UriKind.Relative));
@@ -335,7 +335,7 @@ namespace LormeDex
             }
         }
 
-        private System.Drawing.Bitmap BitmapImage2Bitmap1(BitmapImage bitmapImage)
+        private System.Drawing.Bitmap BitmapImage2DiskDriveBitmap(BitmapImage bitmapImage)
         {
             // Ignores its argument and loads "diskdrive.png" with a relative URI.
             BitmapImage bitmap = new BitmapImage(new Uri("diskdrive.png", UriKind.Relative));

@@ -174,7 +174,7 @@ namespace LormeDex
 
                 // The folder icon is built once per call and shared by every folder row.
                 BitmapImage theSource = new BitmapImage(new Uri("folder.png", UriKind.Relative));
-                Bitmap bmp = BitmapImage2Bitmap(theSource);
+                Bitmap bmp = BitmapImage2FolderBitmap(theSource);
                 System.Drawing.Icon icon = BitmapToIcon(bmp);
                 // The first flag makes the icon-to-ImageSource conversion run only once. The using
                 // block disposes the icon after that, so later rows reuse iSource rather than the
@@ -747,7 +747,7 @@ namespace LormeDex
                 ImageSource iSource = null;
                 var s = Directory.GetLogicalDrives();
                 BitmapImage theSource = new BitmapImage(new Uri("Pics\\diskdrive.png", UriKind.Relative));
-                Bitmap bmp = BitmapImage2Bitmap1(theSource);
+                Bitmap bmp = BitmapImage2DiskDriveBitmap(theSource);
                 System.Drawing.Icon icon = BitmapToIcon(bmp);
                 bool first = false;
                 if (first == false)
@@ -829,7 +829,7 @@ namespace LormeDex
         /// The bitmapImage argument is ignored, and diskdrive.png is always loaded from a relative
         /// URI.
         /// </summary>
-        private System.Drawing.Bitmap BitmapImage2Bitmap1(BitmapImage bitmapImage)
+        private System.Drawing.Bitmap BitmapImage2DiskDriveBitmap(BitmapImage bitmapImage)
         {
             BitmapImage iad = new BitmapImage(new Uri("diskdrive.png", UriKind.Relative));
             // BitmapImage Bitmap >> Stream
@@ -850,7 +850,7 @@ namespace LormeDex
         /// <summary>
         /// As above, the argument is ignored and folder.png is always used.
         /// </summary>
-        private System.Drawing.Bitmap BitmapImage2Bitmap(BitmapImage bitmapImage)
+        private System.Drawing.Bitmap BitmapImage2FolderBitmap(BitmapImage bitmapImage)
         {
             BitmapImage iad = new BitmapImage(new Uri("folder.png", UriKind.Relative));
             // BitmapImage Bitmap >> Stream

@@ -176,7 +176,7 @@ namespace LormeDex
                 }
 
                 BitmapImage icon = new BitmapImage(new Uri("folder.png", UriKind.Relative));
-                Bitmap icon2 = BitmapImage2Bitmap(icon);
+                Bitmap icon2 = BitmapImage2FolderBitmap(icon);
                 Icon fileicon = BitmapToIcon(icon2);
 
                 bool icoFlag = false;
@@ -777,7 +777,7 @@ namespace LormeDex
                 string[] drives = System.IO.Directory.GetLogicalDrives();
 
                 BitmapImage icon = new BitmapImage(new Uri("Pics\\diskdrive.png", UriKind.Relative));
-                Bitmap icon2 = BitmapImage2Bitmap1(icon);
+                Bitmap icon2 = BitmapImage2DiskDriveBitmap(icon);
                 Icon fileicon = BitmapToIcon(icon2);
 
                 bool icoFlag = false;
@@ -862,7 +862,7 @@ namespace LormeDex
         }
 
         //BitmapImage转Bitmap
-        private Bitmap BitmapImage2Bitmap1(BitmapImage bitmapImage)
+        private Bitmap BitmapImage2DiskDriveBitmap(BitmapImage bitmapImage)
         {
 
             // The argument is ignored and a fixed image is loaded. It goes through BMP into a
@@ -881,7 +881,7 @@ namespace LormeDex
         }
 
         //BitmapImage转Bitmap
-        private Bitmap BitmapImage2Bitmap(BitmapImage bitmapImage)
+        private Bitmap BitmapImage2FolderBitmap(BitmapImage bitmapImage)
         {
 
             BitmapImage bi = new BitmapImage(new Uri("folder.png", UriKind.Relative));
