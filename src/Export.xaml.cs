@@ -79,15 +79,15 @@ namespace LormeDex
                 Bitmap convertedBitmap = BitmapImage2FolderBitmap(o_bmp);
                 Icon tempIcon = BitmapToIcon(convertedBitmap);
 
-                bool cF1 = false;
-                bool cF2 = false;
+                bool folderIconMade = false;
+                bool fileIconMade = false;
                 foreach (string item in DirList)
                 {
                     // One icon is built from the first directory and shared by every directory
                     // row, so an empty folder list builds no icon at all.
-                    if (!cF1)
+                    if (!folderIconMade)
                     {
-                        cF1 = true;
+                        folderIconMade = true;
                         iconForFile = tempIcon;
                         // The using disposes the Icon right after its BitmapSource is made. The
                         // BitmapSource keeps its own pixel copy, so the rows stay valid.
@@ -118,9 +118,9 @@ namespace LormeDex
 
                 foreach (string item in FileList)
                 {
-                    if (!cF2)
+                    if (!fileIconMade)
                     {
-                        cF2 = true;
+                        fileIconMade = true;
                         // The icon associated with the first matched file is reused for every file
                         // row.
                         iconForFile = Drawing.Icon.ExtractAssociatedIcon(item);
@@ -243,18 +243,18 @@ namespace LormeDex
             {
                 Drawing.Icon iconForFile = null;
                 ImageSource imageSourceForFile = null;
-                string[] listDrivers = Directory.GetLogicalDrives();
+                string[] listDrives = Directory.GetLogicalDrives();
 
                 Uri uriSource = new Uri(@"..\Pics\diskdrive.png", UriKind.Relative);
                 BitmapImage o_bmp = new BitmapImage(uriSource);
                 Bitmap convertedBitmap = BitmapImage2DiskDriveBitmap(o_bmp);
                 Icon tempIcon = BitmapToIcon(convertedBitmap);
 
-                bool d1 = false;
+                bool driveIconMade = false;
 
-                if (!d1)
+                if (!driveIconMade)
                 {
-                    d1 = true;
+                    driveIconMade = true;
                     iconForFile = tempIcon;
                     using (iconForFile)
                     {
@@ -266,7 +266,7 @@ namespace LormeDex
                 }
 
                 _myFilesEx.Clear();
-                foreach (string drive in listDrivers)
+                foreach (string drive in listDrives)
                 {
                     bool ready = true;
                     try
