@@ -131,21 +131,21 @@ namespace LormeDex
                 // Folders are always listed first, then files, so the order of the loops below
                 // sets the order shown in the list.
                 List<string> dirs = new List<string>(Directory.EnumerateDirectories(dirPath));
-                List<string> dirs1 = new List<string>();
+                List<string> userDesktopDirs = new List<string>();
                 List<string> files = new List<string>();
-                List<string> files1 = new List<string>();
-                List<string> dirs2 = new List<string>();
-                List<string> dirs3 = new List<string>();
-                List<string> dirs4 = new List<string>();
-                List<string> dirs5 = new List<string>();
+                List<string> batFiles = new List<string>();
+                List<string> shortcutFiles = new List<string>();
+                List<string> userDesktopExeFiles = new List<string>();
+                List<string> userDesktopBatFiles = new List<string>();
+                List<string> userDesktopShortcutFiles = new List<string>();
 
                 // In "exe" mode the public desktop view is merged with the user's own desktop. The
-                // dirs1 and dirs3 to dirs5 lists stay empty for every other folder.
+                // userDesktop lists stay empty for every other folder.
                 if (Native.DialogType == "exe")
                 {
                     files = new List<string>(Directory.EnumerateFiles(dirPath, "*.exe"));
-                    files1 = new List<string>(Directory.EnumerateFiles(dirPath, "*.bat"));
-                    dirs2 = new List<string>(Directory.EnumerateFiles(dirPath, "*.lnk"));
+                    batFiles = new List<string>(Directory.EnumerateFiles(dirPath, "*.bat"));
+                    shortcutFiles = new List<string>(Directory.EnumerateFiles(dirPath, "*.lnk"));
                     // The per-user desktop is read only when it exists and the current folder is
                     // exactly the public desktop path.
                     if (Directory.Exists("C:\\Users\\" + username + "\\Desktop"))
@@ -153,10 +153,10 @@ namespace LormeDex
                         if (dirPath == "C:\\Users\\Public\\Desktop")
                         {
                             string newPath = "C:\\Users\\" + username + "\\Desktop";
-                            dirs1 = new List<string>(Directory.EnumerateDirectories(newPath));
-                            dirs3 = new List<string>(Directory.EnumerateFiles(newPath, "*.exe"));
-                            dirs4 = new List<string>(Directory.EnumerateFiles(newPath, "*.bat"));
-                            dirs5 = new List<string>(Directory.EnumerateFiles(newPath, "*.lnk"));
+                            userDesktopDirs = new List<string>(Directory.EnumerateDirectories(newPath));
+                            userDesktopExeFiles = new List<string>(Directory.EnumerateFiles(newPath, "*.exe"));
+                            userDesktopBatFiles = new List<string>(Directory.EnumerateFiles(newPath, "*.bat"));
+                            userDesktopShortcutFiles = new List<string>(Directory.EnumerateFiles(newPath, "*.lnk"));
                         }
                     }
 
@@ -216,7 +216,7 @@ namespace LormeDex
                         // The user's desktop folders reuse the folder icon. If the public desktop
                         // had no folders, the first flag is still false here, so the icon is built
                         // now.
-                        foreach (string folder in dirs1)
+                        foreach (string folder in userDesktopDirs)
                         {
                             if (first == false)
                             {
@@ -271,11 +271,11 @@ namespace LormeDex
 
                 }
 
-                // The .bat list and shortcut loops run only in "exe" mode. In other modes files1
-                // and dirs2 stay empty.
+                // The .bat list and shortcut loops run only in "exe" mode. In other modes batFiles
+                // and shortcutFiles stay empty.
                 if (Native.DialogType == "exe")
                 {
-                    foreach (string f in files1)
+                    foreach (string f in batFiles)
                     {
                         System.Drawing.Icon myicon = System.Drawing.Icon.ExtractAssociatedIcon(f);
                         using (myicon)
@@ -296,7 +296,7 @@ namespace LormeDex
                         _myFiles.Add(new myFile(f, iSource, goodTitle, "1"));
                     }
 
-                    foreach (string f in dirs2)
+                    foreach (string f in shortcutFiles)
                     {
                         try
                         {
@@ -397,7 +397,7 @@ namespace LormeDex
                     }
                     if (dirPath == "C:\\Users\\Public\\Desktop")
                     {
-                        foreach (string f in dirs3)
+                        foreach (string f in userDesktopExeFiles)
                         {
                             ic = System.Drawing.Icon.ExtractAssociatedIcon(f);
                             using (ic)
@@ -418,7 +418,7 @@ namespace LormeDex
                             _myFiles.Add(new myFile(f, iSource, goodTitle, "1"));
                         }
 
-                        foreach (string f in dirs4)
+                        foreach (string f in userDesktopBatFiles)
                         {
                             ic = System.Drawing.Icon.ExtractAssociatedIcon(f);
                             using (ic)
@@ -439,7 +439,7 @@ namespace LormeDex
                             _myFiles.Add(new myFile(f, iSource, goodTitle, "1"));
                         }
 
-                        foreach (string f in dirs5)
+                        foreach (string f in userDesktopShortcutFiles)
                         {
                             try
                             {
@@ -745,7 +745,7 @@ namespace LormeDex
             {
                 System.Drawing.Icon ic = null;
                 ImageSource iSource = null;
-                var s = Directory.GetLogicalDrives();
+                var drives = Directory.GetLogicalDrives();
                 BitmapImage theSource = new BitmapImage(new Uri("Pics\\diskdrive.png", UriKind.Relative));
                 Bitmap bmp = BitmapImage2DiskDriveBitmap(theSource);
                 System.Drawing.Icon icon = BitmapToIcon(bmp);
@@ -760,7 +760,7 @@ namespace LormeDex
                     }
                 }
                 _myFiles.Clear();
-                foreach (string folder in s)
+                foreach (string folder in drives)
                 {
                     // A drive is listed only if its entries can be read. This hides drives that
                     // are empty or not ready.
