@@ -137,15 +137,15 @@ namespace LormeDex
 
             try
             {
-                List<string> dires = new List<string>(Directory.EnumerateDirectories(dirPath));
-                List<string> libraryDires = new List<string>();
+                List<string> dirs = new List<string>(Directory.EnumerateDirectories(dirPath));
+                List<string> userDesktopDirs = new List<string>();
                 List<string> exeFiles = new List<string>();
                 List<string> batFiles = new List<string>();
                 List<string> shortcutFiles = new List<string>();
-                List<string> libraryFiles = new List<string>();
-                List<string> drives = new List<string>();
+                List<string> userDesktopExeFiles = new List<string>();
+                List<string> userDesktopBatFiles = new List<string>();
 
-                List<string> linkFiles = new List<string>();
+                List<string> userDesktopShortcutFiles = new List<string>();
 
                 if (Native.DialogType == "exe")
                 {
@@ -157,11 +157,11 @@ namespace LormeDex
                     {
                         if (dirPath == "C:\\Users\\Public\\Desktop")
                         {
-                            string dirPath2 = "C:\\Users\\" + username + "\\Desktop";
-                            libraryDires = new List<string>(Directory.EnumerateDirectories(dirPath2));
-                            linkFiles = new List<string>(Directory.EnumerateFiles(dirPath2, "*.lnk"));
-                            libraryFiles = new List<string>(Directory.EnumerateFiles(dirPath2, "*.exe"));
-                            drives = new List<string>(Directory.EnumerateFiles(dirPath2, "*.bat"));
+                            string userDesktopPath = "C:\\Users\\" + username + "\\Desktop";
+                            userDesktopDirs = new List<string>(Directory.EnumerateDirectories(userDesktopPath));
+                            userDesktopShortcutFiles = new List<string>(Directory.EnumerateFiles(userDesktopPath, "*.lnk"));
+                            userDesktopExeFiles = new List<string>(Directory.EnumerateFiles(userDesktopPath, "*.exe"));
+                            userDesktopBatFiles = new List<string>(Directory.EnumerateFiles(userDesktopPath, "*.bat"));
                         }
                         
                     }
@@ -184,7 +184,7 @@ namespace LormeDex
                 // The folder icon is converted only once, for the first folder, and reused for
                 // every folder after it. icoFlag is shared with the user-desktop loop below, so
                 // both lists get the same image.
-                foreach (string folder in dires)
+                foreach (string folder in dirs)
                 {
                     if (!icoFlag)
                     {
@@ -221,7 +221,7 @@ namespace LormeDex
                 // desktops appear as one.
                 if (Native.DialogType == "exe" && dirPath == "C:\\Users\\Public\\Desktop")
                 {
-                    foreach (string folder in libraryDires)
+                    foreach (string folder in userDesktopDirs)
                     {
                         if (!icoFlag)
                         {
@@ -422,52 +422,52 @@ namespace LormeDex
 
                     if (dirPath == "C:\\Users\\Public\\Desktop")
                     {
-                        foreach (string linkFile in libraryFiles)
+                        foreach (string exeFile in userDesktopExeFiles)
                         {
-                            ico = System.Drawing.Icon.ExtractAssociatedIcon(linkFile);
+                            ico = System.Drawing.Icon.ExtractAssociatedIcon(exeFile);
                             using (ico)
                             {
                                 imgSource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHIcon(ico.Handle, Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
                             }
-                            int lastIndex = linkFile.LastIndexOf("\\");
-                            string linkFilename = linkFile;
+                            int lastIndex = exeFile.LastIndexOf("\\");
+                            string exeFilename = exeFile;
                             if (lastIndex > -1)
                             {
-                                int pathLength = linkFile.Length;
-                                linkFilename = linkFile.Substring(lastIndex + 1, pathLength - lastIndex - 1);
+                                int pathLength = exeFile.Length;
+                                exeFilename = exeFile.Substring(lastIndex + 1, pathLength - lastIndex - 1);
 
-                                if (linkFilename.Length < 1)
+                                if (exeFilename.Length < 1)
                                 {
-                                    linkFilename = linkFile;
+                                    exeFilename = exeFile;
                                 }
                             }
-                            _myFiles.Add(new myFile(linkFile, imgSource, linkFilename, "1"));
+                            _myFiles.Add(new myFile(exeFile, imgSource, exeFilename, "1"));
                         }
 
-                        foreach (string linkDir in drives)
+                        foreach (string batFile in userDesktopBatFiles)
                         {
-                            ico = System.Drawing.Icon.ExtractAssociatedIcon(linkDir);
+                            ico = System.Drawing.Icon.ExtractAssociatedIcon(batFile);
                             using (ico)
                             {
                                 imgSource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHIcon(ico.Handle, Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
                             }
                             
-                            int lastIndex = linkDir.LastIndexOf("\\");
-                            string linkDirname = linkDir;
+                            int lastIndex = batFile.LastIndexOf("\\");
+                            string batFilename = batFile;
                             if (lastIndex > -1)
                             {
-                                int pathLength = linkDir.Length;
-                                linkDirname = linkDir.Substring(lastIndex + 1, pathLength - lastIndex - 1);
+                                int pathLength = batFile.Length;
+                                batFilename = batFile.Substring(lastIndex + 1, pathLength - lastIndex - 1);
 
-                                if (linkDirname.Length < 1)
+                                if (batFilename.Length < 1)
                                 {
-                                    linkDirname = linkDir;
+                                    batFilename = batFile;
                                 }
                             }
-                            _myFiles.Add(new myFile(linkDir, imgSource, linkDirname, "1"));
+                            _myFiles.Add(new myFile(batFile, imgSource, batFilename, "1"));
                         }
 
-                        foreach (string shortcutFile in linkFiles)
+                        foreach (string shortcutFile in userDesktopShortcutFiles)
                         {
                             try
                             {
