@@ -175,9 +175,9 @@ namespace LormeDex
                     exeFiles = new List<string>(Directory.EnumerateFiles(dirPath, "*.ini"));
                 }
 
-                BitmapImage icon = new BitmapImage(new Uri("folder.png", UriKind.Relative));
-                Bitmap icon2 = BitmapImage2FolderBitmap(icon);
-                Icon fileicon = BitmapToIcon(icon2);
+                BitmapImage folderImage = new BitmapImage(new Uri("folder.png", UriKind.Relative));
+                Bitmap folderBitmap = BitmapImage2FolderBitmap(folderImage);
+                Icon folderIcon = BitmapToIcon(folderBitmap);
 
                 bool icoFlag = false;
                 
@@ -190,9 +190,9 @@ namespace LormeDex
                     {
                         icoFlag = true;
 
-                        ico = fileicon;
+                        ico = folderIcon;
 
-                        // Disposing here also disposes fileicon, because ico refers to the same
+                        // Disposing here also disposes folderIcon, because ico refers to the same
                         // object; the image source has already been copied out by then.
                         using (ico)
                         {
@@ -227,7 +227,7 @@ namespace LormeDex
                         {
                             icoFlag = true;
 
-                            ico = fileicon;
+                            ico = folderIcon;
 
                             using (ico)
                             {
@@ -776,16 +776,16 @@ namespace LormeDex
 
                 string[] drives = System.IO.Directory.GetLogicalDrives();
 
-                BitmapImage icon = new BitmapImage(new Uri("Pics\\diskdrive.png", UriKind.Relative));
-                Bitmap icon2 = BitmapImage2DiskDriveBitmap(icon);
-                Icon fileicon = BitmapToIcon(icon2);
+                BitmapImage driveImage = new BitmapImage(new Uri("Pics\\diskdrive.png", UriKind.Relative));
+                Bitmap driveBitmap = BitmapImage2DiskDriveBitmap(driveImage);
+                Icon driveIcon = BitmapToIcon(driveBitmap);
 
                 bool icoFlag = false;
 
                 if (!icoFlag)
                 {
                     icoFlag = true;
-                    ico = fileicon;
+                    ico = driveIcon;
                     using (ico)
                     {
                         imgSource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHIcon(ico.Handle, Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
