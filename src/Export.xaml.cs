@@ -349,9 +349,8 @@ namespace LormeDex
             }
         }
 
-        public Icon BitmapToIcon(System.Drawing.Bitmap zz)
+        public Icon BitmapToIcon(System.Drawing.Bitmap bmp)
         {
-            System.Drawing.Bitmap bmp = zz;
             // GetHicon creates a GDI icon handle. Icon.FromHandle does not take ownership of that
             // handle, so the Icon returned is a copy that owns its own handle, freed when it is
             // disposed, and the first handle is destroyed here.

@@ -866,9 +866,8 @@ namespace LormeDex
             }
         }
 
-        public System.Drawing.Icon BitmapToIcon(System.Drawing.Bitmap zz)
+        public System.Drawing.Icon BitmapToIcon(System.Drawing.Bitmap bitmap)
         {
-            Bitmap bitmap = zz;
             // GetHicon creates an unmanaged icon handle that Icon.FromHandle wraps but does not
             // take ownership of, so the returned Icon is a copy that owns its own handle, freed
             // when it is disposed, and the first handle is destroyed here.

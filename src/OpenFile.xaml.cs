@@ -896,9 +896,8 @@ namespace LormeDex
             }
         }
 
-        public Icon BitmapToIcon(Bitmap zz)
+        public Icon BitmapToIcon(Bitmap bitmap)
         {
-            Bitmap bitmap = zz;
             // GetHicon creates an unmanaged handle that Icon.FromHandle does not take ownership
             // of, so the Icon returned is a copy that owns its own handle, freed when it is
             // disposed, and the first handle is destroyed here.
