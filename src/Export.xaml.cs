@@ -178,8 +178,7 @@ namespace LormeDex
         private void imgC_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
         {
             imgC.Source = MainWindow._Window1.btnOver;
-            var b = new SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 255, 119, 0));
-            txtCancel.Foreground = b;
+            txtCancel.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 255, 119, 0));
         }
 
         public void changePos()

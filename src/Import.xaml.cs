@@ -116,10 +116,9 @@ namespace LormeDex
         private void imgC_MouseEnter(object sender, MouseEventArgs e)
         {
             imgC.Source = MainWindow._Window1.btnOver;
-            System.Windows.Media.SolidColorBrush myBrush =
+            txtCancel.Foreground =
                                 new System.Windows.Media.SolidColorBrush(
                                     System.Windows.Media.Color.FromArgb(255, 255, 119, 0));
-            txtCancel.Foreground = myBrush;
         }
 
         private void GetFiles(string dirPath)

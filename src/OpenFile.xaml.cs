@@ -126,8 +126,7 @@ namespace LormeDex
         {
             this.imgC.Source = MainWindow._Window1.btnOver;
 
-            System.Windows.Media.SolidColorBrush scb = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 255, 119, 0));
-            this.txtCancel.Foreground = scb;
+            this.txtCancel.Foreground = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 255, 119, 0));
         }
 
         private void GetFiles(string dirPath)
