@@ -361,10 +361,9 @@ namespace LormeDex
 
         private void OpenDir(object sender, System.Windows.RoutedEventArgs e)
         {
-            object selection = listViewFiles.SelectedItem;
             // A double-click with nothing selected gives a null m. The resulting exception is
             // swallowed by the empty catch.
-            myFile m = (myFile)selection;
+            myFile m = (myFile)listViewFiles.SelectedItem;
 
             try
             {

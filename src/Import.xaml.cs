@@ -581,8 +581,7 @@ namespace LormeDex
 
                             string goodPath1 = path.Substring(0, breakPos);
                             string goodPath2 = path.Substring(anchorPos);
-                            string goodPath = goodPath1 + goodPath2;
-                            return goodPath;
+                            return goodPath1 + goodPath2;
                         }
                         else
                             return path;
@@ -629,8 +628,7 @@ namespace LormeDex
         {
             if (listViewFiles.SelectedIndex > -1)
             {
-                object item = listViewFiles.SelectedItem;
-                myFile file = (myFile)item;
+                myFile file = (myFile)listViewFiles.SelectedItem;
                 if (Native.DialogType == "exe")
                 {
                     // The check is a substring match on the lower-cased title, so a name such as
@@ -686,8 +684,7 @@ namespace LormeDex
         {
             try
             {
-                object item = listViewFiles.SelectedItem;
-                myFile file = (myFile)item;
+                myFile file = (myFile)listViewFiles.SelectedItem;
                 // This match is case-sensitive, unlike ok_Click, so "A.EXE" clears the box here
                 // but is still accepted when opening.
                 if (file.Title.Contains(".exe") || file.Title.Contains(".bat") || file.Title.Contains(".lnk"))
@@ -711,14 +708,12 @@ namespace LormeDex
         private void OpenDir(object sender, RoutedEventArgs e)
         {
            
-                object item = listViewFiles.SelectedItem;
-                myFile file = (myFile)item;
+                myFile file = (myFile)listViewFiles.SelectedItem;
                 try
                 {
                     // Titles shorter than three characters make Substring throw. The empty catch
                     // then ignores the click.
-                    int s = file.Title.Length;
-                    if (file.Title.Substring(s - 3, 3) == "ini" && File.Exists(file.Title))
+                    if (file.Title.Substring(file.Title.Length - 3, 3) == "ini" && File.Exists(file.Title))
                     {
                         Native.importFileName = file.Title;
                         this.Hide();

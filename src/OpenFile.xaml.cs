@@ -523,8 +523,7 @@ namespace LormeDex
                                     string appDir = "C:\\Users\\Public\\Documents";
                                     string pngfile = System.IO.Path.Combine(appDir, "Data", shortcutFilename + ".png");
                                     Uri u = new Uri(@pngfile);
-                                    var s = new BitmapImage(u);
-                                    imgSource = s;
+                                    imgSource = new BitmapImage(u);
                                 }
                                 else
                                 {
@@ -663,8 +662,7 @@ namespace LormeDex
         {
             if(listViewFiles.SelectedIndex > -1)
             {
-                object aa = listViewFiles.SelectedItem;
-                myFile item = (myFile)aa;
+                myFile item = (myFile)listViewFiles.SelectedItem;
 
                 if (Native.DialogType == "exe")
                 {
@@ -715,8 +713,7 @@ namespace LormeDex
         private void setUserPath(object sender, RoutedEventArgs e)
         {
             try {
-                object aa = listViewFiles.SelectedItem;
-                myFile item = (myFile)aa;
+                myFile item = (myFile)listViewFiles.SelectedItem;
 
                 // This check is case-sensitive, unlike the one in ok_Click, so "APP.EXE" is not
                 // copied into the box.
@@ -737,15 +734,13 @@ namespace LormeDex
 
         private void OpenDir(object sender, RoutedEventArgs e)
         {
-            object aa = listViewFiles.SelectedItem;
-            myFile item = (myFile)aa;
+            myFile item = (myFile)listViewFiles.SelectedItem;
             try
             {
-                int temp1 = item.Title.Length;
                 // A double-clicked file ending in "ini" is accepted right away; a folder with such
                 // a name is opened below. Anything shorter than three characters throws, and the
                 // catch ignores it.
-                if (item.Title.Substring(temp1 - 3, 3) == "ini" && File.Exists(item.Title))
+                if (item.Title.Substring(item.Title.Length - 3, 3) == "ini" && File.Exists(item.Title))
                 {
                     Native.importFileName = item.Title;
                     this.Hide();
