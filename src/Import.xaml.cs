@@ -825,12 +825,12 @@ namespace LormeDex
         /// </summary>
         private System.Drawing.Bitmap BitmapImage2DiskDriveBitmap(BitmapImage bitmapImage)
         {
-            BitmapImage iad = new BitmapImage(new Uri("diskdrive.png", UriKind.Relative));
+            BitmapImage driveImage = new BitmapImage(new Uri("diskdrive.png", UriKind.Relative));
             // BitmapImage Bitmap >> Stream
             using (MemoryStream outStream = new MemoryStream())
             {
                 BitmapEncoder enc = new BmpBitmapEncoder();
-                enc.Frames.Add(BitmapFrame.Create(iad));
+                enc.Frames.Add(BitmapFrame.Create(driveImage));
                 enc.Save(outStream);
                 // The stream-backed bitmap is copied so the result stays usable after the using
                 // block disposes the stream.
@@ -846,12 +846,12 @@ namespace LormeDex
         /// </summary>
         private System.Drawing.Bitmap BitmapImage2FolderBitmap(BitmapImage bitmapImage)
         {
-            BitmapImage iad = new BitmapImage(new Uri("folder.png", UriKind.Relative));
+            BitmapImage folderImage = new BitmapImage(new Uri("folder.png", UriKind.Relative));
             // BitmapImage Bitmap >> Stream
             using (MemoryStream outStream = new MemoryStream())
             {
                 BitmapEncoder enc = new BmpBitmapEncoder();
-                enc.Frames.Add(BitmapFrame.Create(iad));
+                enc.Frames.Add(BitmapFrame.Create(folderImage));
                 enc.Save(outStream);
                 System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(outStream);
 
