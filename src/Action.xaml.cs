@@ -2320,7 +2320,7 @@ namespace LormeDex
             Shfileinfo FileInfo;
             FileInfo = new Shfileinfo();
             if (smallicon)
-                Win32hj.SHGetFileInfo(fName, 0, ref FileInfo, (uint)Marshal.SizeOf(FileInfo), 0x101);
+                Win32Shell.SHGetFileInfo(fName, 0, ref FileInfo, (uint)Marshal.SizeOf(FileInfo), 0x101);
             Icon myicon = System.Drawing.Icon.FromHandle(FileInfo.hIcon);
 
             return myicon;

@@ -27,7 +27,7 @@ namespace LormeDex
        public string szTypeName;
    }
 
-   internal class Win32hj
+   internal class Win32Shell
     {
        /// <summary>
        /// ShgfiLargeicon is zero, so OR-ing it in changes nothing; the large icon is returned
