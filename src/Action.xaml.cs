@@ -2315,15 +2315,13 @@ namespace LormeDex
             {
             }
         }
-        private Icon Getpicture(string fName, bool smallicon)  //文件名称
+        private Icon GetFileIcon(string fName, bool smallicon)  //文件名称
         {
             Shfileinfo FileInfo;
             FileInfo = new Shfileinfo();
             if (smallicon)
-                Win32Shell.SHGetFileInfo(fName, 0, ref FileInfo, (uint)Marshal.SizeOf(FileInfo), 0x101);
-            Icon myicon = System.Drawing.Icon.FromHandle(FileInfo.hIcon);
-
-            return myicon;
+                Win32Shell.SHGetFileInfo(fName, 0, ref FileInfo, (uint)Marshal.SizeOf(FileInfo), Win32Shell.ShgfiIcon | Win32Shell.ShgfiSmallicon);
+            return System.Drawing.Icon.FromHandle(FileInfo.hIcon);
         }
         public string GetShortcutTargetFileWin7(string file)
         {
