@@ -23,7 +23,7 @@ namespace LormeDex
         }
     }
 
-    public class HotkeyMacro1
+    public class HotkeyMacroKeyCode
     {
         public string No { get; set; }
         public string Title { get; set; }
@@ -36,7 +36,7 @@ namespace LormeDex
         /// <summary>
         /// Same fields as HotkeyMacro plus keyCode, taken from realKeyCode.
         /// </summary>
-        public HotkeyMacro1(string no, string title, BitmapImage image, string groupid, string id, int realKeyCode)
+        public HotkeyMacroKeyCode(string no, string title, BitmapImage image, string groupid, string id, int realKeyCode)
         {
             No = no;
             Title = title;
