@@ -56,7 +56,7 @@ namespace LormeDex
         bool bRecordTimeAuto = false;
         bool bRecordPoint = false;
         int preIndex = -2;
-        string remartString = string.Empty;
+        string remarkString = string.Empty;
         string remarkIndex = string.Empty;
         BitmapImage imgFolder;
         BitmapImage imgDrive;
@@ -68,7 +68,7 @@ namespace LormeDex
         HotkeyMacroDateTime undoItem;
         int undoIndex;
         int DropSourceType = 0;
-        MouseDialog MouseFormWpf;
+        MouseDialog MouseDialogForm;
         XyFormWpf XyDlgWpf;
         int nowTab;
         public int dataMoveIndex = -1;
@@ -1142,7 +1142,7 @@ namespace LormeDex
             if (textb != null)
             {
                 {
-                    if (textb.Text != remartString)
+                    if (textb.Text != remarkString)
                     {
                         MainWindow._Window1.myHelper.modifyMacroRemarkInXml(remarkIndex, textb.Text);
                     }
@@ -1156,7 +1156,7 @@ namespace LormeDex
             {
                 int index = Convert.ToInt32(textb.Tag) - 1;
                 listViewMacros.SelectedIndex = index;
-                remartString = textb.Text;
+                remarkString = textb.Text;
 
                 {
                     try
@@ -1374,13 +1374,13 @@ namespace LormeDex
                     else if (controlName == "modifyLeftMouse")
                     {
                         Native.dropOption = 2;
-                        if (MouseFormWpf == null)
+                        if (MouseDialogForm == null)
                         {
-                            MouseFormWpf = new MouseDialog();
+                            MouseDialogForm = new MouseDialog();
                         }
                         MainWindow._Window1.getMainPosition();
-                        MouseFormWpf.InitForm();
-                        MouseFormWpf.ShowDialog();
+                        MouseDialogForm.InitForm();
+                        MouseDialogForm.ShowDialog();
                         Native.dropOption = -1;
 
                         ListBox listView = sender as ListBox;
@@ -1403,18 +1403,18 @@ namespace LormeDex
                         {
                             MainWindow._Window1._MacroDetails.Add(added);
                         }
-                        MouseFormWpf = null;
+                        MouseDialogForm = null;
                     }
                     else if (controlName == "modifyLeftMouseUp")
                     {
                         Native.dropOption = 3;
-                        if (MouseFormWpf == null)
+                        if (MouseDialogForm == null)
                         {
-                            MouseFormWpf = new MouseDialog();
+                            MouseDialogForm = new MouseDialog();
                         }
                         MainWindow._Window1.getMainPosition();
-                        MouseFormWpf.InitForm();
-                        MouseFormWpf.ShowDialog();
+                        MouseDialogForm.InitForm();
+                        MouseDialogForm.ShowDialog();
                         Native.dropOption = -1;
 
                         ListBox listView = sender as ListBox;
@@ -1437,7 +1437,7 @@ namespace LormeDex
                         {
                             MainWindow._Window1._MacroDetails.Add(added);
                         }
-                        MouseFormWpf = null;
+                        MouseDialogForm = null;
                     }
                     else if (controlName == "modifyKeyboard")
                     {
