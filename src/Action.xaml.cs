@@ -1256,10 +1256,10 @@ namespace LormeDex
             RemoveItemsTimer.Enabled = false;
             try
             {
-                int mode = 0;
+                int delayEntries = 0;
                 if (Native.optionTimePeriod != 2)
                 {
-                    mode = 2;//remove key_down key_up and mouse down mouse up
+                    delayEntries = 2;//remove key_down key_up and mouse down mouse up
                 }
                 // After stopping, the trailing events captured by clicking Stop are removed. Two
                 // events are removed, or four in the modes that also record mouse points, plus two
@@ -1269,7 +1269,7 @@ namespace LormeDex
                     // If the list is shorter than the number to remove, RemoveAt throws, and the
                     // empty catch leaves the list partly trimmed.
                     int itemCounts = MainWindow._Window1._MacroDetails.Count() - 1;
-                    for (int i = itemCounts; i > (itemCounts - (2 + mode)); i--)
+                    for (int i = itemCounts; i > (itemCounts - (2 + delayEntries)); i--)
                     {
                         MainWindow._Window1._MacroDetails.RemoveAt(i);
                     }
@@ -1277,7 +1277,7 @@ namespace LormeDex
                 else if (Native.optionKeyboardMouse == 1)
                 {
                     int itemCounts = MainWindow._Window1._MacroDetails.Count() - 1;
-                    for (int i = itemCounts; i > (itemCounts - (2 + mode)); i--)
+                    for (int i = itemCounts; i > (itemCounts - (2 + delayEntries)); i--)
                     {
                         MainWindow._Window1._MacroDetails.RemoveAt(i);
                     }
@@ -1285,7 +1285,7 @@ namespace LormeDex
                 else if (Native.optionKeyboardMouse == 0)
                 {
                     int itemCounts = MainWindow._Window1._MacroDetails.Count() - 1;
-                    for (int i = itemCounts; i > (itemCounts - (4 + mode)); i--)
+                    for (int i = itemCounts; i > (itemCounts - (4 + delayEntries)); i--)
                     {
                         MainWindow._Window1._MacroDetails.RemoveAt(i);
                     }
@@ -1293,7 +1293,7 @@ namespace LormeDex
                 else if (Native.optionKeyboardMouse == 3)
                 {
                     int itemCounts = MainWindow._Window1._MacroDetails.Count() - 1;
-                    for (int i = itemCounts; i > (itemCounts - (4 + mode)); i--)
+                    for (int i = itemCounts; i > (itemCounts - (4 + delayEntries)); i--)
                     {
                         MainWindow._Window1._MacroDetails.RemoveAt(i);
                     }
@@ -2685,15 +2685,15 @@ namespace LormeDex
                 }
             }
 
-            string newMacroNo = newMacroName.Text;
+            string macroName = newMacroName.Text;
 
-            if (newMacroNo.Length < 1)
+            if (macroName.Length < 1)
             {
-                newMacroNo = "untitled";
+                macroName = "untitled";
             }
 
             string addXmlId = MainWindow._Window1.newAddMacroNo.ToString();
-            MainWindow._Window1.myHelper.savemacro2xml(newMacroNo, addXmlId);
+            MainWindow._Window1.myHelper.savemacro2xml(macroName, addXmlId);
             MainWindow._Window1._Macros.Clear();
             MainWindow._Window1._Macros1.Clear();
             MainWindow._Window1.myHelper.PopulateMacros();
@@ -2714,15 +2714,15 @@ namespace LormeDex
         private void macroAdd_click(object sender, EventArgs e)
         {
             showIndex = listViewMacros.SelectedIndex;
-            int newMacroModeValue = MainWindow._Window1.myHelper.getNewMacroNo();
+            int newMacroNo = MainWindow._Window1.myHelper.getNewMacroNo();
             MainWindow._Window1.isEditMode = false;
-            if (newMacroModeValue < 0)
+            if (newMacroNo < 0)
             {
                 MessageBox.Show("Database has reached its maximum size limit", "Warning!", MessageBoxButton.OK, MessageBoxImage.Warning);
                 return;
             }
 
-            MainWindow._Window1.newAddMacroNo = newMacroModeValue;
+            MainWindow._Window1.newAddMacroNo = newMacroNo;
             macroNo.Text = "M " + (listViewMacros.Items.Count + 1).ToString();
             newMacroName.Text = "untitled";
             MainWindow._Window1._MacroDetails.Clear();

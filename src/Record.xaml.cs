@@ -151,12 +151,12 @@ namespace LormeDex
             try
             {
 
-                int temptimeperiod = 0;
+                int delayEntries = 0;
                 // Trailing entries are trimmed by two more when a delay is being recorded. Value 2
                 // is "NO DELAY TIME".
                 if (Native.optionTimePeriod != 2)
                 {
-                    temptimeperiod = 2;
+                    delayEntries = 2;
                 }
 
                 // Mode codes: 2 keyboard only, 1 keyboard+mouse, 4 mouse only, 3 mouse+point, 0
@@ -168,7 +168,7 @@ namespace LormeDex
                     // Example: with 10 entries and a delay being recorded, count is 9 and i runs
                     // 9, 8, 7, 6, removing four entries. Without a delay it removes 9 and 8.
                     int count = MainWindow._Window1._MacroDetails.Count() - 1;
-                    for (int i = count; i > count - 2 - temptimeperiod; i--)
+                    for (int i = count; i > count - 2 - delayEntries; i--)
                     {
                         MainWindow._Window1._MacroDetails.RemoveAt(i);
                     }
@@ -177,7 +177,7 @@ namespace LormeDex
                 {//keyboard and mouse
 
                     int count = MainWindow._Window1._MacroDetails.Count() - 1;
-                    for (int i = count; i > count - 2 - temptimeperiod; i--)
+                    for (int i = count; i > count - 2 - delayEntries; i--)
                     {
                         MainWindow._Window1._MacroDetails.RemoveAt(i);
                     }
@@ -189,7 +189,7 @@ namespace LormeDex
                     // Point modes trim two more than the plain modes. With a delay and 10 entries
                     // this removes indexes 9 down to 4.
                     int count = MainWindow._Window1._MacroDetails.Count() - 1;
-                    for (int i = count; i > count - 4 - temptimeperiod; i--)
+                    for (int i = count; i > count - 4 - delayEntries; i--)
                     {
                         MainWindow._Window1._MacroDetails.RemoveAt(i);
                     }
@@ -198,7 +198,7 @@ namespace LormeDex
                 {//mouse+point
 
                     int count = MainWindow._Window1._MacroDetails.Count() - 1;
-                    for (int i = count; i > count - 4 - temptimeperiod; i--)
+                    for (int i = count; i > count - 4 - delayEntries; i--)
                     {
                         MainWindow._Window1._MacroDetails.RemoveAt(i);
                     }
@@ -510,22 +510,22 @@ namespace LormeDex
                     return;
                 }
             }
-            string n1 = newMacroName.Text;
+            string macroName = newMacroName.Text;
             // An empty name falls back to the default "untitled".
-            if (n1.Length < 1) {
-                n1 = "untitled";
+            if (macroName.Length < 1) {
+                macroName = "untitled";
             }
-            string n2 = MainWindow._Window1.newAddMacroNo.ToString();
-            MainWindow._Window1.myHelper.savemacro2xml(n1, n2);
+            string addXmlId = MainWindow._Window1.newAddMacroNo.ToString();
+            MainWindow._Window1.myHelper.savemacro2xml(macroName, addXmlId);
             // Both macro lists are cleared before PopulateMacros rebuilds them from the saved
             // data, so entries don't appear twice.
             MainWindow._Window1._Macros.Clear();
             MainWindow._Window1._Macros1.Clear();
             MainWindow._Window1.myHelper.PopulateMacros();
             // Reads the firmware content for the slot before the new one, then writes the new
-            // slot. n2 must be a numeric string, which holds because it comes from an int.
-            MainWindow._Window1.myService.ReadMacroContentFromFW(Convert.ToInt32(n2)-1);
-            MainWindow._Window1.myService.setMacroContentToFW(Convert.ToInt32(n2));
+            // slot. addXmlId must be a numeric string, which holds because it comes from an int.
+            MainWindow._Window1.myService.ReadMacroContentFromFW(Convert.ToInt32(addXmlId)-1);
+            MainWindow._Window1.myService.setMacroContentToFW(Convert.ToInt32(addXmlId));
             btnSave1macro.IsEnabled = true;
             Hide();
         }
