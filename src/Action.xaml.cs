@@ -771,7 +771,6 @@ namespace LormeDex
 
             MainWindow._Window1._MacroDetails.Clear();
             MainWindow._Window1.myService.ImportMacroDetails(filename);
-            int count = listViewMacrosDetails.Items.Count;
         }
         private void ExportDataClick(Object sender, EventArgs e)
         {
@@ -1998,7 +1997,6 @@ namespace LormeDex
                             int extensionIndex = filePath.IndexOf(".");
                             if (extensionIndex > -1)
                             {
-                                int cc = filePath.Length;
                                 filePath = filePath.Substring(0, extensionIndex);
                             }
                         }
@@ -2032,7 +2030,6 @@ namespace LormeDex
                             int extensionIndex = filePath.IndexOf(".");
                             if (extensionIndex > -1)
                             {
-                                int cc = filePath.Length;
                                 filePath = filePath.Substring(0, extensionIndex);
                             }
                         }
@@ -2066,7 +2063,6 @@ namespace LormeDex
                             int extensionIndex = filePath.IndexOf(".");
                             if (extensionIndex > -1)
                             {
-                                int cc = filePath.Length;
                                 filePath = filePath.Substring(0, extensionIndex);
                             }
                         }
@@ -2162,7 +2158,6 @@ namespace LormeDex
                                 int extensionIndex = filePath.IndexOf(".");
                                 if (extensionIndex > -1)
                                 {
-                                    int cc = filePath.Length;
                                     filePath = filePath.Substring(0, extensionIndex);
                                 }
                             }
@@ -2197,7 +2192,6 @@ namespace LormeDex
                                 int extensionIndex = filePath.IndexOf(".");
                                 if (extensionIndex > -1)
                                 {
-                                    int cc = filePath.Length;
                                     filePath = filePath.Substring(0, extensionIndex);
                                 }
                             }
@@ -2227,7 +2221,6 @@ namespace LormeDex
                                 int extensionIndex = filePath.IndexOf(".");
                                 if (extensionIndex > -1)
                                 {
-                                    int cc = filePath.Length;
                                     filePath = filePath.Substring(0, extensionIndex);
                                 }
                             }
@@ -2270,7 +2263,6 @@ namespace LormeDex
                                     int extensionIndex = filePath.IndexOf(".");
                                     if (extensionIndex > -1)
                                     {
-                                        int cc = filePath.Length;
                                         filePath = filePath.Substring(0, extensionIndex);
                                     }
                                 }
@@ -2452,10 +2444,7 @@ namespace LormeDex
                 return;
             }
             MainWindow._Window1.myHelper.setTrueInHotkeyXml(btnIndex);
-            int aa = Convert.ToInt32(btnIndex);
-            // The value is computed but never used here. App slots are addressed by btnIndex - 1.
-            aa = 122 + aa - 1;
-
+            // App slots are addressed by btnIndex - 1.
             MainWindow._Window1.myService.Appkey2Matrix_Vender(Convert.ToInt32(btnIndex) - 1, MainWindow._Window1.MatrixIndex);
             MainWindow._Window1.myService.SetKeyMatrixValue();
             Thread.Sleep(60);
@@ -2647,20 +2636,17 @@ namespace LormeDex
         {
             MainWindow._Window1.optionRun = 0;
             Native.optionRun = 0;
-            int mi = listViewMacrosDetails.Items.Count;
         }
 
         private void comboxExeLoopclick(object sender, EventArgs e)
         {
             MainWindow._Window1.optionRun = 1;
             Native.optionRun = 1;
-            int mi = listViewMacrosDetails.Items.Count;
         }
         private void comboxExeFireclick(object sender, EventArgs e)
         {
             MainWindow._Window1.optionRun = 2;
             Native.optionRun = 2;
-            int mi = listViewMacrosDetails.Items.Count;
 
         }
         private void saveRecordMacro_click(object sender, EventArgs e)
@@ -3650,7 +3636,6 @@ namespace LormeDex
                 MainWindow._Window1.myHelper.PopulateMacros();
                 listViewMacros.ItemsSource = MainWindow._Window1._Macros;
             }
-            int counts = listViewMacros.Items.Count;
         }
         private void modifyDragDrop(object sender, System.Windows.Input.MouseEventArgs e)
         {
