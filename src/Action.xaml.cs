@@ -3169,10 +3169,10 @@ namespace LormeDex
                 else if (head == "7F")
                 {
                     int wScan1 = Convert.ToInt32(oneMacro.Substring((i) * 4 + 2, 1), 16) * 16 + Convert.ToInt32(oneMacro.Substring((i) * 4 + 3, 1), 16);
-                    int pWord = (int)MainWindow._Window1.myService.MapCodeMKandHW(true, wScan1);
+                    int pWord = MainWindow._Window1.myService.MapCodeMKandHW(true, wScan1);
                     // The hardware code is shifted into bits 16..23 to match the lParam layout
                     // that GetKeyNameText expects. Bit 24 is the extended-key flag.
-                    int lParamValue = ((int)(pWord & 0xFF)) << 16;
+                    int lParamValue = (pWord & 0xFF) << 16;
 
                     if ((pWord & 0xE000) > 0)
                     {
@@ -3230,8 +3230,8 @@ namespace LormeDex
                 else if (head == "FF")
                 {
                     int wScan1 = Convert.ToInt32(oneMacro.Substring((i) * 4 + 2, 1), 16) * 16 + Convert.ToInt32(oneMacro.Substring((i) * 4 + 3, 1), 16);
-                    int pWord = (int)MainWindow._Window1.myService.MapCodeMKandHW(true, wScan1);
-                    int lParamValue = ((int)(pWord & 0xFF)) << 16;
+                    int pWord = MainWindow._Window1.myService.MapCodeMKandHW(true, wScan1);
+                    int lParamValue = (pWord & 0xFF) << 16;
 
                     if ((pWord & 0xE000) > 0)
                     {
@@ -3288,8 +3288,8 @@ namespace LormeDex
                         MainWindow._Window1._MacroDetails.Add(new HotkeyMacro("", Native.TimeStr[0] + (lastValue * 10).ToString() + Native.TimeStr[1], MainWindow._Window1.imgTime, "", (lastValue * 10).ToString()));
                     }
                     int wScan1 = Convert.ToInt32(oneMacro.Substring((i) * 4 + 2, 1), 16) * 16 + Convert.ToInt32(oneMacro.Substring((i) * 4 + 3, 1), 16);
-                    int pWord = (int)MainWindow._Window1.myService.MapCodeMKandHW(true, wScan1);
-                    int lParamValue = ((int)(pWord & 0xFF)) << 16;
+                    int pWord = MainWindow._Window1.myService.MapCodeMKandHW(true, wScan1);
+                    int lParamValue = (pWord & 0xFF) << 16;
 
                     if ((pWord & 0xE000) > 0)
                     {
@@ -3316,8 +3316,8 @@ namespace LormeDex
                 else if (head == "01")
                 {
                     int wScan1 = Convert.ToInt32(oneMacro.Substring((i) * 4 + 2, 1), 16) * 16 + Convert.ToInt32(oneMacro.Substring((i) * 4 + 3, 1), 16);
-                    int pWord = (int)MainWindow._Window1.myService.MapCodeMKandHW(true, wScan1);
-                    int lParamValue = ((int)(pWord & 0xFF)) << 16;
+                    int pWord = MainWindow._Window1.myService.MapCodeMKandHW(true, wScan1);
+                    int lParamValue = (pWord & 0xFF) << 16;
 
                     if ((pWord & 0xE000) > 0)
                     {

@@ -51,7 +51,7 @@ namespace LormeDex
 		 // PrimaryScreenWidth and PrimaryScreenHeight are in device-independent units. Multiplying
 		 // by the DPI scale gives physical pixels, e.g. 1280 × 1.5 = 1920 on a 1920-wide screen at
 		 // 150%.
-		 PresentationSource source = PresentationSource.FromVisual((Visual)MainWindow._Window1);
+		 PresentationSource source = PresentationSource.FromVisual(MainWindow._Window1);
             Matrix m = source.CompositionTarget.TransformToDevice;
             Double sDPI = m.M11;
             Double hDPI = m.M22;
@@ -233,7 +233,7 @@ namespace LormeDex
             Native.optionTimePeriod = 1;
             Native.isRecordPeriodTime = true;
             Native.dropOption = 1;
-            if ((object)MainWindow._Window1.DlgTimeForm == null)
+            if (MainWindow._Window1.DlgTimeForm == null)
             {
                 MainWindow._Window1.DlgTimeForm = new DlgTime();
             }
@@ -251,7 +251,7 @@ namespace LormeDex
         {
             string fileName = "";
             Native.importFileName = "";
-            if ((object)MainWindow._Window1.importForm == null)
+            if (MainWindow._Window1.importForm == null)
             {
                 MainWindow._Window1.importForm = new Import();
             }
@@ -286,7 +286,7 @@ namespace LormeDex
                 return;
             }
             Native.exportFileName = "";
-            if ((object)MainWindow._Window1.exportForm == null)
+            if (MainWindow._Window1.exportForm == null)
             {
                 MainWindow._Window1.exportForm = new Export();
             }
