@@ -116,10 +116,8 @@ namespace LormeDex
             double dx = m.M11;
             double dy = m.M22;
 
-            double width = SystemParameters.PrimaryScreenWidth * dx;
-            double height = SystemParameters.PrimaryScreenHeight * dy;
-            Native.realX = (int)width;
-            Native.realY = (int)height;
+            Native.realX = (int)(SystemParameters.PrimaryScreenWidth * dx);
+            Native.realY = (int)(SystemParameters.PrimaryScreenHeight * dy);
 
             Native.optionTimePeriod = 0;
             Native.isRecordPeriodTime = false;
@@ -154,10 +152,8 @@ namespace LormeDex
         public void setVisible()
         {
             actionContent.Opacity = 0;
-            Storyboard story = FindResource("aniActionForm") as Storyboard;
-            story.Begin();
-            Storyboard story1 = FindResource("aniActionContent") as Storyboard;
-            story1.Begin();
+            (FindResource("aniActionForm") as Storyboard).Begin();
+            (FindResource("aniActionContent") as Storyboard).Begin();
         }
         private BitmapImage getKeyImage(string name)
         {
@@ -1095,8 +1091,7 @@ namespace LormeDex
                 return;
             }
 
-            object selectedMacro = listViewMacros.SelectedItem;
-            HotkeyMacroDateTime hotMacro = (HotkeyMacroDateTime)selectedMacro;
+            HotkeyMacroDateTime hotMacro = (HotkeyMacroDateTime)listViewMacros.SelectedItem;
             string macroIdx = hotMacro.Id;
             // Macro IDs are 1-based, while firmware and matrix indices are 0-based.
             int index = (Convert.ToInt32(macroIdx)) - 1;
@@ -1160,8 +1155,7 @@ namespace LormeDex
                 {
                     try
                     {
-                        object selectedGame = listViewMacros.SelectedItem;
-                        HotkeyMacroDateTime hkmd = (HotkeyMacroDateTime)selectedGame;
+                        HotkeyMacroDateTime hkmd = (HotkeyMacroDateTime)listViewMacros.SelectedItem;
                         remarkIndex = hkmd.Id;
                     }
                     catch { }
@@ -1566,8 +1560,7 @@ namespace LormeDex
                 }
                 try
                 {
-                    object selectedGame = listBoxApps.SelectedItem;
-                    HotkeyMacro hkmd = (HotkeyMacro)selectedGame;
+                    HotkeyMacro hkmd = (HotkeyMacro)listBoxApps.SelectedItem;
                     if (listBoxApps.SelectedIndex == (listBoxApps.Items.Count - 1))
                     {
                         if (hkmd.Groupid == "0")
@@ -1623,8 +1616,7 @@ namespace LormeDex
             {
                 try
                 {
-                    object selectedGame = listViewFiles.SelectedItem;
-                    myFile myfiles = (myFile)selectedGame;
+                    myFile myfiles = (myFile)listViewFiles.SelectedItem;
                     if (myfiles.Title.Contains(".exe") || myfiles.Title.Contains(".bat") || myfiles.Title.Contains(".lnk"))
                     {
                         userPath.Text = myfiles.Title;
@@ -1665,8 +1657,7 @@ namespace LormeDex
             {
                 try
                 {
-                    object selectedGame = listViewFiles.SelectedItem;
-                    myFile myfiles = (myFile)selectedGame;
+                    myFile myfiles = (myFile)listViewFiles.SelectedItem;
 
                     if (myfiles.Title.Contains(".exe") || myfiles.Title.Contains(".bat") || myfiles.Title.Contains(".lnk"))
                     {
@@ -1743,8 +1734,7 @@ namespace LormeDex
                 {
                     isDouble = true;
 
-                    object selectedGame = listViewFiles.SelectedItem;
-                    myFile myfiles = (myFile)selectedGame;
+                    myFile myfiles = (myFile)listViewFiles.SelectedItem;
                     try
                     {
                         int len = myfiles.Title.Length;
@@ -1771,8 +1761,7 @@ namespace LormeDex
         {
             isDouble = true;
 
-            object selectedGame = listViewFiles.SelectedItem;
-            myFile myfiles = (myFile)selectedGame;
+            myFile myfiles = (myFile)listViewFiles.SelectedItem;
             try
             {
                 int len = myfiles.Title.Length;
@@ -2403,14 +2392,11 @@ namespace LormeDex
                 return new System.Drawing.Bitmap(bitmap);
             }
         }
-        public System.Drawing.Icon BitmapToIcon(System.Drawing.Bitmap zz)
+        public System.Drawing.Icon BitmapToIcon(System.Drawing.Bitmap bitmap)
         {
-            System.Drawing.Bitmap bitmap = zz;
             IntPtr hIcon = bitmap.GetHicon();
 
-            System.Drawing.Icon icon = System.Drawing.Icon.FromHandle(hIcon);
-
-            return icon;
+            return System.Drawing.Icon.FromHandle(hIcon);
         }
 
         private void returnApps_click(object sender, RoutedEventArgs e)
@@ -2819,8 +2805,7 @@ namespace LormeDex
         {
             if (listViewMacrosDetails.Items.Count > 5)
             {
-                object e = listViewMacrosDetails.Items.GetItemAt(listViewMacrosDetails.Items.Count - 1);
-                listViewMacrosDetails.ScrollIntoView(e);
+                listViewMacrosDetails.ScrollIntoView(listViewMacrosDetails.Items.GetItemAt(listViewMacrosDetails.Items.Count - 1));
             }
         }
 
@@ -2838,8 +2823,7 @@ namespace LormeDex
                 if (showIndex > -1)
                 {
                     listViewMacros.SelectedIndex = this.showIndex;
-                    object e = listViewMacros.Items.GetItemAt(listViewMacros.SelectedIndex);
-                    listViewMacros.ScrollIntoView(e);
+                    listViewMacros.ScrollIntoView(listViewMacros.Items.GetItemAt(listViewMacros.SelectedIndex));
                     this.showIndex = -1;
                 }
             }
@@ -2855,8 +2839,7 @@ namespace LormeDex
 
                 {
                     MainWindow._Window1._MacroDetails.Clear();
-                    object selectedMacro = listViewMacros.SelectedItem;
-                    HotkeyMacroDateTime hotMacro = (HotkeyMacroDateTime)selectedMacro;
+                    HotkeyMacroDateTime hotMacro = (HotkeyMacroDateTime)listViewMacros.SelectedItem;
                     this.macroNo.Text = "M " + (listViewMacros.SelectedIndex + 1).ToString();
                     this.LoadMacroDetails(Convert.ToInt32(hotMacro.Id));
                     MainWindow._Window1.newAddMacroNo = Convert.ToInt32(hotMacro.Id);
@@ -2874,8 +2857,7 @@ namespace LormeDex
         }
         private void LoadMacroDetails(int macroIndex)
         {
-            object selectedMacro = listViewMacros.SelectedItem;
-            HotkeyMacroDateTime hotMacro = (HotkeyMacroDateTime)selectedMacro;
+            HotkeyMacroDateTime hotMacro = (HotkeyMacroDateTime)listViewMacros.SelectedItem;
             newMacroName.Text = hotMacro.Title;
             string oneMacro = string.Empty;
             oneMacro = MainWindow._Window1.myHelper.LoadMacroDetailsFromXml(macroIndex);
@@ -3442,8 +3424,7 @@ namespace LormeDex
         private void imgCancelMarco_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
         {
             imgCancelMarco.Source = MainWindow._Window1.btnOver;
-            SolidColorBrush lib = new SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 255, 119, 0));
-            txtCancelMarco.Foreground = lib;
+            txtCancelMarco.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 255, 119, 0));
         }
         private void imgSaveMarco_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e)
         {
@@ -3461,8 +3442,7 @@ namespace LormeDex
         private void imgSaveMarco1_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
         {
             imgSaveDefault.Source = MainWindow._Window1.btnOver;
-            SolidColorBrush lib = new SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 255, 119, 0));
-            txtDefault.Foreground = lib;
+            txtDefault.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 255, 119, 0));
         }
         private void imgCancelShortcut_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e)
         {
@@ -3472,8 +3452,7 @@ namespace LormeDex
         private void imgCancelShortcut_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
         {
             imgCancelShortcut.Source = MainWindow._Window1.btnOver;
-            SolidColorBrush lib = new SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 255, 119, 0));
-            txtCancelShortcut.Foreground = lib;
+            txtCancelShortcut.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 255, 119, 0));
         }
         private void imgSaveShortcut_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e)
         {
@@ -3492,8 +3471,7 @@ namespace LormeDex
         private void imgCancelApp_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
         {
             imgCancelApp.Source = MainWindow._Window1.btnOver;
-            SolidColorBrush lib = new SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 255, 119, 0));
-            txtCancelApp.Foreground = lib;
+            txtCancelApp.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 255, 119, 0));
         }
         private void imgSaveApp_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e)
         {
@@ -3512,8 +3490,7 @@ namespace LormeDex
         private void imgCancelRecord_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
         {
             imgCancelRecord.Source = MainWindow._Window1.btnOver;
-            SolidColorBrush lib = new SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 255, 119, 0));
-            txtCancelRecord.Foreground = lib;
+            txtCancelRecord.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 255, 119, 0));
         }
         private void imgSaveRecord_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e)
         {
@@ -3552,8 +3529,7 @@ namespace LormeDex
         private void imgSaveRecord1_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
         {
             imgSaveRecord2.Source = MainWindow._Window1.btnOver;
-            SolidColorBrush lib = new SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 255, 119, 0));
-            txtSaveRecord2.Foreground = lib;
+            txtSaveRecord2.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 255, 119, 0));
         }
         private void imgMacroAdd_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e)
         {
@@ -3576,8 +3552,7 @@ namespace LormeDex
         private void imgImport_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
         {
             imgImport.Source = MainWindow._Window1.btnOver;
-            SolidColorBrush lib = new SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 255, 119, 0));
-            txtImport.Foreground = lib;
+            txtImport.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 255, 119, 0));
         }
         private void imgExport_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e)
         {
@@ -3587,8 +3562,7 @@ namespace LormeDex
         private void imgExport_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
         {
             imgExport.Source = MainWindow._Window1.btnOver;
-            SolidColorBrush lib = new SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 255, 119, 0));
-            txtExport.Foreground = lib;
+            txtExport.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 255, 119, 0));
         }
         private void macroundo_click(object sender, RoutedEventArgs e)
         {
@@ -3613,8 +3587,7 @@ namespace LormeDex
             if (listViewMacros.SelectedIndex > -1)
             {
                 undoIndex = listViewMacros.SelectedIndex;
-                object selectedMacro = listViewMacros.SelectedItem;
-                HotkeyMacroDateTime hotMacro = (HotkeyMacroDateTime)selectedMacro;
+                HotkeyMacroDateTime hotMacro = (HotkeyMacroDateTime)listViewMacros.SelectedItem;
                 undoItem = hotMacro;
                 MainWindow._Window1.myHelper.setUndoItem(hotMacro);
                 MainWindow._Window1.myHelper.delMacroInXml(hotMacro.Id);

@@ -55,10 +55,8 @@ namespace LormeDex
             Matrix m = source.CompositionTarget.TransformToDevice;
             Double sDPI = m.M11;
             Double hDPI = m.M22;
-            int dblWidth = (int)(SystemParameters.PrimaryScreenWidth * sDPI);
-            int dblHeight = (int)(SystemParameters.PrimaryScreenHeight * hDPI);
-            Native.realX = dblWidth;
-            Native.realY = dblHeight;
+            Native.realX = (int)(SystemParameters.PrimaryScreenWidth * sDPI);
+            Native.realY = (int)(SystemParameters.PrimaryScreenHeight * hDPI);
 
             // The final values match the combo defaults at index 0: time mode 2 is "NO DELAY TIME"
             // and mode 2 is "KEYBOARD ONLY".
@@ -317,8 +315,7 @@ namespace LormeDex
         private void imgImport_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
         {
             imgImport.Source = MainWindow._Window1.btnOver;
-            SolidColorBrush scb = new SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 255, 119, 0));
-            txtImport.Foreground = scb;
+            txtImport.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 255, 119, 0));
         }
 
         private void imgExport_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e)
@@ -329,8 +326,7 @@ namespace LormeDex
         private void imgExport_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
         {
             imgExport.Source = MainWindow._Window1.btnOver;
-            SolidColorBrush scb = new SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 255, 119, 0));
-            txtExport.Foreground = scb;
+            txtExport.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 255, 119, 0));
         }
         private void RecordTimeModeChanged(object sender, System.EventArgs args)
         {
@@ -567,8 +563,7 @@ namespace LormeDex
         private void imgSaveRecord1_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
         {
             imgSaveRecord2.Source = MainWindow._Window1.btnOver;
-            SolidColorBrush scb = new SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 255, 119, 0));
-            txtSaveRecord2.Foreground = scb;
+            txtSaveRecord2.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 255, 119, 0));
         }
 
         private void imgSaveRecord_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e)
@@ -590,8 +585,7 @@ namespace LormeDex
         private void imgCancelRecord_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
         {
             imgCancelRecord.Source = MainWindow._Window1.btnOver;
-            SolidColorBrush scb = new SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 255, 119, 0));
-            txtCancelRecord.Foreground = scb;
+            txtCancelRecord.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 255, 119, 0));
         }
 
         /// <summary>
@@ -607,8 +601,7 @@ namespace LormeDex
             // Scrolls to the last entry only once the list holds more than five items.
             if (listViewMacrosDetails.Items.Count > 5)
             {
-                var macro1 = listViewMacrosDetails.Items.GetItemAt(listViewMacrosDetails.Items.Count - 1);
-                listViewMacrosDetails.ScrollIntoView(macro1);
+                listViewMacrosDetails.ScrollIntoView(listViewMacrosDetails.Items.GetItemAt(listViewMacrosDetails.Items.Count - 1));
             }
         }
     }//end
