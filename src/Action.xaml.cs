@@ -119,12 +119,12 @@ namespace LormeDex
             Native.realX = (int)(SystemParameters.PrimaryScreenWidth * dx);
             Native.realY = (int)(SystemParameters.PrimaryScreenHeight * dy);
 
-            Native.optionTimePeriod = 0;
+            Native.optionTimePeriod = (int)TimeInterval.AUTO;
             Native.isRecordPeriodTime = false;
             // The dialog starts in keyboard-only mode with no delay, which matches the first item
             // of both combo boxes.
-            Native.optionKeyboardMouse = 2;
-            Native.optionTimePeriod = 2;
+            Native.optionKeyboardMouse = (int)RecordInput.KEYBOARD;
+            Native.optionTimePeriod = (int)TimeInterval.NONE;
         }
         public void changePos(string keyName)
         {
@@ -1250,14 +1250,14 @@ namespace LormeDex
             try
             {
                 int delayEntries = 0;
-                if (Native.optionTimePeriod != 2)
+                if (Native.optionTimePeriod != (int)TimeInterval.NONE)
                 {
                     delayEntries = 2;//remove key_down key_up and mouse down mouse up
                 }
                 // After stopping, the trailing events captured by clicking Stop are removed. Two
                 // events are removed, or four in the modes that also record mouse points, plus two
                 // more when a delay is recorded.
-                if (Native.optionKeyboardMouse == 4)
+                if (Native.optionKeyboardMouse == (int)RecordInput.MOUSE)
                 {
                     // If the list is shorter than the number to remove, RemoveAt throws, and the
                     // empty catch leaves the list partly trimmed.
@@ -1267,7 +1267,7 @@ namespace LormeDex
                         MainWindow._Window1._MacroDetails.RemoveAt(i);
                     }
                 }
-                else if (Native.optionKeyboardMouse == 1)
+                else if (Native.optionKeyboardMouse == (int)RecordInput.KEYBOARD_MOUSE)
                 {
                     int itemCounts = MainWindow._Window1._MacroDetails.Count() - 1;
                     for (int i = itemCounts; i > (itemCounts - (2 + delayEntries)); i--)
@@ -1275,7 +1275,7 @@ namespace LormeDex
                         MainWindow._Window1._MacroDetails.RemoveAt(i);
                     }
                 }
-                else if (Native.optionKeyboardMouse == 0)
+                else if (Native.optionKeyboardMouse == (int)RecordInput.KEYBOARD_MOUSE_LOCATION)
                 {
                     int itemCounts = MainWindow._Window1._MacroDetails.Count() - 1;
                     for (int i = itemCounts; i > (itemCounts - (4 + delayEntries)); i--)
@@ -1283,7 +1283,7 @@ namespace LormeDex
                         MainWindow._Window1._MacroDetails.RemoveAt(i);
                     }
                 }
-                else if (Native.optionKeyboardMouse == 3)
+                else if (Native.optionKeyboardMouse == (int)RecordInput.MOUSE_LOCATION)
                 {
                     int itemCounts = MainWindow._Window1._MacroDetails.Count() - 1;
                     for (int i = itemCounts; i > (itemCounts - (4 + delayEntries)); i--)
@@ -2563,8 +2563,8 @@ namespace LormeDex
         }
         private void comboxFixedTime()
         {
-            MainWindow._Window1.optionTimePeriod = 1;
-            Native.optionTimePeriod = 1;
+            MainWindow._Window1.optionTimePeriod = (int)TimeInterval.CUSTOM;
+            Native.optionTimePeriod = (int)TimeInterval.CUSTOM;
 
             Native.isRecordPeriodTime = true;
             Native.dropOption = 1;
@@ -2602,15 +2602,15 @@ namespace LormeDex
         }
         private void comboxNoneTime()
         {
-            MainWindow._Window1.optionTimePeriod = 2;
-            Native.optionTimePeriod = 2;
+            MainWindow._Window1.optionTimePeriod = (int)TimeInterval.NONE;
+            Native.optionTimePeriod = (int)TimeInterval.NONE;
             Native.isRecordPeriodTime = false;
             modifyTime.Opacity = 0.3;
         }
         private void setAutoTimeMode()
         {
-            MainWindow._Window1.optionTimePeriod = 0;
-            Native.optionTimePeriod = 0;
+            MainWindow._Window1.optionTimePeriod = (int)TimeInterval.AUTO;
+            Native.optionTimePeriod = (int)TimeInterval.AUTO;
             Native.isRecordPeriodTime = true;
             modifyTime.Opacity = 1;
         }
@@ -2702,7 +2702,7 @@ namespace LormeDex
 
             {
                 comboTime.SelectedIndex = 0;
-                Native.optionTimePeriod = 2;
+                Native.optionTimePeriod = (int)TimeInterval.NONE;
                 Native.isRecordPeriodTime = false;
 
                 setRecordMode();
@@ -2719,31 +2719,31 @@ namespace LormeDex
         {
             if (combo_ChangeIcon.Text == "KEYBOARD ONLY")
             {
-                Native.optionKeyboardMouse = 2;
+                Native.optionKeyboardMouse = (int)RecordInput.KEYBOARD;
             }
             else if (combo_ChangeIcon.Text == "KEYBOARD MOUSE")
             {
-                Native.optionKeyboardMouse = 1;
+                Native.optionKeyboardMouse = (int)RecordInput.KEYBOARD_MOUSE;
             }
             else if (combo_ChangeIcon.Text == "MOUSE ONLY")
             {
-                Native.optionKeyboardMouse = 4;
+                Native.optionKeyboardMouse = (int)RecordInput.MOUSE;
             }
             else if (combo_ChangeIcon.Text == "MOUSE POINT")
             {
-                Native.optionKeyboardMouse = 3;                
+                Native.optionKeyboardMouse = (int)RecordInput.MOUSE_LOCATION;                
                 comboTime.SelectedIndex = 2;
                 // Modes with mouse points force auto-detected delays.
                 setAutoTimeMode();
             }
             else if (combo_ChangeIcon.Text == "KEYBOARD MOUSE POINT")
             {
-                Native.optionKeyboardMouse = 0;
+                Native.optionKeyboardMouse = (int)RecordInput.KEYBOARD_MOUSE_LOCATION;
                 comboTime.SelectedIndex = 2;
                 setAutoTimeMode();
             }
 
-            if (Native.optionKeyboardMouse == 2)
+            if (Native.optionKeyboardMouse == (int)RecordInput.KEYBOARD)
             {
                 modifyLeftMouse.Opacity = 0.3;
                 modifyLeftMouseUp.Opacity = 0.3;
@@ -2752,7 +2752,7 @@ namespace LormeDex
                 modifyKeyboardUp.Opacity = 1;
                 modifyPoint.Opacity = 0.3;
             }
-            else if (Native.optionKeyboardMouse == 1)
+            else if (Native.optionKeyboardMouse == (int)RecordInput.KEYBOARD_MOUSE)
             {
                 modifyLeftMouse.Opacity = 1;
                 modifyLeftMouseUp.Opacity = 1;
@@ -2762,7 +2762,7 @@ namespace LormeDex
                 modifyPoint.Opacity = 0.3;
 
             }
-            else if (Native.optionKeyboardMouse == 4)
+            else if (Native.optionKeyboardMouse == (int)RecordInput.MOUSE)
             {
                 modifyLeftMouse.Opacity = 1;
                 modifyLeftMouseUp.Opacity = 1;
@@ -2771,7 +2771,7 @@ namespace LormeDex
                 modifyKeyboardUp.Opacity = 0.3;
                 modifyPoint.Opacity = 0.3;
             }
-            else if (Native.optionKeyboardMouse == 3)
+            else if (Native.optionKeyboardMouse == (int)RecordInput.MOUSE_LOCATION)
             {
                 modifyLeftMouse.Opacity = 1;
                 modifyLeftMouseUp.Opacity = 1;
@@ -2780,7 +2780,7 @@ namespace LormeDex
                 modifyKeyboardUp.Opacity = 0.3;
                 modifyPoint.Opacity = 1;
             }
-            else if (Native.optionKeyboardMouse == 0)
+            else if (Native.optionKeyboardMouse == (int)RecordInput.KEYBOARD_MOUSE_LOCATION)
             {
                 modifyLeftMouse.Opacity = 1;
                 modifyLeftMouseUp.Opacity = 1;
@@ -2790,7 +2790,7 @@ namespace LormeDex
                 modifyPoint.Opacity = 1;
             }
 
-            if (Native.optionTimePeriod == 2)
+            if (Native.optionTimePeriod == (int)TimeInterval.NONE)
             {
                 modifyTime.Opacity = 0.3;
             }
@@ -3351,14 +3351,14 @@ namespace LormeDex
             {
                 comboTime.SelectedIndex = 2;
 
-                Native.optionTimePeriod = 0;
+                Native.optionTimePeriod = (int)TimeInterval.AUTO;
                 Native.isRecordPeriodTime = true;
             }
             else if (bRecordTime)
             {
                 comboTime.SelectedIndex = 1;
 
-                Native.optionTimePeriod = 1;
+                Native.optionTimePeriod = (int)TimeInterval.CUSTOM;
                 Native.isRecordPeriodTime = true;
                 Native.dropOption = 1;                
             }
@@ -3366,7 +3366,7 @@ namespace LormeDex
             {
                 comboTime.SelectedIndex = 0;
 
-                Native.optionTimePeriod = 2;
+                Native.optionTimePeriod = (int)TimeInterval.NONE;
                 Native.isRecordPeriodTime = false;
             }
             setRecordMode();

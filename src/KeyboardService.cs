@@ -370,7 +370,7 @@ namespace LormeDex
                 isUp = Native.dropOption == 5;
                 Native.dropOption = -1;
             }
-            else if (Native.optionKeyboardMouse == 3 || Native.optionKeyboardMouse == 4)
+            else if (Native.optionKeyboardMouse == (int)RecordInput.MOUSE_LOCATION || Native.optionKeyboardMouse == (int)RecordInput.MOUSE)
             {
                 return;
             }
@@ -414,7 +414,7 @@ namespace LormeDex
                 button = 11;
             }
             recordStep(new HotkeyMacro("", Native.MouseString[button], button % 2 == 0 ? MainWindow._Window1.imgMouseDown : MainWindow._Window1.imgMouseUp, "", "xx"),
-                button < 10 && (Native.optionKeyboardMouse == 0 || Native.optionKeyboardMouse == 3));
+                button < 10 && (Native.optionKeyboardMouse == (int)RecordInput.KEYBOARD_MOUSE_LOCATION || Native.optionKeyboardMouse == (int)RecordInput.MOUSE_LOCATION));
         }
 
         /// <summary>
@@ -430,9 +430,9 @@ namespace LormeDex
         private void recordStep(HotkeyMacro step, bool withPoint)
         {
             int now = Environment.TickCount;
-            if (Native.optionTimePeriod != 2 && MainWindow._Window1._MacroDetails.Count > 0)
+            if (Native.optionTimePeriod != (int)TimeInterval.NONE && MainWindow._Window1._MacroDetails.Count > 0)
             {
-                int ms = Native.optionTimePeriod == 0 ? now - lastStepTime : Convert.ToInt32(MainWindow._Window1.NewPeriodTime);
+                int ms = Native.optionTimePeriod == (int)TimeInterval.AUTO ? now - lastStepTime : Convert.ToInt32(MainWindow._Window1.NewPeriodTime);
                 MainWindow._Window1._MacroDetails.Add(new HotkeyMacro("", Native.TimeStr[0] + ms + Native.TimeStr[1], MainWindow._Window1.imgTime, "", ms.ToString()));
             }
             lastStepTime = now;

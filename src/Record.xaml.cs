@@ -60,10 +60,10 @@ namespace LormeDex
 
             // The final values match the combo defaults at index 0: time mode 2 is "NO DELAY TIME"
             // and mode 2 is "KEYBOARD ONLY".
-            Native.optionTimePeriod = 0;
+            Native.optionTimePeriod = (int)TimeInterval.AUTO;
             Native.isRecordPeriodTime = false;
-            Native.optionKeyboardMouse = 2;
-            Native.optionTimePeriod = 2;
+            Native.optionKeyboardMouse = (int)RecordInput.KEYBOARD;
+            Native.optionTimePeriod = (int)TimeInterval.NONE;
         }
         public bool changePos()
         {
@@ -152,7 +152,7 @@ namespace LormeDex
                 int delayEntries = 0;
                 // Trailing entries are trimmed by two more when a delay is being recorded. Value 2
                 // is "NO DELAY TIME".
-                if (Native.optionTimePeriod != 2)
+                if (Native.optionTimePeriod != (int)TimeInterval.NONE)
                 {
                     delayEntries = 2;
                 }
@@ -160,7 +160,7 @@ namespace LormeDex
                 // Mode codes: 2 keyboard only, 1 keyboard+mouse, 4 mouse only, 3 mouse+point, 0
                 // keyboard+mouse+point. Keyboard only (2) matches no branch, so nothing is
                 // trimmed.
-                if (Native.optionKeyboardMouse == 4)
+                if (Native.optionKeyboardMouse == (int)RecordInput.MOUSE)
                 {//mouse only,mousedown,mouseup
 
                     // Example: with 10 entries and a delay being recorded, count is 9 and i runs
@@ -171,7 +171,7 @@ namespace LormeDex
                         MainWindow._Window1._MacroDetails.RemoveAt(i);
                     }
                 }
-                else if (Native.optionKeyboardMouse == 1)
+                else if (Native.optionKeyboardMouse == (int)RecordInput.KEYBOARD_MOUSE)
                 {//keyboard and mouse
 
                     int count = MainWindow._Window1._MacroDetails.Count() - 1;
@@ -181,7 +181,7 @@ namespace LormeDex
                     }
 
                 }
-                else if (Native.optionKeyboardMouse == 0)
+                else if (Native.optionKeyboardMouse == (int)RecordInput.KEYBOARD_MOUSE_LOCATION)
                 {//k+m+point
 
                     // Point modes trim two more than the plain modes. With a delay and 10 entries
@@ -192,7 +192,7 @@ namespace LormeDex
                         MainWindow._Window1._MacroDetails.RemoveAt(i);
                     }
                 }
-                else if (Native.optionKeyboardMouse == 3)
+                else if (Native.optionKeyboardMouse == (int)RecordInput.MOUSE_LOCATION)
                 {//mouse+point
 
                     int count = MainWindow._Window1._MacroDetails.Count() - 1;
@@ -227,8 +227,8 @@ namespace LormeDex
         /// </summary>
         private void comboxFixedTime()
         {
-            MainWindow._Window1.optionTimePeriod = 1;
-            Native.optionTimePeriod = 1;
+            MainWindow._Window1.optionTimePeriod = (int)TimeInterval.CUSTOM;
+            Native.optionTimePeriod = (int)TimeInterval.CUSTOM;
             Native.isRecordPeriodTime = true;
             Native.dropOption = 1;
             if (MainWindow._Window1.DlgTimeForm == null)
@@ -358,15 +358,15 @@ namespace LormeDex
 
         private void comboxNoneTime()
         {
-            MainWindow._Window1.optionTimePeriod = 2;
-            Native.optionTimePeriod = 2;
+            MainWindow._Window1.optionTimePeriod = (int)TimeInterval.NONE;
+            Native.optionTimePeriod = (int)TimeInterval.NONE;
             Native.isRecordPeriodTime = false;
         }
 
         private void setAutoTimeMode()
         {
-            MainWindow._Window1.optionTimePeriod = 0;
-            Native.optionTimePeriod = 0;
+            MainWindow._Window1.optionTimePeriod = (int)TimeInterval.AUTO;
+            Native.optionTimePeriod = (int)TimeInterval.AUTO;
             Native.isRecordPeriodTime = true;
         }
         private void RecordModeChanged(object sender, System.EventArgs args)
@@ -378,31 +378,31 @@ namespace LormeDex
         {
             if (combo_ChangeIcon.Text == "KEYBOARD ONLY")
             {
-                Native.optionKeyboardMouse = 2;
+                Native.optionKeyboardMouse = (int)RecordInput.KEYBOARD;
             }
             else if (combo_ChangeIcon.Text == "KEYBOARD MOUSE")
             {
-                Native.optionKeyboardMouse = 1;
+                Native.optionKeyboardMouse = (int)RecordInput.KEYBOARD_MOUSE;
             }
             else if (combo_ChangeIcon.Text == "MOUSE ONLY")
             {
-                Native.optionKeyboardMouse = 4;
+                Native.optionKeyboardMouse = (int)RecordInput.MOUSE;
             }
             else if (combo_ChangeIcon.Text == "MOUSE POINT")
             {
-                Native.optionKeyboardMouse = 3;
+                Native.optionKeyboardMouse = (int)RecordInput.MOUSE_LOCATION;
                 comboTime.SelectedIndex = 2;
                 setAutoTimeMode();
             }
             else if (combo_ChangeIcon.Text == "KEYBOARD MOUSE POINT")
             {
-                Native.optionKeyboardMouse = 0;
+                Native.optionKeyboardMouse = (int)RecordInput.KEYBOARD_MOUSE_LOCATION;
                 comboTime.SelectedIndex = 2;
                 setAutoTimeMode();
             }
             // Icon opacity shows which input kinds the current mode records: 1 means included, 0.3
             // means excluded.
-            if (Native.optionKeyboardMouse == 2)
+            if (Native.optionKeyboardMouse == (int)RecordInput.KEYBOARD)
             {
                 modifyLeftMouse.Opacity = 0.3;
                 modifyLeftMouseUp.Opacity = 0.3;
@@ -410,7 +410,7 @@ namespace LormeDex
                 modifyKeyboardUp.Opacity = 1;
                 modifyPoint.Opacity = 0.3;
             }
-            else if (Native.optionKeyboardMouse == 1)
+            else if (Native.optionKeyboardMouse == (int)RecordInput.KEYBOARD_MOUSE)
             {
                 modifyLeftMouse.Opacity = 1;
                 modifyLeftMouseUp.Opacity = 1;
@@ -418,7 +418,7 @@ namespace LormeDex
                 modifyKeyboardUp.Opacity = 1;
                 modifyPoint.Opacity = 0.3;
             }
-            else if (Native.optionKeyboardMouse == 4)
+            else if (Native.optionKeyboardMouse == (int)RecordInput.MOUSE)
             {
                 modifyLeftMouse.Opacity = 1;
                 modifyLeftMouseUp.Opacity = 1;
@@ -426,7 +426,7 @@ namespace LormeDex
                 modifyKeyboardUp.Opacity = 0.3;
                 modifyPoint.Opacity = 0.3;
             }
-            else if (Native.optionKeyboardMouse == 3)
+            else if (Native.optionKeyboardMouse == (int)RecordInput.MOUSE_LOCATION)
             {//mouse +point
                 modifyLeftMouse.Opacity = 1;
                 modifyLeftMouseUp.Opacity = 1;
@@ -434,7 +434,7 @@ namespace LormeDex
                 modifyKeyboardUp.Opacity = 0.3;
                 modifyPoint.Opacity = 1;
             }
-            else if (Native.optionKeyboardMouse == 0)
+            else if (Native.optionKeyboardMouse == (int)RecordInput.KEYBOARD_MOUSE_LOCATION)
             {
                 modifyLeftMouse.Opacity = 1;
                 modifyLeftMouseUp.Opacity = 1;
