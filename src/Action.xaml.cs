@@ -3416,30 +3416,30 @@ namespace LormeDex
         {
             imgMenuApps.Source = MainWindow._Window1.menuIconOver;
         }
-        private void imgCancelMarco_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e)
+        private void imgCancelMacro_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e)
         {
-            imgCancelMarco.Source = MainWindow._Window1.btnOff;
-            txtCancelMarco.Foreground = Brushes.Gray;
+            imgCancelMacro.Source = MainWindow._Window1.btnOff;
+            txtCancelMacro.Foreground = Brushes.Gray;
         }
-        private void imgCancelMarco_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
+        private void imgCancelMacro_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
         {
-            imgCancelMarco.Source = MainWindow._Window1.btnOver;
-            txtCancelMarco.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 255, 119, 0));
+            imgCancelMacro.Source = MainWindow._Window1.btnOver;
+            txtCancelMacro.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 255, 119, 0));
         }
-        private void imgSaveMarco_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e)
+        private void imgSaveMacro_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e)
         {
-            imgSaveMarco.Source = MainWindow._Window1.btnOff;
+            imgSaveMacro.Source = MainWindow._Window1.btnOff;
         }
-        private void imgSaveMarco_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
+        private void imgSaveMacro_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
         {
-            imgSaveMarco.Source = MainWindow._Window1.btnOver;
+            imgSaveMacro.Source = MainWindow._Window1.btnOver;
         }
-        private void imgSaveMarco1_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e)
+        private void imgSaveDefault_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e)
         {
             imgSaveDefault.Source = MainWindow._Window1.btnOff;
             txtDefault.Foreground = Brushes.Gray;
         }
-        private void imgSaveMarco1_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
+        private void imgSaveDefault_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
         {
             imgSaveDefault.Source = MainWindow._Window1.btnOver;
             txtDefault.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 255, 119, 0));
