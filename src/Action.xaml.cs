@@ -3521,15 +3521,15 @@ namespace LormeDex
         {
             imgMacroReturn.Source = MainWindow._Window1.imgBrowseApp_L_Over;
         }
-        private void imgSaveRecord1_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e)
+        private void imgDeleteAll_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e)
         {
-            imgSaveRecord2.Source = MainWindow._Window1.btnOff;
-            txtSaveRecord2.Foreground = Brushes.Gray;
+            imgDeleteAll.Source = MainWindow._Window1.btnOff;
+            txtDeleteAll.Foreground = Brushes.Gray;
         }
-        private void imgSaveRecord1_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
+        private void imgDeleteAll_MouseEnter(object sender, System.Windows.Input.MouseEventArgs e)
         {
-            imgSaveRecord2.Source = MainWindow._Window1.btnOver;
-            txtSaveRecord2.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 255, 119, 0));
+            imgDeleteAll.Source = MainWindow._Window1.btnOver;
+            txtDeleteAll.Foreground = new SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 255, 119, 0));
         }
         private void imgMacroAdd_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e)
         {
