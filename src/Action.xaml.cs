@@ -1695,7 +1695,7 @@ namespace LormeDex
                 catch { }
             }
         }
-        private void testme(object sender, MouseButtonEventArgs e)
+        private void listViewFiles_PreviewMouseDown(object sender, MouseButtonEventArgs e)
         {
             preIndex = listViewFiles.SelectedIndex;
         }
@@ -1703,7 +1703,7 @@ namespace LormeDex
         /// Mouse-up arms a single 100 ms timer. If the selection changed it is treated as a select,
         /// and otherwise as an open, which gives a click and double-click split.
         /// </summary>
-        private void testme1(object sender, MouseButtonEventArgs e)
+        private void listViewFiles_PreviewMouseUp(object sender, MouseButtonEventArgs e)
         {
             if (!isWait)
             {
@@ -2443,7 +2443,7 @@ namespace LormeDex
             saving.Kill();
             this.Hide();
         }
-        private void Selecte_Assign_App(object sender, RoutedEventArgs e)
+        private void Select_Assign_App(object sender, RoutedEventArgs e)
         {
             string DesktopIcon = userPath.Text;
 
