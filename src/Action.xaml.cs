@@ -2698,7 +2698,7 @@ namespace LormeDex
             macroNo.Text = "M " + (listViewMacros.Items.Count + 1).ToString();
             newMacroName.Text = "untitled";
             MainWindow._Window1._MacroDetails.Clear();
-            combo_ChangeIcon.SelectedIndex = 0;
+            comboRecordMode.SelectedIndex = 0;
 
             {
                 comboTime.SelectedIndex = 0;
@@ -2717,26 +2717,26 @@ namespace LormeDex
         }
         private void setRecordMode()
         {
-            if (combo_ChangeIcon.Text == "KEYBOARD ONLY")
+            if (comboRecordMode.Text == "KEYBOARD ONLY")
             {
                 Native.optionKeyboardMouse = (int)RecordInput.KEYBOARD;
             }
-            else if (combo_ChangeIcon.Text == "KEYBOARD MOUSE")
+            else if (comboRecordMode.Text == "KEYBOARD MOUSE")
             {
                 Native.optionKeyboardMouse = (int)RecordInput.KEYBOARD_MOUSE;
             }
-            else if (combo_ChangeIcon.Text == "MOUSE ONLY")
+            else if (comboRecordMode.Text == "MOUSE ONLY")
             {
                 Native.optionKeyboardMouse = (int)RecordInput.MOUSE;
             }
-            else if (combo_ChangeIcon.Text == "MOUSE POINT")
+            else if (comboRecordMode.Text == "MOUSE POINT")
             {
                 Native.optionKeyboardMouse = (int)RecordInput.MOUSE_LOCATION;                
                 comboTime.SelectedIndex = 2;
                 // Modes with mouse points force auto-detected delays.
                 setAutoTimeMode();
             }
-            else if (combo_ChangeIcon.Text == "KEYBOARD MOUSE POINT")
+            else if (comboRecordMode.Text == "KEYBOARD MOUSE POINT")
             {
                 Native.optionKeyboardMouse = (int)RecordInput.KEYBOARD_MOUSE_LOCATION;
                 comboTime.SelectedIndex = 2;
@@ -3328,23 +3328,23 @@ namespace LormeDex
             // boxes, and setRecordMode then re-syncs the Native flags and icon opacities.
             if (bRecordMouse && bRecordKeyboard && bRecordPoint)
             {
-                combo_ChangeIcon.SelectedIndex = 4;
+                comboRecordMode.SelectedIndex = 4;
             }
             else if (bRecordMouse && bRecordPoint)
             {
-                combo_ChangeIcon.SelectedIndex = 3;
+                comboRecordMode.SelectedIndex = 3;
             }
             else if (bRecordMouse && bRecordKeyboard)
             {
-                combo_ChangeIcon.SelectedIndex = 1;
+                comboRecordMode.SelectedIndex = 1;
             }
             else if (bRecordMouse)
             {
-                combo_ChangeIcon.SelectedIndex = 2;
+                comboRecordMode.SelectedIndex = 2;
             }
             else
             {
-                combo_ChangeIcon.SelectedIndex = 0;
+                comboRecordMode.SelectedIndex = 0;
             }
 
             if (bRecordTime && bRecordTimeAuto)

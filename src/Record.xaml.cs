@@ -376,25 +376,25 @@ namespace LormeDex
 
         private void setRecordMode()
         {
-            if (combo_ChangeIcon.Text == "KEYBOARD ONLY")
+            if (comboRecordMode.Text == "KEYBOARD ONLY")
             {
                 Native.optionKeyboardMouse = (int)RecordInput.KEYBOARD;
             }
-            else if (combo_ChangeIcon.Text == "KEYBOARD MOUSE")
+            else if (comboRecordMode.Text == "KEYBOARD MOUSE")
             {
                 Native.optionKeyboardMouse = (int)RecordInput.KEYBOARD_MOUSE;
             }
-            else if (combo_ChangeIcon.Text == "MOUSE ONLY")
+            else if (comboRecordMode.Text == "MOUSE ONLY")
             {
                 Native.optionKeyboardMouse = (int)RecordInput.MOUSE;
             }
-            else if (combo_ChangeIcon.Text == "MOUSE POINT")
+            else if (comboRecordMode.Text == "MOUSE POINT")
             {
                 Native.optionKeyboardMouse = (int)RecordInput.MOUSE_LOCATION;
                 comboTime.SelectedIndex = 2;
                 setAutoTimeMode();
             }
-            else if (combo_ChangeIcon.Text == "KEYBOARD MOUSE POINT")
+            else if (comboRecordMode.Text == "KEYBOARD MOUSE POINT")
             {
                 Native.optionKeyboardMouse = (int)RecordInput.KEYBOARD_MOUSE_LOCATION;
                 comboTime.SelectedIndex = 2;
