@@ -116,13 +116,13 @@ namespace LormeDex
         }
         #endregion btn ok - Click
 
-        private void siMA_move(object sender, MouseEventArgs e)
+        private void imgS_MouseMove(object sender, MouseEventArgs e)
         {
             // Save image swaps to the hover picture while the mouse is over it.
             imgS.Source = MainWindow._Window1.btnOver;
         }
 
-        private void siMA_leave(object sender, MouseEventArgs e)
+        private void imgS_MouseLeave(object sender, MouseEventArgs e)
         {
             imgS.Source = MainWindow._Window1.btnOff;
         }
@@ -138,7 +138,7 @@ namespace LormeDex
         }
 
         // cancel btn.Click Respond
-        private void button2_Click(object sender, RoutedEventArgs e)
+        private void cancel_click(object sender, RoutedEventArgs e)
         {
             Hide();
         }
