@@ -2887,7 +2887,6 @@ namespace LormeDex
 
             int i = 0;
             string head = string.Empty;
-            string head1 = string.Empty;
             string head2 = string.Empty;
 
             bRecordKeyboard = false;
@@ -2902,11 +2901,6 @@ namespace LormeDex
             for (i = 1; i < mylength; i++)
             {
                 head = oneMacro.Substring(i * 4, 1) + oneMacro.Substring(i * 4 + 1, 1);
-                if (i + 1 < mylength)
-                {
-                    head1 = oneMacro.Substring((i + 1) * 4, 4);
-
-                }
                 head2 = oneMacro.Substring(i * 4, 4);
                 // 01F6 marks an absolute pointer move. The next two groups hold X and Y as 16-bit
                 // values on a 0..32767 scale, which are scaled to the real screen size stored in
