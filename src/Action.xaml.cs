@@ -1051,9 +1051,9 @@ namespace LormeDex
             // Loads the "Enable" text of the macro whose ID matches. An empty result means no
             // match, which makes Convert.ToInt32 in the caller fail.
             doc.Load("MacroDB.xml");
-            XmlNodeList xmlNodeLis = doc.SelectSingleNode("Company").ChildNodes;
+            XmlNodeList xmlNodeList = doc.SelectSingleNode("Company").ChildNodes;
 
-            foreach (XmlNode node in xmlNodeLis)
+            foreach (XmlNode node in xmlNodeList)
             {
                 XmlElement e1 = (XmlElement)node;
 
@@ -1611,7 +1611,7 @@ namespace LormeDex
                 catch { }
             }
         }
-        private void setUserPath1()
+        private void setUserPathFromSelection()
         {
             {
                 try
@@ -1717,11 +1717,11 @@ namespace LormeDex
             // preIndex is captured on mouse-down, before the ListBox changes the selection.
             if (preIndex != listViewFiles.SelectedIndex)
             {
-                setUserPath1();
+                setUserPathFromSelection();
             }
             else
             {
-                this.OpenDir1();
+                this.OpenSelectedDir();
             }
             isWait = false;
 
@@ -1757,7 +1757,7 @@ namespace LormeDex
                 }
             }
         }
-        private void OpenDir1()
+        private void OpenSelectedDir()
         {
             isDouble = true;
 
