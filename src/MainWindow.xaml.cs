@@ -926,14 +926,14 @@ namespace LormeDex
                 Marshal.FreeHGlobal(InputBuffer);
                 if (rid.Header.dwType == RimType.HID)
                 {
-                    if (rid.HID.dwSizHid == 4 && rid.HID.bRawData2 == 0x06)
+                    if (rid.HID.dwSizeHid == 4 && rid.HID.bRawData2 == 0x06)
                     {
                         return IntPtr.Zero;
                     }
                     else
                     {
                         // if keyboard off by fn+F9, change ui to ON
-                        if (rid.HID.dwSizHid == 4 && rid.HID.bRawData1 == 0x04 && rid.HID.bRawData2 == 0x01)
+                        if (rid.HID.dwSizeHid == 4 && rid.HID.bRawData1 == 0x04 && rid.HID.bRawData2 == 0x01)
                         {
                             if (rid.HID.bRawData3 == 0x00)
                             {

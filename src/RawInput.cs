@@ -97,7 +97,7 @@ namespace LormeDex
     }
     public   struct RAWHID
     {
-        public int dwSizHid;
+        public int dwSizeHid;
         public int dwCount;
         public Byte bRawData1;
         public Byte bRawData2;
