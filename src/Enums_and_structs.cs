@@ -5,7 +5,7 @@ namespace LormeDex
     }
 
     // Points struct
-    public struct POINTt
+    public struct POINT
     {
         /// <summary>
         /// Integer screen coordinates; the constructor sets both values together.
@@ -13,7 +13,7 @@ namespace LormeDex
         public int X;
         public int Y;
 
-        public POINTt(int x, int y)
+        public POINT(int x, int y)
         {
             this.X = x;
             this.Y = y;
