@@ -807,7 +807,7 @@ namespace LormeDex
         }
         private void fadeTab(int index)
         {
-            Storyboard aniAction = new System.Windows.Media.Animation.Storyboard();
+            Storyboard aniAction;
             if (index == 0)
             {
                 aniAction = FindResource("aniActionMacroHide") as Storyboard;
@@ -828,7 +828,7 @@ namespace LormeDex
         }
         private void showTab(int index)
         {
-            Storyboard aniAction1 = new System.Windows.Media.Animation.Storyboard();
+            Storyboard aniAction1;
             if (index == 0)
             {
                 aniAction1 = FindResource("aniActionMacroShow") as Storyboard;
@@ -1351,8 +1351,7 @@ namespace LormeDex
 
                         ListBox listView = sender as ListBox;
                         HotkeyMacro hkmd = GetObjectDataFromPoint(listView, e.GetPosition(listView)) as HotkeyMacro;
-                        HotkeyMacro added = null;
-                        added = new HotkeyMacro("", Native.TimeStr[0] + Native.newTimeInterval.ToString() + Native.TimeStr[1], MainWindow._Window1.imgTime, "", Native.newTimeInterval.ToString());
+                        HotkeyMacro added = new HotkeyMacro("", Native.TimeStr[0] + Native.newTimeInterval.ToString() + Native.TimeStr[1], MainWindow._Window1.imgTime, "", Native.newTimeInterval.ToString());
                         if (added != null && hkmd != null)
                         {
                             int myindex = MainWindow._Window1._MacroDetails.IndexOf(hkmd);
@@ -1471,8 +1470,7 @@ namespace LormeDex
                         string pointMessage = "X:" + Native.newXPos.ToString() + ",Y:" + Native.newYPos.ToString();
                         ListBox listView = sender as ListBox;
                         HotkeyMacro hkmd = GetObjectDataFromPoint(listView, e.GetPosition(listView)) as HotkeyMacro;
-                        HotkeyMacro added = null;
-                        added = new HotkeyMacro("", pointMessage, MainWindow._Window1.imgXYPoint, "", "");
+                        HotkeyMacro added = new HotkeyMacro("", pointMessage, MainWindow._Window1.imgXYPoint, "", "");
                         if (added != null && hkmd != null)
                         {
                             int myindex = MainWindow._Window1._MacroDetails.IndexOf(hkmd);
