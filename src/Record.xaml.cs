@@ -53,10 +53,10 @@ namespace LormeDex
 		 // 150%.
 		 PresentationSource source = PresentationSource.FromVisual(MainWindow._Window1);
             Matrix m = source.CompositionTarget.TransformToDevice;
-            Double sDPI = m.M11;
-            Double hDPI = m.M22;
-            Native.realX = (int)(SystemParameters.PrimaryScreenWidth * sDPI);
-            Native.realY = (int)(SystemParameters.PrimaryScreenHeight * hDPI);
+            Double dpiScaleX = m.M11;
+            Double dpiScaleY = m.M22;
+            Native.realX = (int)(SystemParameters.PrimaryScreenWidth * dpiScaleX);
+            Native.realY = (int)(SystemParameters.PrimaryScreenHeight * dpiScaleY);
 
             // The final values match the combo defaults at index 0: time mode 2 is "NO DELAY TIME"
             // and mode 2 is "KEYBOARD ONLY".
