@@ -481,7 +481,7 @@ namespace LormeDex
         /// Maps colour numbers 1..7 to fixed brushes; 8 steps through the same seven on each call;
         /// any other number returns an empty new SolidColorBrush.
         /// </summary>
-        static public System.Windows.Media.SolidColorBrush conver2Color(int newColorPicked)
+        static public System.Windows.Media.SolidColorBrush convert2Color(int newColorPicked)
         {
 
             SolidColorBrush sb = new SolidColorBrush();

@@ -568,7 +568,7 @@ namespace LormeDex
             if (turned || (effectCode > 1 && effectCode < 14))
             {
                 MainWindow._Window1.stopStoryboard();
-                MainWindow._Window1.beginLightSotryboard();
+                MainWindow._Window1.beginLightStoryboard();
             }
         }
 
@@ -611,7 +611,7 @@ namespace LormeDex
             if (effectCode > 1 && effectCode < 14)
             {
                 MainWindow._Window1.stopStoryboard();
-                MainWindow._Window1.beginLightSotryboard();
+                MainWindow._Window1.beginLightStoryboard();
             }
         }
 
@@ -711,7 +711,7 @@ namespace LormeDex
                 MainWindow._Window1.startRippleAni();
                 return;
             }
-            SolidColorBrush light = new SolidColorBrush(Bench.conver2Color(MainWindow._Window1.newColorPicked).Color);
+            SolidColorBrush light = new SolidColorBrush(Bench.convert2Color(MainWindow._Window1.newColorPicked).Color);
             key.Background = light;
             DoubleAnimation fade = new DoubleAnimation(1, 0, TimeSpan.FromSeconds(2));
             if (Bench.CheckLightType("flash on keypress"))
@@ -735,7 +735,7 @@ namespace LormeDex
             MainWindow._Window1.myHelper.showHideLightControlItmes("STATIC");
             applyLight(1, "Static", 1, 100, 50, 1);
             saveLight();
-            MainWindow._Window1.beginLightSotryboard();
+            MainWindow._Window1.beginLightStoryboard();
             MainWindow._Window1.closeFusionSetting();
         }
 

@@ -552,7 +552,7 @@ namespace LormeDex
 
             }
 
-            beginLightSotryboard();
+            beginLightStoryboard();
             myHelper.showHideLightControlItmes(myAnimationList.combo_ChangeIcon.Text);
 
             if (KeyboardDevice.isExistIte == false)
@@ -741,8 +741,8 @@ namespace LormeDex
             {
                 loopColorIndex = 1;
             }
-            rippleEllipse.Stroke = Bench.conver2Color(loopColorIndex);
-            rippleEllipse1.Stroke = Bench.conver2Color(loopColorIndex);
+            rippleEllipse.Stroke = Bench.convert2Color(loopColorIndex);
+            rippleEllipse1.Stroke = Bench.convert2Color(loopColorIndex);
             animationLight.Begin();
 
         }
@@ -1207,7 +1207,7 @@ namespace LormeDex
             myHelper.showHideLightControlItmes(myAnimationList.combo_ChangeIcon.Text);
             if (newColorPicked != 8 && newColorPicked != 9 && myAnimationList.combo_ChangeIcon.Text == "BREATHING")
                 myHelper.setKeyboardColor(newColorPicked);
-            beginLightSotryboard();
+            beginLightStoryboard();
         }
 
         public void doBreathingAnimation()
@@ -1244,7 +1244,7 @@ namespace LormeDex
             {
                 Application.Current.Dispatcher.Invoke(new System.Action(() =>
                 {
-                    backgroundBrush = Bench.conver2Color(newColorPicked);
+                    backgroundBrush = Bench.convert2Color(newColorPicked);
                     breathingGrid.Background = backgroundBrush;
                 }));
             }
@@ -1256,7 +1256,7 @@ namespace LormeDex
                     {
                         if (breathingOpacityIndex == 0 && bBreathingRandom)
                         {
-                            breathingGrid.Background = Bench.conver2Color(this.breathingColorIndex);
+                            breathingGrid.Background = Bench.convert2Color(this.breathingColorIndex);
                         }
                         int j;
                         if (breathingOpacityIndex <= 20)
@@ -1546,13 +1546,13 @@ namespace LormeDex
 
         public void startRippleAni()
         {
-            rippleEllipse.Stroke = Bench.conver2Color(newColorPicked);
-            rippleEllipse1.Stroke = Bench.conver2Color(newColorPicked);
+            rippleEllipse.Stroke = Bench.convert2Color(newColorPicked);
+            rippleEllipse1.Stroke = Bench.convert2Color(newColorPicked);
             animationLight = this.FindResource("aniRippleEllipse") as Storyboard;
             animationLight.Begin();
         }
 
-        public void beginLightSotryboard()
+        public void beginLightStoryboard()
         {
             if (Bench.CheckLightType("static"))
             {
@@ -1687,8 +1687,8 @@ namespace LormeDex
                 hedgeGrid.Visibility = System.Windows.Visibility.Visible;
                 myHelper.setKeyboardColor(8);
                 Bench.ChangeHedgeUi();
-                _boxL.Background = Bench.conver2Color(newColorPicked);
-                _boxR.Background = Bench.conver2Color(newColorPicked);
+                _boxL.Background = Bench.convert2Color(newColorPicked);
+                _boxR.Background = Bench.convert2Color(newColorPicked);
 
                 int intSpeed = 0;
                 intSpeed = (int)(_Window1.sSpeedValue.Value / 10);
@@ -2577,7 +2577,7 @@ namespace LormeDex
         {
             rainbowTimer.Enabled = false;
             myHelper.setKeyboardColor(8);
-            beginLightSotryboard();
+            beginLightStoryboard();
         }
 
         // ********* TIMER FOR TIMER CONTROL *********
@@ -2588,7 +2588,7 @@ namespace LormeDex
                 || myAnimationList.combo_ChangeIcon.Text == "FLASH ON KEYPRESS")
             {
                 myHelper.setKeyboardColor(8);
-                beginLightSotryboard();
+                beginLightStoryboard();
                 return;
             }
             myHelper.setKeyboardColor(newColorPicked);

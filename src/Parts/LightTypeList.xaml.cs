@@ -33,7 +33,7 @@ namespace LormeDex.Parts
             // Stores colour, brightness, speed and direction with the effect; the casts to byte
             // drop any bits above 255.
             LormeDex.tool.XmlHelper.saveCurrentProfileLightEffect(combo_ChangeIcon.Text, MainWindow._Window1.newColorPicked, (byte)MainWindow._Window1.profileBrightness, (byte)MainWindow._Window1.profileSpeed, MainWindow._Window1.newDirection, MainWindow._Window1.currentProfile);
-            MainWindow._Window1.beginLightSotryboard();
+            MainWindow._Window1.beginLightStoryboard();
             // The rain animation is stopped for every effect except raindrop.
             if (!Bench.CheckLightType("raindrop"))
             {
