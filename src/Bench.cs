@@ -455,7 +455,7 @@ namespace LormeDex
             return false;
         }
 
-        static public double ChangeBrathingUi()
+        static public double ChangeBreathingUi()
         {
             double value = MainWindow._Window1.s1Value.Value / 100;
             return value;

@@ -1238,7 +1238,7 @@ namespace LormeDex
             double breathingOpacity = 1;
             Application.Current.Dispatcher.Invoke(new System.Action(() =>
             {
-                breathingOpacity = Bench.ChangeBrathingUi();
+                breathingOpacity = Bench.ChangeBreathingUi();
             }));
             if(bBreathingRandom == false)
             {
