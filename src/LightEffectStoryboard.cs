@@ -490,7 +490,7 @@ namespace LormeDex
                     try
                     {
                         // Update animation on UI based on the index vaue on 0 to 100
-                        LormeDex.tool.LightHelper.setUiAnimatinMarquee(marqueeIndex, MainWindow._Window1.backgroundBrushMarquee);
+                        LormeDex.tool.LightHelper.setUiAnimationMarquee(marqueeIndex, MainWindow._Window1.backgroundBrushMarquee);
                     }
                     catch { }
                     // This is incremented outside the try block, so a failed UI update still moves

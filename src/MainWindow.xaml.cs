@@ -1782,7 +1782,7 @@ namespace LormeDex
                 {
                     try
                     {
-                        LightHelper.setUiAnimatinCircleMarquee(marqueeIndex, backgroundBrushMarquee);
+                        LightHelper.setUiAnimationCircleMarquee(marqueeIndex, backgroundBrushMarquee);
                     }
                     catch { }
 

@@ -77,7 +77,7 @@ namespace LormeDex.tool
         /// 55..70, 71..86 and 87..100. Odd rows run left to right and even rows right to left, so
         /// marqueeIndex should run 0..100 and then wrap to 0.
         /// </summary>
-        public static void setUiAnimatinMarquee(int marqueeIndex, SolidColorBrush backgroundBrushMarquee)
+        public static void setUiAnimationMarquee(int marqueeIndex, SolidColorBrush backgroundBrushMarquee)
         {
             ControlTemplate ct = MainWindow._Window1.lightTemplate.Template;
             TextBlock tx;
@@ -199,7 +199,7 @@ namespace LormeDex.tool
         /// ring and then the inner ring. The first half of each 206-step cycle paints keys in the
         /// given brush. The second half walks back and paints them transparent.
         /// </summary>
-        public static void setUiAnimatinCircleMarquee(int marqueeIndex, SolidColorBrush backgroundBrushMarquee)
+        public static void setUiAnimationCircleMarquee(int marqueeIndex, SolidColorBrush backgroundBrushMarquee)
         {
             int tempIndex = marqueeIndex;
             // Reflect the second half onto the table: for t in 104..205 the index becomes 206 - t.
@@ -1105,7 +1105,7 @@ namespace LormeDex.tool
         /// <summary>
         /// Ring order for the circle marquee: top row, right column down, bottom row right to left,
         /// then up and round the inner keys. There are 104 entries, and the 103/104/206 constants
-        /// in setUiAnimatinCircleMarquee depend on that count.
+        /// in setUiAnimationCircleMarquee depend on that count.
         /// </summary>
         public static string[] keyTitlesCircle = new string[]{"txEsc_1","txF1_1","txF2_1","txF3_1","txF4_1","txF5_1","txF6_1","txF7_1","txF8_1","txF9_1","txF10_1",
         "txF11_1","txF12_1","txPause_1","txDel_1","txHome_1","txPgUp_1","txPgDn_1","txEnd_1","txMinus_1","txPlus_1","txRenter_1",
