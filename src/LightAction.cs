@@ -200,7 +200,7 @@ namespace LormeDex
             // it would throw as well.
             XmlNodeList ProfileList = DocProfile.SelectSingleNode("Company").ChildNodes;
 
-            bool associationRequeired = false;
+            bool profileFound = false;
 
             foreach (XmlNode xn in ProfileList)
             {
@@ -241,11 +241,11 @@ namespace LormeDex
 
                         }
                     }
-                    associationRequeired = true;
+                    profileFound = true;
                 }
                 // Stops scanning after the first element with the matching ID. Any later
                 // duplicates are ignored.
-                if (associationRequeired)
+                if (profileFound)
                 {
                     break;
                 }
