@@ -142,7 +142,7 @@ namespace LormeDex
         public string[] appName = new string[20]; 
         public int maxProfile = 1; 
         public int currentProfile = 1; 
-        public string[] KeyboardStr = new string[1 + 1 + 1]; 
+        public string[] KeyboardStr = new string[3]; 
         public bool isUSkeyboard = false; 
         public string oldCusButton = string.Empty; 
         public string ctrlButtons = string.Empty;
