@@ -152,7 +152,7 @@ namespace LormeDex
         public string profileAction = string.Empty;
         public string updateMode = string.Empty;
 
-        public int optionTimePeriod = 2;
+        public int optionTimePeriod = (int)TimeInterval.NONE;
         public string NewPeriodTime = "100";
 
         // light speed
@@ -1007,7 +1007,7 @@ namespace LormeDex
                 }
                 else if (rid.Header.dwType == RimType.MOUSE)
                 {
-                    if (isRecording && Native.optionKeyboardMouse != 2)
+                    if (isRecording && Native.optionKeyboardMouse != (int)RecordInput.KEYBOARD)
                     {
                         myService.MouseInputParser((int)rid.Mouse.ulButtons);
                     }
@@ -3073,7 +3073,7 @@ namespace LormeDex
         public bool isRecordForm = false;
 
         public int optionKeyboardMouse = 0;//start with key only
-        public int optionRun = 0;
+        public int optionRun = (int)RunMode.ONCE;
 
         public Point lastPoint;
 
