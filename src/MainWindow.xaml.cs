@@ -2300,7 +2300,7 @@ namespace LormeDex
         }
 
         // ********* OPEN SETTINGS *********
-        private void doUpdateFirmware(object sender, RoutedEventArgs e)
+        private void setting_click(object sender, RoutedEventArgs e)
         {
             if (settingForm == null)
             {
