@@ -86,7 +86,7 @@ namespace LormeDex
 
         private void Update_Fusion(object sender, RoutedEventArgs e)
         {
-            MainWindow._Window1.doUpdateFirmware3();
+            MainWindow._Window1.doUpdateFirmware();
         }
     }
 }

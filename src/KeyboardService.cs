@@ -105,7 +105,7 @@ namespace LormeDex
         }
 
         /// <summary>
-        /// Fills the version texts doUpdateFirmware3 parses: each ends in a five-character "d.d.d".
+        /// Fills the version texts doUpdateFirmware parses: each ends in a five-character "d.d.d".
         /// </summary>
         public void getVersion()
         {

@@ -2183,7 +2183,7 @@ namespace LormeDex
         private firmwareCaution firmwareForm;
 
         // ********* DOWNLOAD FIRMWARE *********
-        public void doUpdateFirmware3()
+        public void doUpdateFirmware()
         {
             string url = "https://driverupdate.example/key/";
             string filename = "ver-file-list.txt";
