@@ -2210,10 +2210,10 @@ namespace LormeDex
                 return;
             }
             string str = "0";
-            string app1 = string.Empty;
-            string fw1 = string.Empty;
-            string num_8_12_ver = string.Empty;
-            string appFromFile = string.Empty;
+            string newestFw = string.Empty;
+            string newestApp = string.Empty;
+            string currentFw = string.Empty;
+            string currentApp = string.Empty;
             if (!File.Exists("ver-file-list.txt"))
             {
                 return;
@@ -2235,25 +2235,25 @@ namespace LormeDex
             string[] tempArray = str.Split('|');
             if (fwv.Text.Contains("1.1.") || fwv.Text.Contains("1.2."))
             {
-                app1 = tempArray[1].Replace(".", "");
+                newestFw = tempArray[1].Replace(".", "");
             }
             else
             {
-                app1 = tempArray[3].Replace(".", "");
+                newestFw = tempArray[3].Replace(".", "");
             }
-            fw1 = tempArray[5].Replace(".", "");
+            newestApp = tempArray[5].Replace(".", "");
             int fwNum = fwv.Text.Length;
             int appNum = appv.Text.Length;
             if (fwNum <= 5 || appNum <= 5)
             {
                 return;
             }
-            num_8_12_ver = fwv.Text.Substring(fwNum - 5, 5);
+            currentFw = fwv.Text.Substring(fwNum - 5, 5);
 
-            num_8_12_ver = num_8_12_ver.Replace(".", "");
+            currentFw = currentFw.Replace(".", "");
 
             /* to save app ver from main GUI */
-            appFromFile = appv.Text.Substring(appNum - 5, 5);
+            currentApp = appv.Text.Substring(appNum - 5, 5);
             if (!File.Exists(@"C:\Program Files (x86)\LormeDex\appVer.txt"))
             {
                 return;
@@ -2263,19 +2263,19 @@ namespace LormeDex
                 StreamWriter appVerWriter = new StreamWriter(@"C:\Program Files (x86)\LormeDex\appVer.txt");
                 using (appVerWriter)
                 {
-                    appVerWriter.WriteLine(appFromFile);
+                    appVerWriter.WriteLine(currentApp);
 
-                    appFromFile = appFromFile.Replace(".", "");
+                    currentApp = currentApp.Replace(".", "");
 
-                    if (Convert.ToInt32(fw1) > Convert.ToInt32(appFromFile)
-                         || Convert.ToInt32(app1) > Convert.ToInt32(num_8_12_ver))
+                    if (Convert.ToInt32(newestApp) > Convert.ToInt32(currentApp)
+                         || Convert.ToInt32(newestFw) > Convert.ToInt32(currentFw))
                     {
-                        WebClient wc_upadte_fw = new WebClient();
+                        WebClient wc_update_fw = new WebClient();
                         filename = "Norrano_AppFw_Update.exe";
                         tempStr = url + filename;
                         blockGlobal.Visibility = System.Windows.Visibility.Visible;
-                        wc_upadte_fw.DownloadFileCompleted += CompletedFW;
-                        wc_upadte_fw.DownloadFileAsync(new Uri(tempStr), @"C:\Users\Public\Documents\Norrano_AppFw_Update.exe");
+                        wc_update_fw.DownloadFileCompleted += CompletedFW;
+                        wc_update_fw.DownloadFileAsync(new Uri(tempStr), @"C:\Users\Public\Documents\Norrano_AppFw_Update.exe");
                     }
                     else
                     {
