@@ -382,33 +382,26 @@ namespace LormeDex
             switch (MainWindow._Window1.newColorPicked)
             {
                 case 1:
-                    SolidColorBrush mediaBrushR = Brushes.Red;
-                    MainWindow._Window1.backgroundBrushMarquee = mediaBrushR;
+                    MainWindow._Window1.backgroundBrushMarquee = Brushes.Red;
                     break;
                 case 2:
-                    SolidColorBrush mediaBrushG = Brushes.Green;
-                    MainWindow._Window1.backgroundBrushMarquee = mediaBrushG;
+                    MainWindow._Window1.backgroundBrushMarquee = Brushes.Green;
                     break;
                 case 3:
-                    SolidColorBrush mediaBrushY = Brushes.Yellow;
-                    MainWindow._Window1.backgroundBrushMarquee = mediaBrushY;
+                    MainWindow._Window1.backgroundBrushMarquee = Brushes.Yellow;
                     break;
                 case 4:
-                    SolidColorBrush mediaBrushBl = Brushes.Blue;
-                    MainWindow._Window1.backgroundBrushMarquee = mediaBrushBl;
+                    MainWindow._Window1.backgroundBrushMarquee = Brushes.Blue;
                     break;
                 case 5:
                     // The orange here is 255,113,0, which matches the orange preset button.
-                    SolidColorBrush mediaBrushOr = new SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 255, 113, 0));
-                    MainWindow._Window1.backgroundBrushMarquee = mediaBrushOr;
+                    MainWindow._Window1.backgroundBrushMarquee = new SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 255, 113, 0));
                     break;
                 case 6:
-                    SolidColorBrush mediaBrushPu = Brushes.Purple;
-                    MainWindow._Window1.backgroundBrushMarquee = mediaBrushPu;
+                    MainWindow._Window1.backgroundBrushMarquee = Brushes.Purple;
                     break;
                 case 7:
-                    SolidColorBrush mediaBrushWh = Brushes.White;
-                    MainWindow._Window1.backgroundBrushMarquee = mediaBrushWh;
+                    MainWindow._Window1.backgroundBrushMarquee = Brushes.White;
                     break;
                 default:
                     break;

@@ -434,12 +434,10 @@ namespace LormeDex
                 // Values outside 1-7, including 8 for random, keep the current brush. Random
                 // colours are then set by the thread after each full pass.
                 case 1:
-                    System.Windows.Media.SolidColorBrush red = System.Windows.Media.Brushes.Red;
-                    MainWindow._Window1.backgroundBrushMarquee = red;
+                    MainWindow._Window1.backgroundBrushMarquee = System.Windows.Media.Brushes.Red;
                     break;
                 case 2:
-                    System.Windows.Media.SolidColorBrush green = System.Windows.Media.Brushes.Green;
-                    MainWindow._Window1.backgroundBrushMarquee = green;
+                    MainWindow._Window1.backgroundBrushMarquee = System.Windows.Media.Brushes.Green;
                     break;
                 case 3:
                     MainWindow._Window1.backgroundBrushMarquee = System.Windows.Media.Brushes.Yellow;
@@ -448,8 +446,7 @@ namespace LormeDex
                     MainWindow._Window1.backgroundBrushMarquee = System.Windows.Media.Brushes.Blue;
                     break;
                 case 5:
-                    System.Windows.Media.SolidColorBrush orange = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 255, 113, 0)); ;
-                    MainWindow._Window1.backgroundBrushMarquee = orange;
+                    MainWindow._Window1.backgroundBrushMarquee = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 255, 113, 0));
                     break;
                 case 6:
                     MainWindow._Window1.backgroundBrushMarquee = System.Windows.Media.Brushes.Purple;
@@ -516,12 +513,10 @@ namespace LormeDex
                             switch (marqueeRandomIndex)
                             {
                                 case 1:
-                                    System.Windows.Media.SolidColorBrush red = System.Windows.Media.Brushes.Red;
-                                    MainWindow._Window1.backgroundBrushMarquee = red;
+                                    MainWindow._Window1.backgroundBrushMarquee = System.Windows.Media.Brushes.Red;
                                     break;
                                 case 2:
-                                    System.Windows.Media.SolidColorBrush green = System.Windows.Media.Brushes.Green;
-                                    MainWindow._Window1.backgroundBrushMarquee = green;
+                                    MainWindow._Window1.backgroundBrushMarquee = System.Windows.Media.Brushes.Green;
                                     break;
                                 case 3:
                                     MainWindow._Window1.backgroundBrushMarquee = System.Windows.Media.Brushes.Yellow;
@@ -530,8 +525,7 @@ namespace LormeDex
                                     MainWindow._Window1.backgroundBrushMarquee = System.Windows.Media.Brushes.Blue;
                                     break;
                                 case 5:
-                                    System.Windows.Media.SolidColorBrush orange = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 255, 113, 0)); ;
-                                    MainWindow._Window1.backgroundBrushMarquee = orange;
+                                    MainWindow._Window1.backgroundBrushMarquee = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 255, 113, 0));
                                     break;
                                 case 6:
                                     MainWindow._Window1.backgroundBrushMarquee = System.Windows.Media.Brushes.Purple;

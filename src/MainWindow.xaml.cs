@@ -2518,7 +2518,6 @@ namespace LormeDex
                 rippleEllipse1.Width = 0;
             }
             myService.virtualSave();
-            int intBrightness = Bench.getBrightnessFromSliderUi();
             Bench.updateRadioUiStatus();
         }
 

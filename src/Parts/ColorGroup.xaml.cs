@@ -78,8 +78,7 @@ namespace LormeDex.Parts
                     break;
                 case 6:
                     MainWindow._Window1.picker.SelectedColour = System.Windows.Media.Color.FromRgb(128, 0, 128);
-                    SolidColorBrush mediaBrushP = new SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 191, 95, 238));
-                    MainWindow._Window1.myColor.Background = mediaBrushP;
+                    MainWindow._Window1.myColor.Background = new SolidColorBrush(System.Windows.Media.Color.FromArgb(255, 191, 95, 238));
                     btnPurple.IsEnabled = false;
                     break;
                 case 7:

@@ -255,12 +255,11 @@ namespace LormeDex.tool
             ControlTemplate ct = MainWindow._Window1.lightTemplate.Template;
             TextBlock tx;
             tx = (TextBlock)ct.FindName("txEsc_1", MainWindow._Window1.lightTemplate);
-            int rainbowIndex2 = rainbowmarqueeIndex;
             // Steps 0..6 index the brushes without % 7, and some later offsets also skip it. For
             // those, rainbowIndex must be at least the largest offset used, or the index goes
             // negative. C# % keeps the sign of the left operand, so % 7 alone does not help there
             // either.
-            switch (rainbowIndex2)
+            switch (rainbowmarqueeIndex)
             {
                 // The cases repeat the same assignments with one more key each. Changing a colour
                 // rule means editing every case.
@@ -633,13 +632,11 @@ namespace LormeDex.tool
         /// Backspace, Equal, Hyphen, 0, then 9 down to 1 and Grave. That makes 18 keys, so step k
         /// lights the first k+1 of them.
         /// </summary>
-        public static void setUiAnimationRainbowMarquee2(int rainbowmarqueeIndex2, int rainbowIndex2)
+        public static void setUiAnimationRainbowMarquee2(int rainbowmarqueeIndex, int rainbowIndex)
         {
-            int rainbowIndex = rainbowIndex2;
             ControlTemplate ct = MainWindow._Window1.lightTemplate.Template;
             TextBlock tx;
             tx = (TextBlock)ct.FindName("txEsc_1", MainWindow._Window1.lightTemplate);
-            int rainbowmarqueeIndex = rainbowmarqueeIndex2;
             switch (rainbowmarqueeIndex)
             {
                 case 0:
