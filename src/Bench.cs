@@ -487,26 +487,26 @@ namespace LormeDex
             SolidColorBrush sb = new SolidColorBrush();
 
             if (newColorPicked == 1)
-                sb = (SolidColorBrush)Brushes.Red;
+                sb = Brushes.Red;
             else
                 if (newColorPicked == 2)
                     sb = new SolidColorBrush(Color.FromArgb(255, 80, 234, 28));
                 else
                     if (newColorPicked == 3)
-                        sb = (SolidColorBrush)Brushes.Yellow;
+                        sb = Brushes.Yellow;
                     else
                         if (newColorPicked == 4)
                             sb = new SolidColorBrush(Color.FromArgb(255, 77, 104, 215));
                         else
                             if (newColorPicked == 5)
-                                sb = (SolidColorBrush)Brushes.Orange;
+                                sb = Brushes.Orange;
                             else
                                 if (newColorPicked == 6)
-                                    sb = (SolidColorBrush)Brushes.Purple;
+                                    sb = Brushes.Purple;
                                 else
 
                                     if (newColorPicked == 7)
-                                        sb = (SolidColorBrush)Brushes.White;
+                                        sb = Brushes.White;
                                     else
                                         if (newColorPicked == 8)//rainbow
                                         {
@@ -516,13 +516,13 @@ namespace LormeDex
                                             // 1..7, then back to 1.
                                             switch (randomColorIndex)
                                             {
-                                                case 1: sb = (SolidColorBrush)Brushes.Red; break;
+                                                case 1: sb = Brushes.Red; break;
                                                 case 2: sb = new SolidColorBrush(Color.FromArgb(255, 80, 234, 28)); break;
-                                                case 3: sb = (SolidColorBrush)Brushes.Yellow; break;
+                                                case 3: sb = Brushes.Yellow; break;
                                                 case 4: sb = new SolidColorBrush(Color.FromArgb(255, 77, 104, 215)); break;
-                                                case 5: sb = (SolidColorBrush)Brushes.Orange; break;
-                                                case 6: sb = (SolidColorBrush)Brushes.Purple; break;
-                                                case 7: sb = (SolidColorBrush)Brushes.White; break;
+                                                case 5: sb = Brushes.Orange; break;
+                                                case 6: sb = Brushes.Purple; break;
+                                                case 7: sb = Brushes.White; break;
                                             }
 
                                             randomColorIndex++;

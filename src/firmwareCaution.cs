@@ -30,8 +30,8 @@ namespace LormeDex
 		/// </summary>
 		public void changePos()
 		{
-			Left = (double)Native.XPos + 490.0;
-			Top = (double)Native.YPos + 200.0;
+			Left = Native.XPos + 490.0;
+			Top = Native.YPos + 200.0;
 			// Reset on every call so each branch starts from a 16pt title with a 3px left margin
 			// and unshifted panel and OK text, not from the layout of a previous mode.
 			noticeTitle.Margin = new System.Windows.Thickness(3.0, 0.0, 0.0, 0.0);
@@ -102,9 +102,8 @@ namespace LormeDex
 			imgCancel.Source = MainWindow._Window1.btnOver;
 			// Opaque orange (A 255, R 255, G 119, B 0) for the Cancel text while hovered. Leaving
 			// restores gray.
-			var solidColorBrush = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(byte.MaxValue, (byte)255,
-				(byte)119, (byte)0));
-			txtCancel.Foreground = solidColorBrush;
+			txtCancel.Foreground = new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(byte.MaxValue, 255,
+				119, 0));
 		}
 
 		private void imgSave_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e)
