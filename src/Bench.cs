@@ -457,8 +457,7 @@ namespace LormeDex
 
         static public double ChangeBreathingUi()
         {
-            double value = MainWindow._Window1.s1Value.Value / 100;
-            return value;
+            return MainWindow._Window1.s1Value.Value / 100;
 
         }
 
