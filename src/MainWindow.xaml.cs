@@ -1013,7 +1013,7 @@ namespace LormeDex
                     }
                 }
             }
-            if (Native.dropOption == 4 || Native.dropOption == 5
+            if (Native.dropOption == (int)ActionCode.KEYBOARDINPUT || Native.dropOption == (int)ActionCode.KEYBOARDHOLDENTER
                   || Native.dropOption == 14 || Native.dropOption == 15)
             {
                 if (msg == WM_INPUT)
@@ -1042,7 +1042,7 @@ namespace LormeDex
                         Native.Message = rid.Keyboard.Message;
                         Native.VKey = rid.Keyboard.VKey;
 
-                        if (Native.dropOption == 4 || Native.dropOption == 5)
+                        if (Native.dropOption == (int)ActionCode.KEYBOARDINPUT || Native.dropOption == (int)ActionCode.KEYBOARDHOLDENTER)
                         {
                             myService.KeyboardInputParser(rid, Native.keyboardonly);
                         }
