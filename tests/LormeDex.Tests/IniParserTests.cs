@@ -28,7 +28,7 @@ namespace LormeDex.Tests
             }
         }
 
-        // savemacro2xml (helper.3.cs) tells a step's kind by finding these texts in its title, in
+        // savemacro2xml (Helper.MacroSavingAndKeyPicking.cs) tells a step's kind by finding these texts in its title, in
         // this order; an empty text, or a mouse or delay text that holds a key text, breaks it.
         [Theory]
         [InlineData("ICONdefault.ini")]
