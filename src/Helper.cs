@@ -230,7 +230,7 @@ namespace LormeDex
         /// Returns the saved settings of one effect as a "|"-separated string. The built-in default
         /// has four fields, so stored values are expected in the same shape.
         /// </summary>
-        public string getOldSettingFromRegstry(string effectName)
+        public string getOldSettingFromRegistry(string effectName)
         {
             string value="1|100|50|1";
             // Any failure (no write access to HKLM for CreateSubKey, or a stored value that is not
@@ -259,7 +259,7 @@ namespace LormeDex
         /// Every optional control is hidden first and then only the ones for the chosen effect are
         /// shown. Without the reset, controls from the previous effect would stay visible.
         /// </summary>
-        public void showHideLightControlItmes(string lightType)
+        public void showHideLightControlItems(string lightType)
         {
             MainWindow._Window1.gameTypePanel.Visibility=System.Windows.Visibility.Hidden;
             MainWindow._Window1.colorPanel.Visibility=System.Windows.Visibility.Hidden;
@@ -899,7 +899,7 @@ namespace LormeDex
 
         #region  Get profile index from registry
         /// <summary>
-        /// Unlike getOldSettingFromRegstry, this has no try. A registry error or a non-string value
+        /// Unlike getOldSettingFromRegistry, this has no try. A registry error or a non-string value
         /// throws to the caller.
         /// </summary>
         public int readProfileUsed()

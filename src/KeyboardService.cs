@@ -541,7 +541,7 @@ namespace LormeDex
         // An effect picked in the list, with its last settings ("colour|brightness|speed|direction").
         public void goto_LightEffect(int code, string name)
         {
-            string[] settings = MainWindow._Window1.myHelper.getOldSettingFromRegstry(name).Split('|');
+            string[] settings = MainWindow._Window1.myHelper.getOldSettingFromRegistry(name).Split('|');
             applyLight(code, name, Convert.ToInt32(settings[0]), Convert.ToInt32(settings[1]), Convert.ToInt32(settings[2]), Convert.ToInt32(settings[3]));
         }
 
@@ -732,7 +732,7 @@ namespace LormeDex
             MainWindow._Window1.myHelper.parseKeyMatrix();
             MainWindow._Window1.stopStoryboard();
             MainWindow._Window1.myAnimationList.combo_ChangeIcon.Text = "STATIC";
-            MainWindow._Window1.myHelper.showHideLightControlItmes("STATIC");
+            MainWindow._Window1.myHelper.showHideLightControlItems("STATIC");
             applyLight(1, "Static", 1, 100, 50, 1);
             saveLight();
             MainWindow._Window1.beginLightStoryboard();

@@ -553,7 +553,7 @@ namespace LormeDex
             }
 
             beginLightStoryboard();
-            myHelper.showHideLightControlItmes(myAnimationList.combo_ChangeIcon.Text);
+            myHelper.showHideLightControlItems(myAnimationList.combo_ChangeIcon.Text);
 
             if (KeyboardDevice.isExistIte == false)
             {
@@ -1204,7 +1204,7 @@ namespace LormeDex
             stopStoryboard();
 
             myHelper.changeTabUI(1);
-            myHelper.showHideLightControlItmes(myAnimationList.combo_ChangeIcon.Text);
+            myHelper.showHideLightControlItems(myAnimationList.combo_ChangeIcon.Text);
             if (newColorPicked != 8 && newColorPicked != 9 && myAnimationList.combo_ChangeIcon.Text == "BREATHING")
                 myHelper.setKeyboardColor(newColorPicked);
             beginLightStoryboard();

@@ -25,7 +25,7 @@ namespace LormeDex.Parts
 
             // The running animation and light selection are cleared before the new effect is
             // applied and saved; the storyboard restarts only afterwards.
-            MainWindow._Window1.myHelper.showHideLightControlItmes(combo_ChangeIcon.Text);
+            MainWindow._Window1.myHelper.showHideLightControlItems(combo_ChangeIcon.Text);
             MainWindow._Window1.stopStoryboard();
             MainWindow._Window1.myHelper.lightOffSelect();
 
