@@ -253,7 +253,7 @@ namespace LormeDex
             }
         }
 
-        public void setBreathNomal()
+        public void setBreathNormal()
         {
             var template = MainWindow._Window1.lightTemplate.Template;
 

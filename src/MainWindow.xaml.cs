@@ -1481,7 +1481,7 @@ namespace LormeDex
             loopColorTimer.Enabled = false;
             circleMarqueeTimer.Enabled = false;
             HedgeTimer.Enabled = false;
-            myHelper.setBreathNomal();
+            myHelper.setBreathNormal();
             breathingGrid.Background = Brushes.Transparent;
             breathingGrid.Visibility = System.Windows.Visibility.Hidden;
             breathingGrid.Opacity = 1;
