@@ -88,9 +88,9 @@ namespace LormeDex
 
 
         /// <summary>
-        /// As renameProifle2, for slot 1.
+        /// As renameProfile2, for slot 1.
         /// </summary>
-        public void renameProifle1()
+        public void renameProfile1()
         {
             if (renameProfileForm == null)
             {
@@ -120,7 +120,7 @@ namespace LormeDex
         /// text becomes the slot 2 caption and is written to ProfileData.xml under the Id held at
         /// slot 2.
         /// </summary>
-        public void renameProifle2()
+        public void renameProfile2()
         {
             if (renameProfileForm == null)
             {
@@ -240,7 +240,7 @@ namespace LormeDex
         }
 
 
-        public void renameProifle3()
+        public void renameProfile3()
         {
             if (renameProfileForm == null)
             {
@@ -348,7 +348,7 @@ namespace LormeDex
         }
 
 
-        public void renameProifle4()
+        public void renameProfile4()
         {
             if (renameProfileForm == null)
             {
@@ -459,7 +459,7 @@ namespace LormeDex
         }
 
 
-        public void renameProifle5()
+        public void renameProfile5()
         {
             if (renameProfileForm == null)
             {

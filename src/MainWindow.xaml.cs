@@ -1124,7 +1124,7 @@ namespace LormeDex
             {
                 if (e.ClickCount == 2)
                 {
-                    myHelper.renameProifle1();
+                    myHelper.renameProfile1();
                 }
                 else
                 {
@@ -1140,7 +1140,7 @@ namespace LormeDex
             {
                 if (e.ClickCount == 2)
                 {
-                    myHelper.renameProifle2();
+                    myHelper.renameProfile2();
                 }
                 else
                 {
@@ -1156,7 +1156,7 @@ namespace LormeDex
             {
                 if (e.ClickCount == 2)
                 {
-                    myHelper.renameProifle3();
+                    myHelper.renameProfile3();
                 }
                 else
                 {
@@ -1172,7 +1172,7 @@ namespace LormeDex
             {
                 if (e.ClickCount == 2)
                 {
-                    myHelper.renameProifle4();
+                    myHelper.renameProfile4();
                 }
                 else
                 {
@@ -1188,7 +1188,7 @@ namespace LormeDex
             {
                 if (e.ClickCount == 2)
                 {
-                    myHelper.renameProifle5();
+                    myHelper.renameProfile5();
                 }
                 else
                 {
