@@ -104,9 +104,9 @@ namespace LormeDex
                 MainWindow._Window1._Profiles1 = MainWindow._Window1._Profiles;
          
                 
-                var reading2 = MainWindow._Window1._Profiles1.ToList();
-                var hourlyData = hourly(reading2);
-                MainWindow._Window1._Profiles = new ObservableCollection<HotkeyMacroDateTime>(hourlyData.ToList());
+                var entries = MainWindow._Window1._Profiles1.ToList();
+                var sortedEntries = orderByCreated(entries);
+                MainWindow._Window1._Profiles = new ObservableCollection<HotkeyMacroDateTime>(sortedEntries.ToList());
 
                
 
@@ -206,12 +206,12 @@ namespace LormeDex
             }
         }
 
-        IEnumerable<HotkeyMacroDateTime> hourly(IList<HotkeyMacroDateTime> readings)
+        IEnumerable<HotkeyMacroDateTime> orderByCreated(IList<HotkeyMacroDateTime> entries)
         {
             // Year, then date, then time of day together give plain chronological order. OrderBy
             // is stable, so equal timestamps keep file order. Evaluation is deferred until the
             // caller calls ToList.
-            var timeline = readings
+            var timeline = entries
                 .OrderBy(x => x.Created.Year)
             .ThenBy(x => x.Created.Date)
             .ThenBy(x => x.Created.TimeOfDay);
@@ -436,9 +436,9 @@ namespace LormeDex
                     // Every "btn" in the name becomes "bo". Each entry must have a matching
                     // Border: a null here is not caught and throws.
                     var oColor = MainWindow._Window1.myActionTab.gridAction.FindName(keyActionButtons[i].Replace("btn", "bo"));
-                    var MyButton = (Border)oColor;
+                    var keyBorder = (Border)oColor;
 
-                    MyButton.BorderBrush = boColor;
+                    keyBorder.BorderBrush = boColor;
                 }
             }
 
@@ -507,7 +507,7 @@ namespace LormeDex
 
             var value = false;
 
-            var keyCount2 = LightHelper.keyTitlesBorder.Length;
+            var keyCount = LightHelper.keyTitlesBorder.Length;
 
             var template = MainWindow._Window1.lightTemplate.Template;
 
@@ -518,7 +518,7 @@ namespace LormeDex
             try
             {
 
-                for (var k = 0; k < keyCount2; k++)
+                for (var k = 0; k < keyCount; k++)
                 {
 
                     border = (Border)template.FindName(LightHelper.keyTitlesBorder[k], MainWindow._Window1.lightTemplate);
@@ -1008,9 +1008,9 @@ namespace LormeDex
                 // _Macros1 takes the same unsorted instance, not a copy, and _Macros is then
                 // replaced by a new sorted collection, so _Macros1 keeps file order.
                 MainWindow._Window1._Macros1 = MainWindow._Window1._Macros;
-                var reading2 = MainWindow._Window1._Macros1.ToList();
-                var hourlyData = hourly(reading2);
-                MainWindow._Window1._Macros = new ObservableCollection<HotkeyMacroDateTime>(hourlyData.ToList());
+                var entries = MainWindow._Window1._Macros1.ToList();
+                var sortedEntries = orderByCreated(entries);
+                MainWindow._Window1._Macros = new ObservableCollection<HotkeyMacroDateTime>(sortedEntries.ToList());
 
                 var y = 1;
 
