@@ -297,8 +297,7 @@ namespace LormeDex
 
         public void setKeyboardColor(int color)
         {
-            var bkColor = new SolidColorBrush();
-            bkColor = Brushes.Orange;
+            var bkColor = Brushes.Orange;
 
             // Codes 0, 8 and 9 clear the colour. Any code outside 0 to 9 leaves the orange
             // default.
@@ -384,8 +383,7 @@ namespace LormeDex
 
         public void setMainKeyboardColor(int color)
         {
-            var boColor = new SolidColorBrush();
-            boColor = Brushes.Orange;
+            var boColor = Brushes.Orange;
 
             switch (color)
             {
@@ -435,8 +433,7 @@ namespace LormeDex
                 {
                     // Every "btn" in the name becomes "bo". Each entry must have a matching
                     // Border: a null here is not caught and throws.
-                    var oColor = MainWindow._Window1.myActionTab.gridAction.FindName(keyActionButtons[i].Replace("btn", "bo"));
-                    var keyBorder = (Border)oColor;
+                    var keyBorder = (Border)MainWindow._Window1.myActionTab.gridAction.FindName(keyActionButtons[i].Replace("btn", "bo"));
 
                     keyBorder.BorderBrush = boColor;
                 }
@@ -487,9 +484,9 @@ namespace LormeDex
             MainWindow._Window1.txtGcolor.Text = g.ToString();
             MainWindow._Window1.txtBcolor.Text = b.ToString();
 
-            var byteArrayR = new[] { (byte)r };
-            var byteArrayG = new[] { (byte)g };
-            var byteArrayB = new[] { (byte)b };
+            var byteArrayR = new[] { r };
+            var byteArrayG = new[] { g };
+            var byteArrayB = new[] { b };
 
             // A one-byte array converts to two uppercase hex digits with no dash. For example
             // R=255, G=128, B=0 gives "FF8000".
@@ -703,8 +700,6 @@ namespace LormeDex
                                             var y2 = x1.IndexOf(".");
                                             if (y2 > -1)
                                             {
-                                                var y3 = x1.Length;
-
                                                 x1 = x1.Substring(0, y2);
                                             }
                                         }
@@ -862,8 +857,6 @@ namespace LormeDex
                                             var y2 = x1.IndexOf(".");
                                             if (y2 > -1)
                                             {
-                                                var y3 = x1.Length;
-
                                                 x1 = x1.Substring(0, y2);
                                             }
                                         }
