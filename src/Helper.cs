@@ -438,19 +438,15 @@ namespace LormeDex
         {
 
             int iIndex=MainWindow._Window1.MatrixIndex;
-            string str=string.Empty;
-            SolidColorBrush mySolidColorBrush=new SolidColorBrush();
-            mySolidColorBrush=Brushes.Transparent;
+            SolidColorBrush mySolidColorBrush=Brushes.Transparent;
             setDot_Macro(iIndex,mySolidColorBrush);
             for(int i=0;i<keyActionButtonskeyIndex.Length;i++)
             {
                 if(keyActionButtonskeyIndex[i]==iIndex)
                 {
-                    Object o=MainWindow._Window1.myActionTab.gridAction.FindName(keyActionButtons[i].Replace("btn","tx"));
-                    TextBlock txBlock=(TextBlock)o;
+                    TextBlock txBlock=(TextBlock)MainWindow._Window1.myActionTab.gridAction.FindName(keyActionButtons[i].Replace("btn","tx"));
                     txBlock.Background=mySolidColorBrush;
-                    Object o1=MainWindow._Window1.myActionTab.gridAction.FindName(keyActionButtons[i]);
-                    Button btn=(Button)o1;
+                    Button btn=(Button)MainWindow._Window1.myActionTab.gridAction.FindName(keyActionButtons[i]);
                     // ClearValue drops the local tooltip so the button falls back to whatever the
                     // style or default provides, rather than keeping an empty string.
                     btn.ClearValue(Button.ToolTipProperty);
@@ -760,10 +756,9 @@ namespace LormeDex
                 str=realtip(str);
 
             }
-            SolidColorBrush mySolidColorBrush=new SolidColorBrush();
             // Orange marks a key that carries a macro or hotkey. setDefaultBtnLight resets the
             // same targets to transparent.
-            mySolidColorBrush=new SolidColorBrush(Color.FromRgb(255,119,0));
+            SolidColorBrush mySolidColorBrush=new SolidColorBrush(Color.FromRgb(255,119,0));
             setDot_Macro(iIndex,mySolidColorBrush);
             // keyActionButtonskeyIndex and keyActionButtons are read as parallel arrays. Every
             // button mapped to this matrix index is updated, not only the first one.
@@ -774,12 +769,10 @@ namespace LormeDex
                     // Each text block is looked up by its button's name with "btn" replaced by
                     // "tx". Replace changes every occurrence, so a button name must contain "btn"
                     // only where its text block name has "tx".
-                    Object o=MainWindow._Window1.myActionTab.gridAction.FindName(keyActionButtons[i].Replace("btn","tx"));
-                    TextBlock txBlock=(TextBlock)o;
+                    TextBlock txBlock=(TextBlock)MainWindow._Window1.myActionTab.gridAction.FindName(keyActionButtons[i].Replace("btn","tx"));
 
                     txBlock.Background=mySolidColorBrush;
-                    Object o1=MainWindow._Window1.myActionTab.gridAction.FindName(keyActionButtons[i]);
-                    Button btn=(Button)o1;
+                    Button btn=(Button)MainWindow._Window1.myActionTab.gridAction.FindName(keyActionButtons[i]);
                     btn.ToolTip=str;
                 }
             }
@@ -819,8 +812,7 @@ namespace LormeDex
             {
                 if(keyActionButtonskeyIndex[i]==iIndex)
                 {
-                    Object o=MainWindow._Window1.myActionTab.gridAction.FindName(keyActionButtons[i].Replace("btn","dot"));
-                    System.Windows.Shapes.Ellipse dot=(System.Windows.Shapes.Ellipse)o;
+                    System.Windows.Shapes.Ellipse dot=(System.Windows.Shapes.Ellipse)MainWindow._Window1.myActionTab.gridAction.FindName(keyActionButtons[i].Replace("btn","dot"));
                     dot.Fill=brush;
                 }
             }
@@ -906,8 +898,7 @@ namespace LormeDex
         {
             RegistryKey aimdekKey=Registry.LocalMachine;
             RegistryKey software=aimdekKey.CreateSubKey("Software\\LormeDex");
-            Object temp=software.GetValue("Profile");
-            string result=(string)temp;
+            string result=(string)software.GetValue("Profile");
 
             software.Close();
             aimdekKey.Close();
