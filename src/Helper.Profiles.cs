@@ -600,11 +600,11 @@ namespace LormeDex
             MainWindow._Window1.blockGlobal.Visibility = Visibility.Visible;
 
 
-            // If removeId is past the end of _Profiles, the loop never matches and idIwnNodeValue
+            // If removeId is past the end of _Profiles, the loop never matches and profileId
             // keeps "1".
-            string idIwnNodeValue = XmlHelper.getProfileId(removeId);
+            string profileId = XmlHelper.getProfileId(removeId);
 
-            XmlHelper.DeleteProfileXml(idIwnNodeValue);
+            XmlHelper.DeleteProfileXml(profileId);
 
 
             try
@@ -612,19 +612,19 @@ namespace LormeDex
                 // Only Ids 2 to 5 have their matrix file removed, and profileMatrix1.Txt is never
                 // deleted here. File.Delete does not throw for a missing file. The empty catch
                 // swallows other IO errors so that the hotkey cleanup below still runs.
-                if (idIwnNodeValue == "2")
+                if (profileId == "2")
                 {
                     System.IO.File.Delete("profileMatrix2.txt");
                 }
-                else if (idIwnNodeValue == "3")
+                else if (profileId == "3")
                 {
                     System.IO.File.Delete("profileMatrix3.txt");
                 }
-                else if (idIwnNodeValue == "4")
+                else if (profileId == "4")
                 {
                     System.IO.File.Delete("profileMatrix4.txt");
                 }
-                else if (idIwnNodeValue == "5")
+                else if (profileId == "5")
                 {
                     System.IO.File.Delete("profileMatrix5.txt");
                 }
@@ -637,7 +637,7 @@ namespace LormeDex
 
             // Hotkeys that pointed at the removed Id are set to the literal "null" so they no
             // longer refer to it.
-            setProfileNull_hotkeyXml(idIwnNodeValue);
+            setProfileNull_hotkeyXml(profileId);
 
 
 
