@@ -57,8 +57,7 @@ namespace LormeDex
                 MainWindow._Window1.myTab.imgMenuLightControl.Source = MainWindow._Window1.menuIconOff;
                 MainWindow._Window1.myTab.imgMenuSetting.Source = MainWindow._Window1.menuIconOff;
 
-                string selectProfileName = "profileMatrix1.Txt";
-                selectProfileName = getRealProfileMatrixName(MainWindow._Window1.currentProfile);
+                string selectProfileName = getRealProfileMatrixName(MainWindow._Window1.currentProfile);
                 
                 // A profile with no saved matrix file starts from the default key matrix.
                 if (File.Exists(selectProfileName))
@@ -215,8 +214,7 @@ namespace LormeDex
                 MainWindow._Window1.myTab.imgMenuLightControl.Source = MainWindow._Window1.menuIconOff;
                 MainWindow._Window1.myTab.imgMenuSetting.Source = MainWindow._Window1.menuIconOff;
 
-                string selectProfileName = "profileMatrix1.Txt";
-                selectProfileName = getRealProfileMatrixName(MainWindow._Window1.currentProfile);
+                string selectProfileName = getRealProfileMatrixName(MainWindow._Window1.currentProfile);
 
                 if (File.Exists(selectProfileName))
                 {
@@ -325,8 +323,7 @@ namespace LormeDex
                 MainWindow._Window1.myTab.imgMenuSetting.Source = MainWindow._Window1.menuIconOff;
 
 
-                string selectProfileName = "profileMatrix1.Txt";
-                selectProfileName = getRealProfileMatrixName(MainWindow._Window1.currentProfile);
+                string selectProfileName = getRealProfileMatrixName(MainWindow._Window1.currentProfile);
 
                 if (File.Exists(selectProfileName))
                 {
@@ -433,8 +430,7 @@ namespace LormeDex
                 MainWindow._Window1.myTab.imgMenuSetting.Source = MainWindow._Window1.menuIconOff;
 
 
-                string selectProfileName = "profileMatrix1.Txt";
-                selectProfileName = getRealProfileMatrixName(MainWindow._Window1.currentProfile);
+                string selectProfileName = getRealProfileMatrixName(MainWindow._Window1.currentProfile);
 
                 if (File.Exists(selectProfileName))
                 {
@@ -545,8 +541,7 @@ namespace LormeDex
                 MainWindow._Window1.myTab.imgMenuSetting.Source = MainWindow._Window1.menuIconOff;
 
 
-                string selectProfileName = "profileMatrix1.Txt";
-                selectProfileName = getRealProfileMatrixName(MainWindow._Window1.currentProfile);
+                string selectProfileName = getRealProfileMatrixName(MainWindow._Window1.currentProfile);
 
                 if (File.Exists(selectProfileName))
                 {
@@ -717,8 +712,7 @@ namespace LormeDex
             // Blocks the UI thread for 60 ms before the matrix is loaded.
             System.Threading.Thread.Sleep(60);
 
-            string selectProfileName = "profileMatrix1.Txt";
-            selectProfileName = getRealProfileMatrixName(MainWindow._Window1.currentProfile);
+            string selectProfileName = getRealProfileMatrixName(MainWindow._Window1.currentProfile);
 
             if (File.Exists(selectProfileName))
             {
@@ -754,8 +748,7 @@ namespace LormeDex
             for (int i = 0; i < keyActionButtons.Length; i++)
             {
                 // Get a reference to the Button
-                object btn = MainWindow._Window1.myActionTab.gridAction.FindName(keyActionButtons[i]);
-                Button abtn = (Button)btn;
+                Button abtn = (Button)MainWindow._Window1.myActionTab.gridAction.FindName(keyActionButtons[i]);
 
                 //重置tooltip
                 abtn.ClearValue(FrameworkElement.ToolTipProperty);
@@ -778,8 +771,7 @@ namespace LormeDex
             for (int i = 0; i < keyActionButtons.Length; i++)
             {
                 // Get a reference to the Button
-                object btn = MainWindow._Window1.myActionTab.gridAction.FindName(keyActionButtons[i]);
-                Button abtn = (Button)btn;
+                Button abtn = (Button)MainWindow._Window1.myActionTab.gridAction.FindName(keyActionButtons[i]);
 
 
                 //重置tooltip
@@ -794,8 +786,7 @@ namespace LormeDex
                     // The label name is the button name with every "btn" replaced by "tx", so
                     // "btnA" becomes "txA". A label that is missing or is not a TextBlock is
                     // skipped by the empty catch.
-                    object lab = MainWindow._Window1.myActionTab.gridAction.FindName(keyActionButtons[i].Replace("btn", "tx"));
-                    TextBlock txt = (TextBlock)lab;
+                    TextBlock txt = (TextBlock)MainWindow._Window1.myActionTab.gridAction.FindName(keyActionButtons[i].Replace("btn", "tx"));
                     txt.Background = Brushes.Transparent;
                 }
                 catch
@@ -889,8 +880,7 @@ namespace LormeDex
                         }
                         else if (childXe.Name == "Created")
                         {
-                            string currentTime = DateTime.Now.ToString("yyyyMMddHHmmss");
-                            childXe.InnerText = currentTime;
+                            childXe.InnerText = DateTime.Now.ToString("yyyyMMddHHmmss");
                         }
                     }
 
