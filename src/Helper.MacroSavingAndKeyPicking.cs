@@ -295,12 +295,11 @@ namespace LormeDex
 
                     strInput += BitConverter.ToString(xPosHiArray) + BitConverter.ToString(xPosLoArray);
 
-                    int indexY = 0;
-                    indexY = macroElement.Title.IndexOf("Y:");
+                    int indexY = macroElement.Title.IndexOf("Y:");
                     // The length works out to everything after "Y:" up to the end of the title, so
                     // "X:960,Y:540" yields "540". Any trailing text after the number makes
                     // Convert.ToInt32 throw.
-                    string tmpY = macroElement.Title.Substring(indexY + 2, macroElement.Title.Length - ((indexY + 1) + 1));
+                    string tmpY = macroElement.Title.Substring(indexY + 2, macroElement.Title.Length - (indexY + 2));
                     int intYPos = Convert.ToInt32(tmpY);
 
                     // Real Pos (canvas same as the real screen resolution) -> Absolute Pos (0~0x7FFF)
@@ -395,8 +394,6 @@ namespace LormeDex
         /// </summary>
         public int getNewMacroNo()
         {
-            int iMacroID;
-
             System.Xml.XmlDocument xmlFileRoot = new System.Xml.XmlDocument();
             xmlFileRoot.XmlResolver = null;
             xmlFileRoot.Load("MacroDB.xml");
@@ -413,8 +410,7 @@ namespace LormeDex
                     if (MacroChildElement.Name == "Name" && MacroChildElement.InnerText.Equals("null"))
                     {
                         // The ID attribute must be a whole number, or Convert.ToInt32 throws.
-                        iMacroID = Convert.ToInt32(strId);
-                        return iMacroID;
+                        return Convert.ToInt32(strId);
                     }
                 }
             }
