@@ -15,11 +15,11 @@ namespace LormeDex
             string strInput = string.Empty;
             // The four-character header depends on optionRun: 1 gives "0101", while 0 and every
             // other value give "0001".
-            if (Native.optionRun == 0)
+            if (Native.optionRun == (int)RunMode.ONCE)
             {
                 strInput = "0001";
             }
-            else if (Native.optionRun == 1)
+            else if (Native.optionRun == (int)RunMode.CYCLE)
             {
                 strInput = "0101";
             }
@@ -30,11 +30,11 @@ namespace LormeDex
             int iMode = 1;
             // Mode is 2 only when optionRun is neither 0 nor 1; it is stored in the macro's Enable
             // element.
-            if (Native.optionRun == 0)
+            if (Native.optionRun == (int)RunMode.ONCE)
             {
                 iMode = 1;
             }
-            else if (Native.optionRun == 1)
+            else if (Native.optionRun == (int)RunMode.CYCLE)
             {
                 iMode = 1;
             }
@@ -71,7 +71,7 @@ namespace LormeDex
 
                     // The prefix before the key code depends on optionTimePeriod: 2 uses "01", any
                     // other value "7F".
-                    if (Native.optionTimePeriod == 2)
+                    if (Native.optionTimePeriod == (int)TimeInterval.NONE)
                     {
                         strInput += "01";
                     }
@@ -94,7 +94,7 @@ namespace LormeDex
                 {
                     // A key release uses "81" when optionTimePeriod is 2 or this is the last
                     // element of the list, and "FF" otherwise.
-                    if (Native.optionTimePeriod == 2)
+                    if (Native.optionTimePeriod == (int)TimeInterval.NONE)
                     {
                         strInput += "81";
                     }
@@ -146,11 +146,11 @@ namespace LormeDex
 
                         // With optionTimePeriod 2 each delay is written in place, without the
                         // one-step deferral used otherwise.
-                        if (Native.optionTimePeriod != 2)
+                        if (Native.optionTimePeriod != (int)TimeInterval.NONE)
                         {
                             // Only optionKeyboardMouse values 0 to 3 write a delay on this path;
                             // any other value drops the delay entirely.
-                            if (Native.optionKeyboardMouse == 0 || Native.optionKeyboardMouse == 3 || Native.optionKeyboardMouse == 2 || Native.optionKeyboardMouse == 1)
+                            if (Native.optionKeyboardMouse == (int)RecordInput.KEYBOARD_MOUSE_LOCATION || Native.optionKeyboardMouse == (int)RecordInput.MOUSE_LOCATION || Native.optionKeyboardMouse == (int)RecordInput.KEYBOARD || Native.optionKeyboardMouse == (int)RecordInput.KEYBOARD_MOUSE)
                             {
                                 // When optionTimePeriod is not 2, each delay is written one step
                                 // late. The first delay is written and also held. Each later delay
@@ -186,7 +186,7 @@ namespace LormeDex
                         break;
                     }
 
-                    if (Native.optionTimePeriod == 2)
+                    if (Native.optionTimePeriod == (int)TimeInterval.NONE)
                     {
                         strInput += "01F0";
                     }
@@ -197,7 +197,7 @@ namespace LormeDex
                 }
                 else if (macroElement.Title.IndexOf(Native.MouseString[1]) > -1)
                 {
-                    if (Native.optionTimePeriod == 2)
+                    if (Native.optionTimePeriod == (int)TimeInterval.NONE)
                     {
                         strInput += "81F0";
                     }
@@ -221,7 +221,7 @@ namespace LormeDex
                         break;
                     }
 
-                    if (Native.optionTimePeriod == 2)
+                    if (Native.optionTimePeriod == (int)TimeInterval.NONE)
                     {
                         strInput += "01F1";
                     }
@@ -232,7 +232,7 @@ namespace LormeDex
                 }
                 else if (macroElement.Title.IndexOf(Native.MouseString[3]) > -1)
                 {
-                    if (Native.optionTimePeriod == 2)
+                    if (Native.optionTimePeriod == (int)TimeInterval.NONE)
                     {
                         strInput += "81F1";
                     }

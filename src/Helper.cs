@@ -79,7 +79,7 @@ namespace LormeDex
         #region
         public void initData()
         {
-            Native.optionKeyboardMouse=0;
+            Native.optionKeyboardMouse=(int)RecordInput.KEYBOARD_MOUSE_LOCATION;
         }
         #endregion
 
