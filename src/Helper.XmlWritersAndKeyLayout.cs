@@ -47,13 +47,13 @@ namespace LormeDex
                 // Every slot needs a numeric ID attribute; a missing one reads as an empty string
                 // and Convert.ToInt32 throws FormatException.
                 int id = Convert.ToInt32(e.GetAttribute("ID"));
-                XmlNodeList _nodes2 = e.ChildNodes;
-                foreach (XmlNode _node1 in _nodes2)
+                XmlNodeList childNodes = e.ChildNodes;
+                foreach (XmlNode childNode in childNodes)
                 {
-                    XmlElement _e1 = (XmlElement)_node1;
-                    if (_e1.Name == "App")
+                    XmlElement childElement = (XmlElement)childNode;
+                    if (childElement.Name == "App")
                     {
-                        string temp = _e1.InnerText;
+                        string temp = childElement.InnerText;
                         if (temp == "null")
                         {
                             return id;
@@ -99,48 +99,48 @@ namespace LormeDex
             {
                 XmlElement e = (XmlElement)node;
                 int id = Convert.ToInt32(e.GetAttribute("ID"));
-                XmlNodeList _nodes2 = e.ChildNodes;
+                XmlNodeList childNodes = e.ChildNodes;
                 //write apppath
-                foreach (XmlNode _node1 in _nodes2)
+                foreach (XmlNode childNode in childNodes)
                 {
-                    XmlElement e1_1 = (XmlElement)_node1;
+                    XmlElement childElement = (XmlElement)childNode;
                     // There is no break here; the flag stays set for the rest of this slot and the
                     // two loops below read it, so they must run after this one.
-                    if (e1_1.Name == "App")
+                    if (childElement.Name == "App")
                     {
-                        string temp = e1_1.InnerText;
+                        string temp = childElement.InnerText;
                         if (temp != "null")
                         {
                             continue;
                         }
-                        e1_1.InnerText = appPath;
+                        childElement.InnerText = appPath;
                         choose = true;
                     }
                 }
                 //write picname
-                foreach (XmlNode _node2 in _nodes2)
+                foreach (XmlNode childNode in childNodes)
                 {
-                    XmlElement e1_1 = (XmlElement)_node2;
-                    if (e1_1.Name == "PicName")
+                    XmlElement childElement = (XmlElement)childNode;
+                    if (childElement.Name == "PicName")
                     {
                         // Only the slot just filled gets the picture; earlier slots were passed
                         // over while choose was still false.
                         if (choose)
                         {
-                            e1_1.InnerText = picName;
+                            childElement.InnerText = picName;
                             break;
                         }
                     }
                 }
                 //write appName
-                foreach (XmlNode _node3 in _nodes2)
+                foreach (XmlNode childNode in childNodes)
                 {
-                    XmlElement e1_1 = (XmlElement)_node3;
-                    if (e1_1.Name == "Name")
+                    XmlElement childElement = (XmlElement)childNode;
+                    if (childElement.Name == "Name")
                     {
                         if (choose)
                         {
-                            e1_1.InnerText = appName;
+                            childElement.InnerText = appName;
                             break;
                         }
                     }
@@ -170,13 +170,13 @@ namespace LormeDex
                 string id = e.GetAttribute("ID");
                 if (id == appIndex)
                 {
-                    XmlNodeList _nodes2 = e.ChildNodes;
-                    foreach (XmlNode _node1 in _nodes2)
+                    XmlNodeList childNodes = e.ChildNodes;
+                    foreach (XmlNode childNode in childNodes)
                     {
-                        XmlElement e1_1 = (XmlElement)_node1;
-                        if (e1_1.Name == "Enable")
+                        XmlElement childElement = (XmlElement)childNode;
+                        if (childElement.Name == "Enable")
                         {
-                            e1_1.InnerText = "true";
+                            childElement.InnerText = "true";
                             break;
                         }
                     }
@@ -202,25 +202,25 @@ namespace LormeDex
                 XmlElement e = (XmlElement)node;
                 if (e.GetAttribute("ID") == appNo)
                 {
-                    XmlNodeList _nodes2 = e.ChildNodes;
-                    foreach (XmlNode _node1 in _nodes2)
+                    XmlNodeList childNodes = e.ChildNodes;
+                    foreach (XmlNode childNode in childNodes)
                     {
-                        XmlElement e1_1 = (XmlElement)_node1;
+                        XmlElement childElement = (XmlElement)childNode;
 
-                        if (e1_1.Name == "App")
+                        if (childElement.Name == "App")
                         {
-                            e1_1.InnerText = "null";
+                            childElement.InnerText = "null";
                             continue;
                         }
 
-                        if (e1_1.Name == "Enable")
+                        if (childElement.Name == "Enable")
                         {
-                            e1_1.InnerText = "false";
+                            childElement.InnerText = "false";
                             continue;
                         }
-                        if (e1_1.Name == "Profile")
+                        if (childElement.Name == "Profile")
                         {
-                            e1_1.InnerText = "null";
+                            childElement.InnerText = "null";
                         }
                     }
                     break;
@@ -245,17 +245,17 @@ namespace LormeDex
                 XmlElement e = (XmlElement)node;
                 if (e.GetAttribute("ID") == macroId)
                 {
-                    XmlNodeList _nodes2 = e.ChildNodes;
-                    foreach (XmlNode _node1 in _nodes2)
+                    XmlNodeList childNodes = e.ChildNodes;
+                    foreach (XmlNode childNode in childNodes)
                     {
-                        XmlElement e1_1 = (XmlElement)_node1;
-                        if (e1_1.Name == "Content")
+                        XmlElement childElement = (XmlElement)childNode;
+                        if (childElement.Name == "Content")
                         {
-                            e1_1.InnerText = macroContent;
+                            childElement.InnerText = macroContent;
                         }
-                        else if (e1_1.Name == "Name")
+                        else if (childElement.Name == "Name")
                         {
-                            e1_1.InnerText = undoItem.Title;
+                            childElement.InnerText = undoItem.Title;
                         }
                     }
                     break;
@@ -282,23 +282,23 @@ namespace LormeDex
                 XmlElement e = (XmlElement)node;
                 if (e.GetAttribute("ID") == macroId)
                 {
-                    XmlNodeList _nodes2 = e.ChildNodes;
-                    foreach (XmlNode _node1 in _nodes2)
+                    XmlNodeList childNodes = e.ChildNodes;
+                    foreach (XmlNode childNode in childNodes)
                     {
-                        XmlElement e1_1 = (XmlElement)_node1;
-                        if (e1_1.Name == "Content")
+                        XmlElement childElement = (XmlElement)childNode;
+                        if (childElement.Name == "Content")
                         {
                             // Saved before it is overwritten so undoMacroInXml can put it back.
-                            macroContent = e1_1.InnerText;
-                            e1_1.InnerText = "null";
+                            macroContent = childElement.InnerText;
+                            childElement.InnerText = "null";
                         }
-                        else if (e1_1.Name == "Name")
+                        else if (childElement.Name == "Name")
                         {
-                            e1_1.InnerText = "null";
+                            childElement.InnerText = "null";
                         }
-                        else if (e1_1.Name == "Keys")
+                        else if (childElement.Name == "Keys")
                         {
-                            e1_1.InnerText = "";
+                            childElement.InnerText = "";
 
                         }
                     }
@@ -325,13 +325,13 @@ namespace LormeDex
                 string id = e.GetAttribute("ID");
                 if (id == appId)
                 {
-                    XmlNodeList _nodes2 = e.ChildNodes;
-                    foreach (XmlNode _node1 in _nodes2)
+                    XmlNodeList childNodes = e.ChildNodes;
+                    foreach (XmlNode childNode in childNodes)
                     {
-                        XmlElement e1_1 = (XmlElement)_node1;
-                        if (e1_1.Name == "Profile")
+                        XmlElement childElement = (XmlElement)childNode;
+                        if (childElement.Name == "Profile")
                         {
-                            e1_1.InnerText = profileId;
+                            childElement.InnerText = profileId;
                             break;
                         }
                     }
@@ -353,13 +353,13 @@ namespace LormeDex
                 XmlElement e = (XmlElement)node;
                 if (e.GetAttribute("ID") == macroId)
                 {
-                    XmlNodeList _nodes2 = e.ChildNodes;
-                    foreach (XmlNode _node1 in _nodes2)
+                    XmlNodeList childNodes = e.ChildNodes;
+                    foreach (XmlNode childNode in childNodes)
                     {
-                        XmlElement e1_1 = (XmlElement)_node1;
-                        if (e1_1.Name == "Keys")
+                        XmlElement childElement = (XmlElement)childNode;
+                        if (childElement.Name == "Keys")
                         {
-                            e1_1.InnerText = newRemark;
+                            childElement.InnerText = newRemark;
                             break;
                         }
                     }
@@ -404,18 +404,18 @@ namespace LormeDex
                 MainWindow._Window1.myActionTab.btnUKsharp.Visibility = System.Windows.Visibility.Visible;
                 MainWindow._Window1.myActionTab.btnUKshift.Visibility = System.Windows.Visibility.Visible;
                 MainWindow._Window1.myActionTab.btnUKveticalbar.Visibility = System.Windows.Visibility.Visible;
-                var template1 = MainWindow._Window1.lightTemplate.Template;
-                Button myDataTemplate = (Button)template1.FindName("btnEnter_1", MainWindow._Window1.lightTemplate);
+                var template = MainWindow._Window1.lightTemplate.Template;
+                Button keyButton = (Button)template.FindName("btnEnter_1", MainWindow._Window1.lightTemplate);
                 // A missing name gives null and a non-Button fails the cast, both caught here; the
                 // first failure skips the remaining hides in this block.
                 try
                 {
-                    myDataTemplate = (Button)template1.FindName("btnBackslash_1", MainWindow._Window1.lightTemplate);
-                    myDataTemplate.Visibility = System.Windows.Visibility.Hidden;
-                    myDataTemplate = (Button)template1.FindName("btnEnter_1", MainWindow._Window1.lightTemplate);
-                    myDataTemplate.Visibility = System.Windows.Visibility.Hidden;
-                    myDataTemplate = (Button)template1.FindName("btnShift_1", MainWindow._Window1.lightTemplate);
-                    myDataTemplate.Visibility = System.Windows.Visibility.Hidden;
+                    keyButton = (Button)template.FindName("btnBackslash_1", MainWindow._Window1.lightTemplate);
+                    keyButton.Visibility = System.Windows.Visibility.Hidden;
+                    keyButton = (Button)template.FindName("btnEnter_1", MainWindow._Window1.lightTemplate);
+                    keyButton.Visibility = System.Windows.Visibility.Hidden;
+                    keyButton = (Button)template.FindName("btnShift_1", MainWindow._Window1.lightTemplate);
+                    keyButton.Visibility = System.Windows.Visibility.Hidden;
                 }
                 catch { }
                 MainWindow._Window1.btnUKenter_1.Visibility = System.Windows.Visibility.Visible;
@@ -427,35 +427,35 @@ namespace LormeDex
 
                 // These lookups are outside the try, so an image name missing from the template
                 // throws here.
-                Image image = (Image)template1.FindName("aGrave_1", MainWindow._Window1.lightTemplate);
+                Image image = (Image)template.FindName("aGrave_1", MainWindow._Window1.lightTemplate);
                 image.Source = new BitmapImage(new Uri(@"pics\gjp\2-00jp.png", UriKind.Relative));
-                image = (Image)template1.FindName("aHyphe_1", MainWindow._Window1.lightTemplate);
+                image = (Image)template.FindName("aHyphe_1", MainWindow._Window1.lightTemplate);
                 image.Source = new BitmapImage(new Uri(@"pics\gjp\2-11jp.png", UriKind.Relative));
-                image = (Image)template1.FindName("aEqual_1", MainWindow._Window1.lightTemplate);
+                image = (Image)template.FindName("aEqual_1", MainWindow._Window1.lightTemplate);
                 image.Source = new BitmapImage(new Uri(@"pics\gjp\2-12jp.png", UriKind.Relative));
-                image = (Image)template1.FindName("aLsquarebracket_1", MainWindow._Window1.lightTemplate);
+                image = (Image)template.FindName("aLsquarebracket_1", MainWindow._Window1.lightTemplate);
                 image.Source = new BitmapImage(new Uri(@"pics\gjp\3-12jp.png", UriKind.Relative));
-                image = (Image)template1.FindName("aRsquarebracket_1", MainWindow._Window1.lightTemplate);
+                image = (Image)template.FindName("aRsquarebracket_1", MainWindow._Window1.lightTemplate);
                 image.Source = new BitmapImage(new Uri(@"pics\gjp\3-13jp.png", UriKind.Relative));
-                image = (Image)template1.FindName("aSemicolon_1", MainWindow._Window1.lightTemplate);
+                image = (Image)template.FindName("aSemicolon_1", MainWindow._Window1.lightTemplate);
                 image.Source = new BitmapImage(new Uri(@"pics\gjp\4-11jp.png", UriKind.Relative));
-                image = (Image)template1.FindName("aApostrophe_1", MainWindow._Window1.lightTemplate);
+                image = (Image)template.FindName("aApostrophe_1", MainWindow._Window1.lightTemplate);
                 image.Source = new BitmapImage(new Uri(@"pics\gjp\4-12jp.png", UriKind.Relative));
                 MainWindow._Window1.imgUKsharp_1.Source = new BitmapImage(new Uri(@"pics\gjp\4-13jp.png", UriKind.Relative));
                 MainWindow._Window1.imgUKbackslash_1.Source = new BitmapImage(new Uri(@"pics\gjp\5-2jp.png", UriKind.Relative));
-                image = (Image)template1.FindName("aRsquarebracket_1", MainWindow._Window1.lightTemplate);
+                image = (Image)template.FindName("aRsquarebracket_1", MainWindow._Window1.lightTemplate);
                 image.Source = new BitmapImage(new Uri(@"pics\gjp\3-13jp.png", UriKind.Relative));
-                image = (Image)template1.FindName("aComma_1", MainWindow._Window1.lightTemplate);
+                image = (Image)template.FindName("aComma_1", MainWindow._Window1.lightTemplate);
                 image.Source = new BitmapImage(new Uri(@"pics\gjp\5-10jp.png", UriKind.Relative));
-                image = (Image)template1.FindName("aFullstop_1", MainWindow._Window1.lightTemplate);
+                image = (Image)template.FindName("aFullstop_1", MainWindow._Window1.lightTemplate);
                 image.Source = new BitmapImage(new Uri(@"pics\gjp\5-11jp.png", UriKind.Relative));
-                image = (Image)template1.FindName("aSlash_1", MainWindow._Window1.lightTemplate);
+                image = (Image)template.FindName("aSlash_1", MainWindow._Window1.lightTemplate);
                 image.Source = new BitmapImage(new Uri(@"pics\gjp\5-12jp.png", UriKind.Relative));
-                image = (Image)template1.FindName("aRalt_1", MainWindow._Window1.lightTemplate);
+                image = (Image)template.FindName("aRalt_1", MainWindow._Window1.lightTemplate);
                 image.Source = new BitmapImage(new Uri(@"pics\gjp\6-6jp.png", UriKind.Relative));
-                image = (Image)template1.FindName("aApp_1", MainWindow._Window1.lightTemplate);
+                image = (Image)template.FindName("aApp_1", MainWindow._Window1.lightTemplate);
                 image.Source = new BitmapImage(new Uri(@"pics\gjp\6-7jp.png", UriKind.Relative));
-                image = (Image)template1.FindName("aRctrl_1", MainWindow._Window1.lightTemplate);
+                image = (Image)template.FindName("aRctrl_1", MainWindow._Window1.lightTemplate);
                 image.Source = new BitmapImage(new Uri(@"pics\gjp\6-8jp.png", UriKind.Relative));
             }
             else if (Native.osLanguage.ToUpper().Contains("GB") || Native.osLanguage.ToUpper().Contains("FR") ||
@@ -473,16 +473,16 @@ namespace LormeDex
                 MainWindow._Window1.myActionTab.btnUKsharp.Visibility = System.Windows.Visibility.Visible;
                 MainWindow._Window1.myActionTab.btnUKshift.Visibility = System.Windows.Visibility.Visible;
                 MainWindow._Window1.myActionTab.btnUKveticalbar.Visibility = System.Windows.Visibility.Visible;
-                var template1 = MainWindow._Window1.lightTemplate.Template;
-                Button myDataTemplate = (Button)template1.FindName("btnEnter_1", MainWindow._Window1.lightTemplate);
+                var template = MainWindow._Window1.lightTemplate.Template;
+                Button keyButton = (Button)template.FindName("btnEnter_1", MainWindow._Window1.lightTemplate);
                 try
                 {
-                    myDataTemplate = (Button)template1.FindName("btnBackslash_1", MainWindow._Window1.lightTemplate);
-                    myDataTemplate.Visibility = System.Windows.Visibility.Hidden;
-                    myDataTemplate = (Button)template1.FindName("btnEnter_1", MainWindow._Window1.lightTemplate);
-                    myDataTemplate.Visibility = System.Windows.Visibility.Hidden;
-                    myDataTemplate = (Button)template1.FindName("btnShift_1", MainWindow._Window1.lightTemplate);
-                    myDataTemplate.Visibility = System.Windows.Visibility.Hidden;
+                    keyButton = (Button)template.FindName("btnBackslash_1", MainWindow._Window1.lightTemplate);
+                    keyButton.Visibility = System.Windows.Visibility.Hidden;
+                    keyButton = (Button)template.FindName("btnEnter_1", MainWindow._Window1.lightTemplate);
+                    keyButton.Visibility = System.Windows.Visibility.Hidden;
+                    keyButton = (Button)template.FindName("btnShift_1", MainWindow._Window1.lightTemplate);
+                    keyButton.Visibility = System.Windows.Visibility.Hidden;
                 }
                 catch { }
 
