@@ -53,8 +53,7 @@ namespace LormeDex
                     XmlElement childElement = (XmlElement)childNode;
                     if (childElement.Name == "App")
                     {
-                        string temp = childElement.InnerText;
-                        if (temp == "null")
+                        if (childElement.InnerText == "null")
                         {
                             return id;
                         }
@@ -108,8 +107,7 @@ namespace LormeDex
                     // two loops below read it, so they must run after this one.
                     if (childElement.Name == "App")
                     {
-                        string temp = childElement.InnerText;
-                        if (temp != "null")
+                        if (childElement.InnerText != "null")
                         {
                             continue;
                         }
