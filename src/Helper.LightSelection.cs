@@ -824,8 +824,8 @@ namespace LormeDex
     {
 
 
-        ControlTemplate lightController = MainWindow._Window1.lightTemplate.Template;
-        Border KeyBorder = (Border)lightController.FindName(keyName, MainWindow._Window1.lightTemplate);
+        ControlTemplate template = MainWindow._Window1.lightTemplate.Template;
+        Border KeyBorder = (Border)template.FindName(keyName, MainWindow._Window1.lightTemplate);
         KeyBorder.Opacity = OpacityValue;
 
 
@@ -841,25 +841,25 @@ namespace LormeDex
     public string checkButtonFlash()
     { //-----------------------------Check which button opacity is 1
 
-        string changecolor = string.Empty;
+        string litKeyName = string.Empty;
 
-        int intKeyBorderTitle = LightHelper.keyTitlesBorder.Length;
-        ControlTemplate lightController = MainWindow._Window1.lightTemplate.Template;
-        Border KeyBorder = (Border)lightController.FindName("bo_0_1", MainWindow._Window1.lightTemplate);
-        for (int i = 0; i < intKeyBorderTitle; i++)
+        int keyBorderCount = LightHelper.keyTitlesBorder.Length;
+        ControlTemplate template = MainWindow._Window1.lightTemplate.Template;
+        Border KeyBorder = (Border)template.FindName("bo_0_1", MainWindow._Window1.lightTemplate);
+        for (int i = 0; i < keyBorderCount; i++)
         {
 
             // There is no catch here, unlike in lightOffSelect, so every name in keyTitlesBorder
             // must resolve to a Border.
-            KeyBorder = (Border)lightController.FindName(LightHelper.keyTitlesBorder[i], MainWindow._Window1.lightTemplate);
+            KeyBorder = (Border)template.FindName(LightHelper.keyTitlesBorder[i], MainWindow._Window1.lightTemplate);
             if (KeyBorder.Opacity == 1)
             {
 
                 // Example: "boF1_1" loses its trailing "_1" to give "boF1", then "bo" becomes
                 // "cusBd", giving "cusBdF1". Only the trailing "_1" goes, so numpad 1's "bo_1_1"
                 // gives "cusBd_1".
-                changecolor = LightHelper.keyTitlesBorder[i].Substring(0, LightHelper.keyTitlesBorder[i].Length - 2);
-                changecolor = changecolor.Replace("bo", "cusBd");
+                litKeyName = LightHelper.keyTitlesBorder[i].Substring(0, LightHelper.keyTitlesBorder[i].Length - 2);
+                litKeyName = litKeyName.Replace("bo", "cusBd");
                 // Only the first lit key in list order is reported; any later lit keys are
                 // ignored.
                 break;
@@ -872,23 +872,23 @@ namespace LormeDex
         // are checked after the loop and take precedence over what it found.
         if (MainWindow._Window1.boUkenter_1.Opacity == 1)
         {
-            changecolor = "cusBdUkEnter";
+            litKeyName = "cusBdUkEnter";
         }
         else if (MainWindow._Window1.boUksharp_1.Opacity == 1)
         {
-            changecolor = "cusBdUkSharp";
+            litKeyName = "cusBdUkSharp";
         }
         else if (MainWindow._Window1.boUkbackslash_1.Opacity == 1)
         {
-            changecolor = "cusBdUkBackslash";
+            litKeyName = "cusBdUkBackslash";
         }
         else if (MainWindow._Window1.boUkshift_1.Opacity == 1)
         {
-            changecolor = "cusBdUkLshift";
+            litKeyName = "cusBdUkLshift";
 
         }
-        MainWindow._Window1.oldCusButton = changecolor;
-        return changecolor;//---------------End
+        MainWindow._Window1.oldCusButton = litKeyName;
+        return litKeyName;//---------------End
     }
 
 
@@ -899,15 +899,15 @@ namespace LormeDex
     /// </summary>
     public void lightOffSelect()
     {
-        int intKeyBorderTitle = LightHelper.keyTitlesBorder.Length;
+        int keyBorderCount = LightHelper.keyTitlesBorder.Length;
 
-        ControlTemplate lightController = MainWindow._Window1.lightTemplate.Template;
-        Border KeyBorder = (Border)lightController.FindName("bo_0_1", MainWindow._Window1.lightTemplate);
+        ControlTemplate template = MainWindow._Window1.lightTemplate.Template;
+        Border KeyBorder = (Border)template.FindName("bo_0_1", MainWindow._Window1.lightTemplate);
 
-        for (int i = 0; i < intKeyBorderTitle; i++)
+        for (int i = 0; i < keyBorderCount; i++)
         {
 
-            KeyBorder = (Border)lightController.FindName(LightHelper.keyTitlesBorder[i], MainWindow._Window1.lightTemplate);
+            KeyBorder = (Border)template.FindName(LightHelper.keyTitlesBorder[i], MainWindow._Window1.lightTemplate);
 
 
             // A name with no Border in the template leaves KeyBorder null. The empty catch skips
