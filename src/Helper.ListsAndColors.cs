@@ -754,7 +754,7 @@ namespace LormeDex
             // Only _AppsProfile is cleared. Icons go to _Apps, which is appended to.
             MainWindow._Window1._AppsProfile.Clear();
 
-            var myKey = 0;
+            var appCount = 0;
 
             var id = string.Empty;
 
@@ -895,13 +895,13 @@ namespace LormeDex
 
 
                     }
-                    myKey++;
+                    appCount++;
                 }
             }
 
-            // myKey counts apps with an App path. Below 20, a placeholder is added and the list is
-            // not full.
-            if (myKey < 20)
+            // appCount counts apps with an App path. Below 20, a placeholder is added and the list
+            // is not full.
+            if (appCount < 20)
             {
                 MainWindow._Window1._Apps.Add(new HotkeyMacro("1", "0", null, "0", "1"));
                 MainWindow._Window1.appIsFull = false;
