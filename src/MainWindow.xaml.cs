@@ -1233,8 +1233,7 @@ namespace LormeDex
         public Thread breathingThread = null;
         void breathingThreadMain()
         {
-            SolidColorBrush backgroundBrush = new SolidColorBrush();
-            backgroundBrush = Brushes.Red;
+            SolidColorBrush backgroundBrush = Brushes.Red;
             double breathingOpacity = 1;
             Application.Current.Dispatcher.Invoke(new System.Action(() =>
             {
@@ -1690,8 +1689,7 @@ namespace LormeDex
                 _boxL.Background = Bench.convert2Color(newColorPicked);
                 _boxR.Background = Bench.convert2Color(newColorPicked);
 
-                int intSpeed = 0;
-                intSpeed = (int)(_Window1.sSpeedValue.Value / 10);
+                int intSpeed = (int)(_Window1.sSpeedValue.Value / 10);
                 switch (intSpeed)
                 {
                     case 0:
@@ -2451,8 +2449,7 @@ namespace LormeDex
         {
 
             double durationSec = 1;
-            int intSpeed = 0;
-            intSpeed = (int)(_Window1.sSpeedValue.Value / 10);
+            int intSpeed = (int)(_Window1.sSpeedValue.Value / 10);
             switch (intSpeed)
             {
                 case 0:

@@ -14,8 +14,7 @@ namespace LormeDex.tool
         /// </summary>
         public static void setUiAnimationRaindrop(int rainColorIndex)
         {
-            SolidColorBrush backgroundBrush = new SolidColorBrush();
-            backgroundBrush = Brushes.Transparent;
+            SolidColorBrush backgroundBrush = Brushes.Transparent;
             if (rainColorIndex == 0)
             {
                 backgroundBrush = Brushes.Red;
@@ -47,8 +46,7 @@ namespace LormeDex.tool
             // A new Random per call is seeded from the clock, so calls in quick succession can
             // pick the same key.
             Random ran = new Random();
-            int RanKey = 0;
-            RanKey = ran.Next(6, 6 + keyTitles.Length);
+            int RanKey = ran.Next(6, 6 + keyTitles.Length);
             ControlTemplate ct = MainWindow._Window1.lightTemplate.Template;
             TextBlock tx;
             // The drawn number starts at 6, so 6 is subtracted to index keyTitles from 0.
