@@ -2857,8 +2857,7 @@ namespace LormeDex
         {
             HotkeyMacroDateTime hotMacro = (HotkeyMacroDateTime)listViewMacros.SelectedItem;
             newMacroName.Text = hotMacro.Title;
-            string oneMacro = string.Empty;
-            oneMacro = MainWindow._Window1.myHelper.LoadMacroDetailsFromXml(macroIndex);
+            string oneMacro = MainWindow._Window1.myHelper.LoadMacroDetailsFromXml(macroIndex);
             // The length is counted in 4-character groups, and a trailing partial group is
             // dropped. For example, a 22-character string gives 5 groups.
             int mylength = oneMacro.Length;
