@@ -449,7 +449,7 @@ namespace LormeDex
         static public bool CheckLightType(string type)
         {
             // Compared without regard to case, using the current culture's ToLower.
-            if (MainWindow._Window1.myAnimationList.combo_ChangeIcon.Text.ToLower() == type.ToLower())
+            if (MainWindow._Window1.myAnimationList.comboLightEffect.Text.ToLower() == type.ToLower())
                 return true ;
             
             return false;

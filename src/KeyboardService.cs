@@ -507,9 +507,9 @@ namespace LormeDex
             }
             byte[] light = KeyboardDevice.Read("light", 5);
             effectCode = light[0];
-            MainWindow._Window1.myAnimationList.combo_ChangeIcon.Text = effectCode > 50 ? "CUSTOM " + (effectCode - 50) : effectTexts[effectCode - 1];
+            MainWindow._Window1.myAnimationList.comboLightEffect.Text = effectCode > 50 ? "CUSTOM " + (effectCode - 50) : effectTexts[effectCode - 1];
             // Registry value names ignore case.
-            effectName = MainWindow._Window1.myAnimationList.combo_ChangeIcon.Text.Replace(" ", "");
+            effectName = MainWindow._Window1.myAnimationList.comboLightEffect.Text.Replace(" ", "");
             MainWindow._Window1.newEffect = light[0];
             MainWindow._Window1.newColorPicked = light[1];
             MainWindow._Window1.newColor = light[1];
@@ -731,7 +731,7 @@ namespace LormeDex
             MainWindow._Window1.myHelper.clearMainkeyboardUI();
             MainWindow._Window1.myHelper.parseKeyMatrix();
             MainWindow._Window1.stopStoryboard();
-            MainWindow._Window1.myAnimationList.combo_ChangeIcon.Text = "STATIC";
+            MainWindow._Window1.myAnimationList.comboLightEffect.Text = "STATIC";
             MainWindow._Window1.myHelper.showHideLightControlItems("STATIC");
             applyLight(1, "Static", 1, 100, 50, 1);
             saveLight();
@@ -757,7 +757,7 @@ namespace LormeDex
         {
             sendLight(MainWindow._Window1.newColorPicked, (int)MainWindow._Window1.s1Value.Value, (int)MainWindow._Window1.sSpeedValue.Value, MainWindow._Window1.tmpDirection);
             MainWindow._Window1.myHelper.writeLightEffect2Registry(effectName, MainWindow._Window1.newColorPicked + "|" + MainWindow._Window1.profileBrightness + "|" + MainWindow._Window1.profileSpeed + "|" + MainWindow._Window1.newDirection);
-            XmlHelper.saveCurrentProfileLightEffect(MainWindow._Window1.myAnimationList.combo_ChangeIcon.Text, MainWindow._Window1.newColorPicked, (byte)MainWindow._Window1.profileBrightness, (byte)MainWindow._Window1.profileSpeed, MainWindow._Window1.newDirection, MainWindow._Window1.currentProfile);
+            XmlHelper.saveCurrentProfileLightEffect(MainWindow._Window1.myAnimationList.comboLightEffect.Text, MainWindow._Window1.newColorPicked, (byte)MainWindow._Window1.profileBrightness, (byte)MainWindow._Window1.profileSpeed, MainWindow._Window1.newDirection, MainWindow._Window1.currentProfile);
             showLight();
         }
 

@@ -75,7 +75,7 @@ namespace LormeDex
             {
                 // The custom layout for slot 0 is reloaded only when the effect list currently
                 // shows a custom entry. The effect switch happens either way.
-                if (MainWindow._Window1.myAnimationList.combo_ChangeIcon.Text.ToLower().Contains("custom"))
+                if (MainWindow._Window1.myAnimationList.comboLightEffect.Text.ToLower().Contains("custom"))
                 {
                     MainWindow._Window1.myService.LoadPictureMatrixValue(0);
                 }
@@ -86,7 +86,7 @@ namespace LormeDex
             }
             else if (type == "CUSTOM 2")
             {
-                if (MainWindow._Window1.myAnimationList.combo_ChangeIcon.Text.ToLower().Contains("custom"))
+                if (MainWindow._Window1.myAnimationList.comboLightEffect.Text.ToLower().Contains("custom"))
                 {
                     MainWindow._Window1.myService.LoadPictureMatrixValue(1);
                 }
@@ -96,7 +96,7 @@ namespace LormeDex
             }
             else if (type == "CUSTOM 3")
             {
-                if (MainWindow._Window1.myAnimationList.combo_ChangeIcon.Text.ToLower().Contains("custom"))
+                if (MainWindow._Window1.myAnimationList.comboLightEffect.Text.ToLower().Contains("custom"))
                 {
                     MainWindow._Window1.myService.LoadPictureMatrixValue(2);
                 }
@@ -106,7 +106,7 @@ namespace LormeDex
             }
             else if (type == "CUSTOM 4")
             {
-                if (MainWindow._Window1.myAnimationList.combo_ChangeIcon.Text.ToLower().Contains("custom"))
+                if (MainWindow._Window1.myAnimationList.comboLightEffect.Text.ToLower().Contains("custom"))
                 {
                     MainWindow._Window1.myService.LoadPictureMatrixValue(3);
                 }
@@ -116,7 +116,7 @@ namespace LormeDex
             }
             else if (type == "CUSTOM 5")
             {
-                if (MainWindow._Window1.myAnimationList.combo_ChangeIcon.Text.ToLower().Contains("custom"))
+                if (MainWindow._Window1.myAnimationList.comboLightEffect.Text.ToLower().Contains("custom"))
                 {
                     MainWindow._Window1.myService.LoadPictureMatrixValue(4);
                 }
@@ -253,7 +253,7 @@ namespace LormeDex
 
             // The effect list is updated before the effect is applied, so it shows the saved name
             // even if that name matches no branch below.
-            MainWindow._Window1.myAnimationList.combo_ChangeIcon.Text = tempEffect;
+            MainWindow._Window1.myAnimationList.comboLightEffect.Text = tempEffect;
 
             // Uses the same name-to-code mapping as changeRgbLightEffect, but passes the saved
             // parameters. Unlike that method, it does not reload the custom layout matrix.

@@ -384,7 +384,7 @@ namespace LormeDex
             // Determine marquee speed based on user input (10% - 100%)
             int speedVal = (int)(MainWindow._Window1.sSpeedValue.Value / 10);
             // Marquee animation will set speed only when the user has selected marquee as the type of light   
-            if (MainWindow._Window1.myAnimationList.combo_ChangeIcon.Text == "MARQUEE")
+            if (MainWindow._Window1.myAnimationList.comboLightEffect.Text == "MARQUEE")
             {
                 // Slow to fast speed
                 switch (speedVal)

@@ -553,7 +553,7 @@ namespace LormeDex
             }
 
             beginLightStoryboard();
-            myHelper.showHideLightControlItems(myAnimationList.combo_ChangeIcon.Text);
+            myHelper.showHideLightControlItems(myAnimationList.comboLightEffect.Text);
 
             if (KeyboardDevice.isExistIte == false)
             {
@@ -1204,8 +1204,8 @@ namespace LormeDex
             stopStoryboard();
 
             myHelper.changeTabUI(1);
-            myHelper.showHideLightControlItems(myAnimationList.combo_ChangeIcon.Text);
-            if (newColorPicked != 8 && newColorPicked != 9 && myAnimationList.combo_ChangeIcon.Text == "BREATHING")
+            myHelper.showHideLightControlItems(myAnimationList.comboLightEffect.Text);
+            if (newColorPicked != 8 && newColorPicked != 9 && myAnimationList.comboLightEffect.Text == "BREATHING")
                 myHelper.setKeyboardColor(newColorPicked);
             beginLightStoryboard();
         }
@@ -2521,7 +2521,7 @@ namespace LormeDex
         private void speedSlider_DragCompleted(object sender, MouseEventArgs e)
         {
             int intSpeed = (int)(sSpeedValue.Value / 10);
-            if (myAnimationList.combo_ChangeIcon.Text == "MARQUEE" || myAnimationList.combo_ChangeIcon.Text.ToLower().Contains("circle"))
+            if (myAnimationList.comboLightEffect.Text == "MARQUEE" || myAnimationList.comboLightEffect.Text.ToLower().Contains("circle"))
             {
                 switch (intSpeed)
                 {
@@ -2561,7 +2561,7 @@ namespace LormeDex
                 }
                 marqueeIndex = 0;
             }
-            else if (myAnimationList.combo_ChangeIcon.Text.ToLower().Contains("rainbow"))
+            else if (myAnimationList.comboLightEffect.Text.ToLower().Contains("rainbow"))
             {
                 stopStoryboard();
                 rainbowTimer.Enabled = true;
@@ -2580,8 +2580,8 @@ namespace LormeDex
         private void rainbowAbortTimer_Tick(object sender, EventArgs s)
         {
             rainbowAbortTimer.Enabled = false;
-            if (myAnimationList.combo_ChangeIcon.Text == "FADE ON KEYPRESS"
-                || myAnimationList.combo_ChangeIcon.Text == "FLASH ON KEYPRESS")
+            if (myAnimationList.comboLightEffect.Text == "FADE ON KEYPRESS"
+                || myAnimationList.comboLightEffect.Text == "FLASH ON KEYPRESS")
             {
                 myHelper.setKeyboardColor(8);
                 beginLightStoryboard();
@@ -2589,7 +2589,7 @@ namespace LormeDex
             }
             myHelper.setKeyboardColor(newColorPicked);
 
-            if (myAnimationList.combo_ChangeIcon.Text.Contains("CUSTOM"))
+            if (myAnimationList.comboLightEffect.Text.Contains("CUSTOM"))
             {
                 isPictureOff = myService.parsePictureMatrix();
             }
@@ -2705,7 +2705,7 @@ namespace LormeDex
             {
                 loopColorIndex = 1;
             }
-            if (myAnimationList.combo_ChangeIcon.Text.ToLower() == "rotate")
+            if (myAnimationList.comboLightEffect.Text.ToLower() == "rotate")
             {
                 switch (loopColorIndex)
                 {

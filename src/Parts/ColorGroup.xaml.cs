@@ -25,7 +25,7 @@ namespace LormeDex.Parts
             // When a custom effect is selected, the click is ignored unless the helper check
             // passes.
             if (!MainWindow._Window1.myHelper.checkFillNewCustomColor() &&
-                 MainWindow._Window1.myAnimationList.combo_ChangeIcon.Text.ToLower().Contains("custom"))
+                 MainWindow._Window1.myAnimationList.comboLightEffect.Text.ToLower().Contains("custom"))
                 return;
 
             Button thisButton = (Button)sender;

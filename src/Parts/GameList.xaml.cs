@@ -41,23 +41,23 @@ namespace LormeDex.Parts {
                 string result = MainWindow._Window1.newColorPicked.ToString() + "|100|50|1";
                 // The colour is saved only when the active slot reads exactly "CUSTOM 1" to
                 // "CUSTOM 5". Any other text skips the save but still applies the game effect.
-                if (MainWindow._Window1.myAnimationList.combo_ChangeIcon.Text == "CUSTOM 1")
+                if (MainWindow._Window1.myAnimationList.comboLightEffect.Text == "CUSTOM 1")
                 {
                     MainWindow._Window1.myHelper.writeLightEffect2Registry("Custom1", result);
                 }
-                else if (MainWindow._Window1.myAnimationList.combo_ChangeIcon.Text == "CUSTOM 2")
+                else if (MainWindow._Window1.myAnimationList.comboLightEffect.Text == "CUSTOM 2")
                 {
                     MainWindow._Window1.myHelper.writeLightEffect2Registry("Custom2", result);
                 }
-                else if (MainWindow._Window1.myAnimationList.combo_ChangeIcon.Text == "CUSTOM 3")
+                else if (MainWindow._Window1.myAnimationList.comboLightEffect.Text == "CUSTOM 3")
                 {
                     MainWindow._Window1.myHelper.writeLightEffect2Registry("Custom3", result);
                 }
-                else if (MainWindow._Window1.myAnimationList.combo_ChangeIcon.Text == "CUSTOM 4")
+                else if (MainWindow._Window1.myAnimationList.comboLightEffect.Text == "CUSTOM 4")
                 {
                     MainWindow._Window1.myHelper.writeLightEffect2Registry("Custom4", result);
                 }
-                else if (MainWindow._Window1.myAnimationList.combo_ChangeIcon.Text == "CUSTOM 5")
+                else if (MainWindow._Window1.myAnimationList.comboLightEffect.Text == "CUSTOM 5")
                 {
                     MainWindow._Window1.myHelper.writeLightEffect2Registry("Custom5", result);
                 }

@@ -25,14 +25,14 @@ namespace LormeDex.Parts
 
             // The running animation and light selection are cleared before the new effect is
             // applied and saved; the storyboard restarts only afterwards.
-            MainWindow._Window1.myHelper.showHideLightControlItems(combo_ChangeIcon.Text);
+            MainWindow._Window1.myHelper.showHideLightControlItems(comboLightEffect.Text);
             MainWindow._Window1.stopStoryboard();
             MainWindow._Window1.myHelper.lightOffSelect();
 
-            LightAction.changeRgbLightEffect(combo_ChangeIcon.Text);
+            LightAction.changeRgbLightEffect(comboLightEffect.Text);
             // Stores colour, brightness, speed and direction with the effect; the casts to byte
             // drop any bits above 255.
-            LormeDex.tool.XmlHelper.saveCurrentProfileLightEffect(combo_ChangeIcon.Text, MainWindow._Window1.newColorPicked, (byte)MainWindow._Window1.profileBrightness, (byte)MainWindow._Window1.profileSpeed, MainWindow._Window1.newDirection, MainWindow._Window1.currentProfile);
+            LormeDex.tool.XmlHelper.saveCurrentProfileLightEffect(comboLightEffect.Text, MainWindow._Window1.newColorPicked, (byte)MainWindow._Window1.profileBrightness, (byte)MainWindow._Window1.profileSpeed, MainWindow._Window1.newDirection, MainWindow._Window1.currentProfile);
             MainWindow._Window1.beginLightStoryboard();
             // The rain animation is stopped for every effect except raindrop.
             if (!Bench.CheckLightType("raindrop"))
@@ -40,7 +40,7 @@ namespace LormeDex.Parts
                 MainWindow._Window1.myStoryboard.stopRain();
             }
             // Compared in lower case here, while the later check matches upper-case "CUSTOM".
-            if (combo_ChangeIcon.Text.ToLower().Contains("custom"))
+            if (comboLightEffect.Text.ToLower().Contains("custom"))
             {
                 if (MainWindow._Window1.isPictureOff)
                 {
@@ -77,16 +77,16 @@ namespace LormeDex.Parts
             MainWindow._Window1.txtColor.Opacity = 1;
             MainWindow._Window1.btnColor.Opacity = 1;
             MainWindow._Window1.changeOnGoing = false;
-            if (combo_ChangeIcon.Text == "STATIC" || combo_ChangeIcon.Text == "BREATHING")
+            if (comboLightEffect.Text == "STATIC" || comboLightEffect.Text == "BREATHING")
             {
                 if (MainWindow._Window1.existRainbowThreads == true)
                 {
                     MainWindow._Window1.existRainbowThreads = false;
                 }
             }
-            else if (combo_ChangeIcon.Text == "WAVE" || combo_ChangeIcon.Text == "HEDGE" || combo_ChangeIcon.Text == "ROTATE"
-                || combo_ChangeIcon.Text == "RAINDROP" || combo_ChangeIcon.Text == "NEON" || combo_ChangeIcon.Text == "MARQUEE"
-                || combo_ChangeIcon.Text == "RIPPLE" || combo_ChangeIcon.Text == "FADE ON KEYPRESS" || combo_ChangeIcon.Text == "FLASH ON KEYPRESS" || combo_ChangeIcon.Text.Contains("CUSTOM"))
+            else if (comboLightEffect.Text == "WAVE" || comboLightEffect.Text == "HEDGE" || comboLightEffect.Text == "ROTATE"
+                || comboLightEffect.Text == "RAINDROP" || comboLightEffect.Text == "NEON" || comboLightEffect.Text == "MARQUEE"
+                || comboLightEffect.Text == "RIPPLE" || comboLightEffect.Text == "FADE ON KEYPRESS" || comboLightEffect.Text == "FLASH ON KEYPRESS" || comboLightEffect.Text.Contains("CUSTOM"))
             {
                 if (MainWindow._Window1.existRainbowThreads == true)
                 {
